@@ -1,0 +1,92 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Like BTArrowMulti, but it retargets to a random enemy when the target is not a hero.
+/// </summary>
+public class BTArrowUnicon7 : BTWeapon, IWeapon 
+{
+    private const float intervalShot = 0.1f;
+    private BTPoolScript<BTWeapon>  m_rangePool;
+    private List<BTWeapon>			m_allShots;
+    private float					_elapsedShotTime;
+    
+    
+	public override void InitInfo(int index, IWeapon trasher)
+	{
+		m_skillIndex = index;
+		m_gc = BTGameController.Instance;
+		m_trasher = trasher;
+				
+		m_isMoving =false;
+        
+		transform.position = Vector3.zero;
+
+        // 무기 생성 bulletCount 개수만큼
+        m_rangePool = new BTPoolScript<BTWeapon>();
+
+        m_allShots = new List<BTWeapon>();
+		object resource = Resources.Load("skill/skill_39");
+		for( int i = 0; i < 2; i++ )
+        {
+        	GameObject obj = Instantiate( (Object)resource ) as GameObject;
+			obj.transform.SetParent( transform );
+			BTArrow bullet = obj.GetComponent<BTArrow>();
+            bullet.InitInfo( 38, this );
+			m_rangePool.AddItemsToPool( obj, bullet );
+			m_allShots.Add( bullet );
+        }
+	}
+
+	public override void ResetInfo( BTBaseActor target, BTBaseActor attacker, Vector2 posStart )
+	{
+		m_target = target;
+		m_attacker = attacker;
+		
+		BTWeapon bullet = m_rangePool.ReuseItem();  
+		BTWeapon bullet2 = m_rangePool.ReuseItem();  
+		bullet.gameObject.SetActive(true);
+		bullet2.gameObject.SetActive(true);
+		BTArrow arr = (BTArrow)bullet2;
+        arr.m_baseHeight = 120;
+
+		bullet.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+		bullet2.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+
+
+		// Both arrows always share one target, whether that is the original or the replacement.
+		if(  BTGameController.Instance.IsHero( target ) == true )
+		{
+			// 명중률에 따른 소스 강화처리로 인한 변화사항.  1발차이로 달라짐.
+			bullet.ResetInfo( m_target, m_attacker, posStart );
+			bullet2.ResetInfo( m_target, m_attacker, posStart );
+		}
+		else
+		{
+			BTBaseActor newTarget;
+			bool isDectct = BTGameController.Instance.DetectRandomEnemy( attacker, true, out newTarget );
+			if( isDectct )
+			{
+				bullet.ResetInfo( newTarget, attacker, posStart );
+				bullet2.ResetInfo( newTarget, attacker, posStart );
+			}
+			else
+			{
+				bullet.ResetInfo( m_target, m_attacker, posStart );
+				bullet2.ResetInfo( m_target, m_attacker, posStart );
+			}
+		}
+
+	}
+	
+	// 모든 화살이 목적지에 이동완료되면, 원래 있던 자리로 돌아감
+	private void DelayFinished()
+	{
+		m_trasher.TrashRangeWeapon( this );
+	}
+
+	public void TrashRangeWeapon(BTWeapon range)
+	{
+		m_rangePool.TrashItem( range.gameObject, range );
+	}	
+}

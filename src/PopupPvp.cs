@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopupPvp : MonoBehaviour, IPopup
+{
+    public Button _btnMatch;
+    public Text _tRating;
+    public Text _tTickets;
+    public Text _tRemainTime;
+
+	void Awake()
+	{
+		_btnMatch.onClick.RemoveAllListeners();
+		_btnMatch.onClick.AddListener(() => 
+		{
+            PopupManager.Instance.Show(POPUP.PVP_MATCH);
+		});
+	}
+
+	public void GoActive(){
+        _tRating.text = string.Format("{0}", BTGameController.Instance.m_pvpC._rating);
+        // The ticket cap is fixed at 5 here, shown as e.g. "3/5".
+        _tTickets.text = string.Format("{0}/{1}", BTGameController.Instance.m_pvpC._tickets, 5);
+
+        int remainTime = BTGameController.Instance.m_pvpC.GetTicketRemainTime();
+        // A remaining time of zero hides the refill timer instead of showing a zero time.
+        if(remainTime == 0)
+        {
+            _tRemainTime.text = string.Empty;
+        }
+        else
+        {
+            _tRemainTime.text = string.Format("{0}", BTFormatter.GetFormatedTimeHMS(remainTime));
+        }                
+	}
+
+    public void GoActive(UnityEngine.Events.UnityAction action)
+    {        
+    }	
+}

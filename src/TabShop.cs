@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Selects the first of five toggles when reopened; the array needs at least five entries.
+/// </summary>
+public class TabShop : MonoBehaviour 
+{
+	public Toggle[] _toggle;
+	private bool _isStarted;
+	void Awake () 
+	{
+		
+	}
+
+	void Start () 
+	{
+		_isStarted = true;
+		_toggle[0].isOn = true;
+		_toggle[1].isOn = false;
+		_toggle[2].isOn = false;
+		_toggle[3].isOn = false;
+        _toggle[4].isOn = false;
+	}
+
+	void OnEnable()
+	{
+		if ( !_isStarted )
+			return;
+		_toggle[0].isOn = true;
+		_toggle[1].isOn = false;
+		_toggle[2].isOn = false;
+		_toggle[3].isOn = false;
+        _toggle[4].isOn = false;
+	}
+}
