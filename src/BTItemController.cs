@@ -235,7 +235,7 @@ public class BTItemController : MonoBehaviour
                 // popup was open.
                 if (!BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, costDia))
                 {
-                    PopupManager.Instance.Show(POPUP.COMMON, 0);
+                    PopupManager.Instance.Show(POPUP.COMMON, 0, 0);
                 }
                 else
                 {

@@ -425,7 +425,7 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 		
 		if(isVisible)
 		{
-			QuestElement qe = (QuestElement)m_tableView.GetCellAtRow(row);
+			CellMagic qe = (CellMagic)m_tableView.GetCellAtRow(row);
 			qe.NotifyBecameVisible();
 		}
 	}

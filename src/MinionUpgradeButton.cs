@@ -40,7 +40,7 @@ public class MinionUpgradeButton : MonoBehaviour
         }
 
         BT_DB.MinionParam param = BTDataManager.Instance.GetMinionInfo(_indexQ);
-        int maxLev = Defs.GetMaxLevelRank((RANK)param.Rank);
+        int maxLev = Defs.GetMaxLevelRank(param.Rank);
 
         // Example: max 30, curLev 27, step 5 gives step 3, and the label shows the max-level text
         // instead of "+3".
@@ -87,7 +87,7 @@ public class MinionUpgradeButton : MonoBehaviour
     public void DisplayReset(int curLev)
     {
         BT_DB.MinionParam param = BTDataManager.Instance.GetMinionInfo(_indexQ);
-        int maxLev = Defs.GetMaxLevelRank((RANK)param.Rank);
+        int maxLev = Defs.GetMaxLevelRank(param.Rank);
 
         if (curLev >= maxLev)
         {

@@ -13,7 +13,7 @@ public class PopupPvp : MonoBehaviour, IPopup
 		_btnMatch.onClick.RemoveAllListeners();
 		_btnMatch.onClick.AddListener(() => 
 		{
-            PopupManager.Instance.Show(POPUP.PVP_MATCH);
+            PopupManager.Instance.Show(POPUP.PVP_MATCH, 0u, 0);
 		});
 	}
 

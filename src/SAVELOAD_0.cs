@@ -98,7 +98,7 @@ public class SAVELOAD_0
             BTDungeonData data = dungeonList[i];
 
             bool isOpen = BTGameController.Instance.m_dungeonC.IsOpenDungeon(data._index);
-            double endTime = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
+            double endTime2 = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
 
             // Difficulty is capped at 5 and progress at 9 before writing. Example: a stored
             // difficulty of 7 is saved as 5. Because the assignment changes the live BTDungeonData
@@ -113,7 +113,7 @@ public class SAVELOAD_0
                 data._progress = 9;
             }
 
-            FBDungeonInfo.CreateFBDungeonInfo(fbb, isOpen, endTime, data._difficulty, data._progress);
+            FBDungeonInfo.CreateFBDungeonInfo(fbb, isOpen, endTime2, data._difficulty, data._progress);
         }
         VectorOffset dungeonVectorOffset = fbb.EndVector();
 

@@ -75,7 +75,7 @@ public class SAVELOAD_4
         {
             BTDungeonData data = listDungeon[i];
             bool isIdoDungeon = BTGameController.Instance.m_dungeonC.IsOpenDungeon(data._index);
-            double time = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
+            double time2 = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
 
             // Out-of-range values are clamped before writing, and the clamp also changes the live
             // BTDungeonData, since data refers to the same list element.
@@ -91,7 +91,7 @@ public class SAVELOAD_4
                 data._progress = (int)DungeonProgress.PROGRESS_9;
             }
 
-            FBDungeonInfo.CreateFBDungeonInfo(builder, isIdoDungeon, time, data._difficulty, data._progress);
+            FBDungeonInfo.CreateFBDungeonInfo(builder, isIdoDungeon, time2, data._difficulty, data._progress);
         }
 
         var dungeonList = builder.EndVector();

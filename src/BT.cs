@@ -1,0 +1,3 @@
+// The namespace that several popup scripts import with `using BT;`. Nothing they use is declared in it.
+namespace BT {
+}

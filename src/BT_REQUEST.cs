@@ -1,0 +1,32 @@
+/// <summary>
+/// Requests to the game server. The value comes back as "req" in every reply that BTLambdaAPI
+/// hands to a registered NotifyReq.
+/// </summary>
+public enum BT_REQUEST {
+	COUPON_USE = 0,
+	GET_MAIL,
+	TAKE_MAIL,
+	PRE_SAVE,
+	SAVE,
+	LOAD,
+	LOAD_REBIRTH,
+	LOAD_USED,
+	ADD_DIA,
+	AUTO_QUEST,
+	REWARD_DAILY_QUEST,
+	RELEASE_MAGIC_SLOT,
+	UNLOCK_MAGIC_SLOT,
+	OPEN_MAGIC,
+	USE_TICKET_SHOP_MINION,
+	REV_MINION,
+	FULL_DUNGEON_TICKET,
+	PVP_ENTER,
+	PVP_MATCH,
+	PVP_START,
+	PVP_END,
+	PVP_GET_RECORDS,
+	PVP_GET_RANKING,
+	PVP_GET_TOP100,
+	PVP_GET_OLD_TOP100,
+	PVP_MAKE_FULL_TICKET,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// One player of a past season's top 100, drawn like a ranking row.
+/// </summary>
+public class CellShowOldTop100 : CellPvpRanking
+{
+}
