@@ -23,12 +23,7 @@ public static class Program {
 				dataPath = args[i + 1];
 			}
 		}
-		Directory.CreateDirectory(dataPath);
-		EngineHost.SetPersistentDataPath(Path.GetFullPath(dataPath));
-		EngineHost.SetActiveScene(1);
-		GameObject scene = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(SCENE_VIEW));
-		scene.name = "Game";
-		Run(1f);
+		Start(dataPath);
 
 		string line;
 		while (!EngineHost.QuitRequested && (line = System.Console.ReadLine()) != null) {
@@ -63,9 +58,21 @@ public static class Program {
 		return 0;
 	}
 
+	// What Unity does when the game starts: a fresh engine on the data folder, scene 1 loaded and its
+	// first second of frames run.
+	public static void Start(string dataPath) {
+		EngineHost.Reset();
+		Directory.CreateDirectory(dataPath);
+		EngineHost.SetPersistentDataPath(Path.GetFullPath(dataPath));
+		EngineHost.SetActiveScene(1);
+		GameObject scene = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(SCENE_VIEW));
+		scene.name = "Game";
+		Run(1f);
+	}
+
 	// Runs frames for the given seconds of game time, keeping pace with the wall clock because the
 	// game's timers read it.
-	static void Run(float seconds) {
+	public static void Run(float seconds) {
 		DateTime start = DateTime.UtcNow;
 		int frames = Math.Max(1, (int)Math.Round(seconds / FRAME));
 		for (int i = 0; i < frames && !EngineHost.QuitRequested; i++) {
@@ -77,7 +84,7 @@ public static class Program {
 		}
 	}
 
-	static void Tap(string path) {
+	public static void Tap(string path) {
 		GameObject go = Find(path);
 		if (go == null) {
 			System.Console.WriteLine("no active object at " + path);
@@ -85,20 +92,26 @@ public static class Program {
 		}
 		Button button = go.GetComponent<Button>();
 		Toggle toggle = go.GetComponent<Toggle>();
-		if (button != null && button.interactable) {
-			button.onClick.Invoke();
-		}
-		else if (toggle != null && toggle.interactable) {
-			toggle.isOn = !toggle.isOn;
-		}
-		else {
+		if ((button == null || !button.interactable) && (toggle == null || !toggle.interactable)) {
 			System.Console.WriteLine("nothing to tap at " + path);
 			return;
+		}
+		// Unity's event system logs an exception of a click handler and goes on; so does the tap.
+		try {
+			if (button != null && button.interactable) {
+				button.onClick.Invoke();
+			}
+			else {
+				toggle.isOn = !toggle.isOn;
+			}
+		}
+		catch (Exception e) {
+			Debug.LogError(e.ToString());
 		}
 		Run(FRAME);
 	}
 
-	static void Key(string name) {
+	public static void Key(string name) {
 		if (name != "escape") {
 			System.Console.WriteLine("unknown key: " + name);
 			return;
@@ -110,7 +123,7 @@ public static class Program {
 	}
 
 	// The active object at a path of names from a scene root, e.g. "Game/Canvas/Option".
-	static GameObject Find(string path) {
+	public static GameObject Find(string path) {
 		string[] names = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
 		foreach (GameObject root in EngineHost.RootObjects) {
 			if (names.Length == 0 || !root.activeSelf || root.name != names[0]) {
@@ -135,7 +148,7 @@ public static class Program {
 		return null;
 	}
 
-	static void Show(string path) {
+	public static void Show(string path) {
 		StringBuilder sb = new StringBuilder();
 		if (path.Length == 0) {
 			foreach (GameObject root in EngineHost.RootObjects) {
