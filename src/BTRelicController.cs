@@ -248,35 +248,12 @@ public class BTRelicController : BTItemController
     }
 
     /// <summary>
-    /// Prepares the evolution of itemId: for every material of its recipe the weakest owned copy
-    /// (other than the target) is chosen.
+    /// Prepares the evolution of itemId by its recipe (BTRevolutionData.Reset).
     /// </summary>
     public override void ResetRevolution(uint id)
     {
-        _revolutionData.Clear();
-        _revolutionData._targetId = id;
-
-        BTItem target = GetData(id);
-        RevParam param = BTDataManager.Instance.GetRevolutionRelicInfo(target._index);
-        if (param == null)
-            return;
-
-        int[] materials = { param.Material0, param.Material1, param.Material2, param.Material3, param.Material4 };
-        for (int i = 0; i < materials.Length; ++i)
-        {
-            if (materials[i] == -1)
-                continue;
-
-            List<uint> ids = GetIdsFromIndex(materials[i]);
-            for (int j = 0; j < ids.Count; ++j)
-            {
-                if (ids[j] != id)
-                {
-                    AddRevMaterial(materials[i], ids[j]);
-                    break;
-                }
-            }
-        }
+        RevParam param = BTDataManager.Instance.GetRevolutionRelicInfo(GetData(id)._index);
+        _revolutionData.Reset(id, param, this);
     }
 
     /// <summary>

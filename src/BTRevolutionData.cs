@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BT_DB;
 
 /// <summary>
 /// The evolution being prepared: the target item, the chosen material item per material index,
@@ -16,6 +17,39 @@ public class BTRevolutionData
 		_targetId = 0;
 		_materials.Clear();
 		ClearMedals();
+	}
+
+	/// <summary>
+	/// Starts the evolution of targetId by its recipe: for every material of the recipe the weakest
+	/// copy that owner holds (other than the target) is chosen. A null recipe leaves no material.
+	/// </summary>
+	public void Reset(uint targetId, RevParam param, BTItemController owner)
+	{
+		Clear();
+		_targetId = targetId;
+		if (param == null)
+		{
+			return;
+		}
+
+		int[] materials = { param.Material0, param.Material1, param.Material2, param.Material3, param.Material4 };
+		for (int i = 0; i < materials.Length; ++i)
+		{
+			if (materials[i] == -1)
+			{
+				continue;
+			}
+
+			List<uint> ids = owner.GetIdsFromIndex(materials[i]);
+			for (int j = 0; j < ids.Count; ++j)
+			{
+				if (ids[j] != targetId)
+				{
+					AddRevMaterial(materials[i], ids[j]);
+					break;
+				}
+			}
+		}
 	}
 
 	public void ClearMedals()
