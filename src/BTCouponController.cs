@@ -21,9 +21,8 @@ public class BTCouponController : MonoBehaviour {
 
 	public void AppendChar(char c)
 	{
-		// The check runs before appending, so a buffer already at 10 still takes one more
-		// character and can reach 11.
-		if (sb.Length > MAX_COUPON_LENGTH)
+		// A buffer already at 10 takes no more characters.
+		if (sb.Length >= MAX_COUPON_LENGTH)
 		{
 			return;
 		}
@@ -54,8 +53,8 @@ public class BTCouponController : MonoBehaviour {
 
 	public void Load_AppendChar(char c)
 	{
-		// The same rule applies here: the save-load code can reach 11 characters.
-		if (_sb_saveload.Length > MAX_SAVELOAD_CODE_LENGTH)
+		// The same rule applies here: the save-load code stops at 10 characters.
+		if (_sb_saveload.Length >= MAX_SAVELOAD_CODE_LENGTH)
 		{
 			return;
 		}

@@ -388,9 +388,9 @@ public class BTLocalUser : MonoBehaviour {
 				GameObject showedCompletePopup = PopupManager.Instance.FindShowedPopup(POPUP.LOAD_COMPLETE);
 				GameObject showedQuitPopup = PopupManager.Instance.FindShowedPopup(POPUP.EXIT);
 				GameObject showedNotMatchingPopup = PopupManager.Instance.FindShowedPopup(POPUP.NOT_MATCHING_DEVICE);
-				// Closes the top popup unless that popup is the load-complete one. While the
-				// load-complete or device-mismatch popup is on top, the key does nothing.
-				if (PopupManager.Instance.IsPopup()==true && showedCompletePopup!=PopupManager.Instance.GetLastPopup()) {
+				// Closes the top popup unless that popup is the load-complete or device-mismatch
+				// one. While either is on top, the key does nothing here.
+				if (PopupManager.Instance.IsPopup()==true && showedCompletePopup!=PopupManager.Instance.GetLastPopup() && showedNotMatchingPopup!=PopupManager.Instance.GetLastPopup()) {
 					PopupManager.Instance.CloseLastPopup();
 				}
 				else if (showedCompletePopup!=null && showedCompletePopup==PopupManager.Instance.GetLastPopup()) { //완료 팝업 있는 상태
