@@ -4,12 +4,12 @@ using Tacticsoft;
 
 /// <summary>
 /// One language of the option list, in its own script; the chosen one is marked. Picking a language
-/// saves it as PlayerPrefs "lang", which BTDataManager reads when the game starts.
+/// asks CONFIRM_LANGUAGE to switch to it.
 /// </summary>
 public class CellLanguage : TableViewCell
 {
 	// Indexed by LANGUAGE: ENGLISH, KOREA, JAPAN, CHINA_TRAD.
-	static readonly string[] LANGUAGE_NAMES = { "English", "한국어", "日本語", "繁體中文" };
+	public static readonly string[] LANGUAGE_NAMES = { "English", "한국어", "日本語", "繁體中文" };
 
 	public Text _tName;
 	public GameObject _goCheck;
@@ -23,9 +23,7 @@ public class CellLanguage : TableViewCell
 		_btn.onClick.RemoveAllListeners();
 		_btn.onClick.AddListener(() =>
 		{
-			PlayerPrefs.SetInt("lang", row);
-			PlayerPrefs.Save();
-			PopupManager.Instance.CloseLastPopup();
+			PopupManager.Instance.Show(POPUP.CONFIRM_LANGUAGE, 0, row);
 		});
 	}
 }

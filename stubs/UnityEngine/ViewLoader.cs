@@ -173,6 +173,9 @@ namespace UnityEngine {
 			case JsonValueKind.False:
 				return json.GetBoolean();
 			case JsonValueKind.String:
+				if (type == typeof(char)) {
+					return json.GetString()[0];
+				}
 				return type.IsEnum ? Enum.Parse(type, json.GetString()) : (object)json.GetString();
 			case JsonValueKind.Number:
 				if (type.IsEnum) {
