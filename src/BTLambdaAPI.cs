@@ -12,6 +12,7 @@ using System.Collections.Generic;
 /// Every reply carries the account's diamonds, which become the local diamonds: before the
 /// FIRST_STAGE50 tutorial the server takes over the count each request sends; after it, the server
 /// keeps the balance and the client's diamond spends go through it.
+/// A request of an account that another device holds gets no reply but NOT_MATCHING_DEVICE.
 /// </summary>
 public class BTLambdaAPI : MonoBehaviour {
 	private static BTLambdaAPI instance;
@@ -56,6 +57,18 @@ public class BTLambdaAPI : MonoBehaviour {
 	/// </summary>
 	public void RegistNotifyRequest(BT_REQUEST req, GameObject target) {
 		_notifyTargets[req] = target;
+	}
+
+	/// <summary>
+	/// Sent at the start: the server's reply tells the version in the store, and a newer one than
+	/// this app's asks for the update.
+	/// </summary>
+	public void CallLogin() {
+		Send(BT_REQUEST.LOGIN, Args(), r => {
+			if (new Version(Str(r, "version")) > new Version(Defs.APP_VERSION)) {
+				PopupManager.Instance.Show(POPUP.MINOR_VERSION_UPDATE, 0, 0);
+			}
+		});
 	}
 
 	#region QUEST, MAGIC, SHOP, DUNGEON
@@ -272,8 +285,11 @@ public class BTLambdaAPI : MonoBehaviour {
 		Send(BT_REQUEST.LOAD_REBIRTH, BT_REQUEST.LOAD, Args("code", code), null);
 	}
 
+	/// <summary>
+	/// Once the server has the code used, the game restarts into the loaded player (LOAD_COMPLETE).
+	/// </summary>
 	public void CallLoadUsed(string code) {
-		Send(BT_REQUEST.LOAD_USED, Args("code", code), null);
+		Send(BT_REQUEST.LOAD_USED, Args("code", code), r => PopupManager.Instance.Show(POPUP.LOAD_COMPLETE, 0, 0));
 	}
 	#endregion
 
@@ -283,10 +299,12 @@ public class BTLambdaAPI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every request also carries the player's name, nation, diamonds and whether FIRST_STAGE50 is
-	/// done.
+	/// Every request also carries the player's id, name, nation, diamonds, whether FIRST_STAGE50 is
+	/// done, and the device.
 	/// </summary>
 	void Send(BT_REQUEST req, BT_REQUEST notifyReq, Dictionary<string, object> args, Action<IDictionary> onReply) {
+		args["uid"] = BTLocalUser.Instance.GetUserId();
+		args["device"] = GetDeviceId();
 		args["name"] = BTLocalUser.Instance.GetUserName();
 		args["nation"] = BTDataManager.Instance.GetNationCode(Application.systemLanguage);
 		args["dia"] = BTLocalUser.Instance.GetToken(TOKEN.DIAMOND).GetInt1000ForSecure();
@@ -311,6 +329,11 @@ public class BTLambdaAPI : MonoBehaviour {
 		_waiting.Remove(req);
 		if (_waiting.Count == 0) {
 			PopupManager.Instance.CloseNetLoading();
+		}
+
+		if (reply.ContainsKey("otherDevice")) {
+			PopupManager.Instance.Show(POPUP.NOT_MATCHING_DEVICE, 0, BTLocalUser.Instance.GetUserId());
+			yield break;
 		}
 
 		BTLocalUser.Instance.SetUserId(Str(reply, "uid"));

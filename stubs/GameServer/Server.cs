@@ -1,6 +1,8 @@
 // Stand-in for the game's server: the remote service (a Lambda, by the client's name) that
 // BTLambdaAPI calls. It answers each request in-process, computed from the request and the state it
-// keeps in a file of its own under the data folder: the account with its diamonds and its league
+// keeps in a file of its own under the data folder, or in the folder that StateFolder sets so that
+// several data folders (devices) share one server: the accounts, each bound to the device that
+// holds it, with its diamonds and its league
 // (ground, rating, tickets, records, rankings, old seasons, generated opponents), the mail box,
 // coupons and save codes. Every reply is a dictionary of string to object; an "errorCode" key marks
 // a refused request.
@@ -38,13 +40,20 @@ namespace GameServer {
 		JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true };
 
 		/// <summary>
+		/// The setting that points the client at a shared server: the folder of the state file;
+		/// null keeps it in each client's data folder.
+		/// </summary>
+		public static string StateFolder;
+
+		/// <summary>
 		/// A first start seeds the league, a few coupons and one rebirth code (read them in the
-		/// state file).
+		/// state file). An existing state file is read by each request, as other clients may have
+		/// changed it.
 		/// </summary>
 		public Server(string dataFolder) {
-			_path = Path.Combine(dataFolder, FILE_NAME);
+			_path = Path.Combine(StateFolder ?? dataFolder, FILE_NAME);
+			Directory.CreateDirectory(Path.GetDirectoryName(_path));
 			if (File.Exists(_path)) {
-				_state = JsonSerializer.Deserialize<State>(File.ReadAllText(_path), _options);
 				return;
 			}
 
@@ -65,14 +74,24 @@ namespace GameServer {
 		}
 
 		/// <summary>
-		/// req is the client's request name. Every request carries "name", "nation", the client's
-		/// diamonds "dia" and "synch" (the client has passed the tutorial after which the server
-		/// keeps the balance); every reply carries "uid", "dia" and "synch", and "newMail" once
-		/// when untaken mail arrived since the box was last read.
+		/// req is the client's request name. Every request carries "uid", "device", "name",
+		/// "nation", the client's diamonds "dia" and "synch" (the client has passed the tutorial
+		/// after which the server keeps the balance); every reply carries "uid", "dia" and "synch",
+		/// and "newMail" once when untaken mail arrived since the box was last read (or at a
+		/// LOGIN). A request of an account that another device holds is refused with "otherDevice".
 		/// </summary>
 		public Dictionary<string, object> Handle(string req, Dictionary<string, object> args) {
+			if (File.Exists(_path)) {
+				_state = JsonSerializer.Deserialize<State>(File.ReadAllText(_path), _options);
+			}
 			long now = Now();
 			Account acc = GetAccount(args, now);
+			Dictionary<string, object> reply = new Dictionary<string, object>();
+			if (acc == null) {
+				reply["errorCode"] = 4;
+				reply["otherDevice"] = true;
+				return reply;
+			}
 			while (now >= _state.LeagueStart + LEAGUE_SEC) {
 				CloseLeague(acc);
 			}
@@ -83,18 +102,21 @@ namespace GameServer {
 				acc.TicketTime += n * TICKET_SEC;
 			}
 
-			Dictionary<string, object> reply = new Dictionary<string, object>();
 			switch (req) {
+			case "LOGIN":
+				acc.MailNotified = false;
+				reply["version"] = _state.Version;
+				break;
 			case "COUPON_USE": UseCoupon(acc, Str(args, "code"), reply); break;
 			case "GET_MAIL": GetMail(acc, reply); break;
 			case "TAKE_MAIL": TakeMail(acc, Str(args, "id"), reply); break;
 			case "PRE_SAVE": break;
-			case "SAVE": SaveData(Str(args, "data"), Int(args, "ver"), reply); break;
+			case "SAVE": SaveData(acc, Str(args, "data"), Int(args, "ver"), reply); break;
 			case "LOAD": Load(acc, Str(args, "code"), reply); break;
 			case "LOAD_REBIRTH": LoadRebirth(acc, Str(args, "code"), reply); break;
 			case "LOAD_USED":
 				SaveCode s = FindSave(Str(args, "code"));
-				if (s != null) s.Used = true;
+				if (s != null) UseSave(s, acc);
 				break;
 			case "ADD_DIA":
 			case "REWARD_DAILY_QUEST":
@@ -148,22 +170,27 @@ namespace GameServer {
 		}
 
 		/// <summary>
-		/// The first request makes the account (with a welcome mail). Until the client reports the
-		/// tutorial done, its own diamond count is taken over; the request that reports it is the
-		/// last one that does.
+		/// The client's uid names its account; an unknown one (a new player's) makes a new account,
+		/// with a welcome mail, held by the asking device. Null when another device holds it. Until
+		/// the client reports the tutorial done, its own diamond count is taken over; the request
+		/// that reports it is the last one that does.
 		/// </summary>
 		Account GetAccount(Dictionary<string, object> args, long now) {
-			Account acc = _state.Account;
+			Account acc = _state.Accounts.Find(x => x.Uid == Str(args, "uid"));
 			if (acc == null) {
 				acc = new Account();
 				acc.Uid = NewUid();
+				acc.Device = Str(args, "device");
 				acc.Name = Str(args, "name");
 				acc.Me = NewPlayer(acc.Name, Str(args, "nation"), START_RATING);
 				acc.Me.Uid = acc.Uid;
 				acc.Tickets = MAX_TICKET;
 				acc.TicketTime = now;
 				AddMail(acc, "Welcome", "Welcome, commander. A gift for your first steps.", "DIAMOND", 50, "HONOR", 30);
-				_state.Account = acc;
+				_state.Accounts.Add(acc);
+			}
+			if (acc.Device != Str(args, "device")) {
+				return null;
 			}
 			if (!acc.IsServerDia) {
 				acc.Dia = Int(args, "dia");
@@ -243,7 +270,7 @@ namespace GameServer {
 			reply["id"] = id;
 		}
 
-		void SaveData(string data, int ver, Dictionary<string, object> reply) {
+		void SaveData(Account acc, string data, int ver, Dictionary<string, object> reply) {
 			if (string.IsNullOrEmpty(data)) {
 				reply["errorCode"] = 1;
 				return;
@@ -252,6 +279,7 @@ namespace GameServer {
 			s.Code = NewCode();
 			s.Data = data;
 			s.Ver = ver;
+			s.Uid = acc.Uid;
 			_state.Saves.Add(s);
 			reply["code"] = s.Code;
 		}
@@ -290,7 +318,7 @@ namespace GameServer {
 			}
 			_state.RebirthCodes.Remove(acc.RebirthCode);
 			acc.RebirthCode = null;
-			s.Used = true;
+			UseSave(s, acc);
 			reply["is_rebirth_code"] = true;
 			reply["code"] = s.Code;
 			reply["data"] = s.Data;
@@ -299,6 +327,16 @@ namespace GameServer {
 
 		SaveCode FindSave(string code) {
 			return _state.Saves.Find(x => x.Code == code);
+		}
+
+		/// <summary>
+		/// A loaded save moves its account to the loader's device; the device that held it is
+		/// refused from then on.
+		/// </summary>
+		void UseSave(SaveCode s, Account loader) {
+			s.Used = true;
+			Account owner = _state.Accounts.Find(x => x.Uid == s.Uid);
+			if (owner != null) owner.Device = loader.Device;
 		}
 
 		/// <summary>

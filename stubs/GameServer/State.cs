@@ -1,5 +1,5 @@
 // Stand-in for the game's server (the remote service behind BTLambdaAPI): what it keeps between
-// requests. The whole state is one JSON file under the data folder the client names.
+// requests. The whole state is one JSON file under the data folder the client names, or Server.StateFolder.
 using System.Collections.Generic;
 
 namespace GameServer {
@@ -22,6 +22,10 @@ namespace GameServer {
 
 	public class SaveCode {
 		public string Code;
+		/// <summary>
+		/// The account that saved it.
+		/// </summary>
+		public string Uid;
 		public string Data;
 		public int Ver;
 		public bool Used;
@@ -54,6 +58,10 @@ namespace GameServer {
 	public class Account {
 		public string Uid;
 		public string Name;
+		/// <summary>
+		/// The device that holds the account: the one that made it or last loaded one of its saves.
+		/// </summary>
+		public string Device;
 		public int Dia;
 		/// <summary>
 		/// False while the client's own balance counts (before its FIRST_STAGE50 tutorial); from
@@ -77,7 +85,11 @@ namespace GameServer {
 	}
 
 	public class State {
-		public Account Account;
+		public List<Account> Accounts = new List<Account>();
+		/// <summary>
+		/// The app version in the store; a client below it is asked to update.
+		/// </summary>
+		public string Version = "1.0";
 		public List<Coupon> Coupons = new List<Coupon>();
 		public List<string> RebirthCodes = new List<string>();
 		public List<SaveCode> Saves = new List<SaveCode>();

@@ -45,8 +45,8 @@ namespace UnityEngine {
 		public static int ScreenWidth { get; set; } = 720;
 		public static int ScreenHeight { get; set; } = 1280;
 		public static string DeviceModel { get; set; } = "PC";
-		// Stable for a machine, as Unity's is for a device.
-		public static string DeviceUniqueIdentifier { get; set; } = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant();
+		// Stable for a machine and data folder, as Unity's is for a device: each data folder is a device.
+		public static string DeviceUniqueIdentifier { get; set; } = DeviceId(s_PersistentDataPath);
 		public static string Version { get; set; } = "1.0";
 		public static bool QuitRequested { get; internal set; }
 		public static int ErrorCount { get; set; }
@@ -59,7 +59,12 @@ namespace UnityEngine {
 
 		public static void SetPersistentDataPath(string path) {
 			s_PersistentDataPath = path;
+			DeviceUniqueIdentifier = DeviceId(path);
 			PlayerPrefs.s_Store = null;
+		}
+
+		static string DeviceId(string path) {
+			return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName + "/" + path))).ToLowerInvariant();
 		}
 
 		public static void SetActiveScene(int buildIndex) {
