@@ -25,6 +25,9 @@ public class BTDungeonController : MonoBehaviour
 	List<StageMinion> _enemyGroups;
 	GameObject[] _enemyNumRecievers;
 
+	public GameObject _panelEnemyNum;				// shown during a dungeon fight
+	public DungeonEnemyNumReciever[] _enemyNums;
+
 	public void Init()
 	{
 		_upgradeC = GetComponent<BTUpgradeController>();
@@ -33,6 +36,10 @@ public class BTDungeonController : MonoBehaviour
 		_dungeonDatas = new List<BTDungeonData>();
 		_enemyGroups = new List<StageMinion>();
 		_enemyNumRecievers = new GameObject[3];
+		for (int i = 0; i < _enemyNums.Length; ++i)
+		{
+			_enemyNums[i].Regist(i);
+		}
 
 		for (int i = 0; i < Defs.MAX_DUNGEON; ++i)
 		{
@@ -116,6 +123,14 @@ public class BTDungeonController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A dungeon button of the Dungeon panel: the detail of the dungeon's highest playable entry.
+	/// </summary>
+	public void ClickDungeon(int dungeonIndex)
+	{
+		PopupManager.Instance.Show(POPUP.DUNGEON_DETAIL, (uint)dungeonIndex, GetDungeonProgress(dungeonIndex));
+	}
+
+	/// <summary>
 	/// Pays one ticket and starts the fight; the enemy counts per group are shown as they spawn.
 	/// </summary>
 	public void EnterDungeon(int numDungeon, int num, int difficulty)
@@ -134,8 +149,10 @@ public class BTDungeonController : MonoBehaviour
 		// The data manager reuses its list, so the groups are copied.
 		_enemyGroups.Clear();
 		_enemyGroups.AddRange(BTDataManager.Instance.GetDungeonEnemy(numDungeon, num + difficulty * 10));
-		for (int i = 0; i < _enemyGroups.Count; ++i)
+		_panelEnemyNum.SetActive(true);
+		for (int i = 0; i < _enemyNums.Length; ++i)
 		{
+			_enemyNums[i].gameObject.SetActive(i < _enemyGroups.Count);
 			SendEnemyNum(i);
 		}
 
@@ -150,6 +167,7 @@ public class BTDungeonController : MonoBehaviour
 	/// </summary>
 	public void EndDungeon(bool isWin)
 	{
+		_panelEnemyNum.SetActive(false);
 		if (isWin)
 		{
 			int packed = _currSub + _currDifficulty * 10;
@@ -180,7 +198,7 @@ public class BTDungeonController : MonoBehaviour
 				}
 			}
 
-			PopupManager.Instance.Show(POPUP.WIN_DUNGEON, 0, _currDungeon, null);
+			PopupManager.Instance.Show(POPUP.WIN_DUNGEON, (uint)_currDungeon, reward, null);
 		}
 		else
 		{

@@ -47,7 +47,7 @@ public class PopupDungeonDetail : MonoBehaviour, IPopup
 		BT_DB.MinionParam minionParam = BTDataManager.Instance.GetMinionInfo(dungeonParam.BossIndex);
 
 		_tTitle.text = string.Format("{0} {1} <color=#afe245>({2})</color>", BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", dungeonParam.BossIndex)), param, BTDataManager.Instance.GetLocalizedString(string.Format("uiDifficulty{0}", _currDifficulty)));
-		if( minionParam.IsMagicAtk != 0)
+		if( minionParam.IsMagicAtk == 0)
 		{
 			_iconAtk.sprite = BTGameController.Instance.m_spriteProvider._iconAtkPhysic;
 		}else{
