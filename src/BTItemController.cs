@@ -299,7 +299,7 @@ public class BTItemController : MonoBehaviour
 
     void RequestRefreshToken(int useDia)
     {
-        BTLambdaAPI.Instance.CallUseTicketShopMinion(useDia);
+        BTLambdaAPI.Instance.CallUseTicketShopMinion(useDia, this);
     }
 
     /// <summary>
@@ -369,6 +369,36 @@ public class BTItemController : MonoBehaviour
         }
 
         return true;
+    }
+
+    /// <summary>
+    /// A slot button: index is the SUB_TOKEN whose place grows (minion deck, minion inventory or
+    /// relic inventory).
+    /// </summary>
+    public void ClickSlotBuy(int subToken)
+    {
+        PopupManager.Instance.Show(POPUP.SLOT_BUY, 0, subToken);
+    }
+
+    /// <summary>
+    /// Spends diamonds, then runs done: through the server after FIRST_STAGE50 (the server keeps the
+    /// balance then), locally before it. Without the diamonds it shows the popup that says so.
+    /// </summary>
+    public static void SpendDia(int cost, UnityAction done)
+    {
+        if (!BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, cost))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NOT_ENOUGH_DIA);
+        }
+        else if (BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_STAGE50))
+        {
+            BTLambdaAPI.Instance.CallSpendDia(cost, done);
+        }
+        else
+        {
+            BTLocalUser.Instance.SpendToken(TOKEN.DIAMOND, new BTDouble(cost));
+            done();
+        }
     }
 
     public void ClickChangeSortUpDown()

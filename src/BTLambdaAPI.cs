@@ -90,12 +90,20 @@ public class BTLambdaAPI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// costDia 0 uses a shop ticket.
+	/// costDia 0 uses a shop ticket. The reply goes to the controller whose shop asked.
 	/// </summary>
-	public void CallUseTicketShopMinion(int costDia) {
+	public void CallUseTicketShopMinion(int costDia, BTItemController asker) {
 		int ticket = BTLocalUser.Instance.GetToken(TOKEN.MINION_TICKET).GetInt1000ForSecure();
 		Send(BT_REQUEST.USE_TICKET_SHOP_MINION, Args("cost", costDia, "ticket", ticket), r =>
-			BTGameController.Instance.m_myDeckC.ResponseUseicket(Int(r, "ticket"), Int(r, "remainTime")));
+			asker.ResponseUseicket(Int(r, "ticket"), Int(r, "remainTime")));
+	}
+
+	/// <summary>
+	/// A diamond spend with no request of its own (slots, random box, medal withdrawal); onDone
+	/// runs once the server took the diamonds.
+	/// </summary>
+	public void CallSpendDia(int costDia, UnityEngine.Events.UnityAction onDone) {
+		Send(BT_REQUEST.SPEND_DIA, Args("cost", costDia), r => onDone());
 	}
 
 	public void CallAddDia(int dia) {

@@ -1,12 +1,21 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BT_DB;
+using Tacticsoft;
 
 /// <summary>
 /// 부하(미니언) 컨트롤러입니다. 덱과 인벤토리의 미니언, 미니언 상점, 레벨업과 진화를 관리합니다.
+/// It feeds the three lists of the scene: the deck and the inventory (a CellMinion a row) and the
+/// shop (a CellShopMinion a row).
 /// </summary>
-public class BTMyDeckController : BTItemController
+public class BTMyDeckController : BTItemController, ITableViewDataSource
 {
+    public TableView _tableMain;
+    public TableView _tableInven;
+    public TableView _tableShop;
+    public CellMinion _cellPrefab;
+    public CellShopMinion _cellShopPrefab;
+
     BuffMinion _buffMinion;
 
     public override void Init()
@@ -34,6 +43,13 @@ public class BTMyDeckController : BTItemController
         }
 
         ReloadItems();
+
+        _tableMain.dataSource = this;
+        _tableInven.dataSource = this;
+        _tableShop.dataSource = this;
+
+        // Gold decides which level-up and buy buttons can be pressed.
+        BTLocalUser.Instance.RegistDisplayToken(TOKEN.GOLD, gameObject);
     }
 
     public int GetCountOnDeck()
@@ -82,8 +98,9 @@ public class BTMyDeckController : BTItemController
         if (!BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, cost))
             return;
 
-        BTLocalUser.Instance.SpendToken(TOKEN.GOLD, cost);
+        // The level rises first, so the rows that the spent gold redraws show it.
         data._level += upgradeUnit;
+        BTLocalUser.Instance.SpendToken(TOKEN.GOLD, cost);
 
         BTGameController.Instance.NotifyChangeDeck();
         BTLocalUser.Instance.SaveMB();
@@ -214,5 +231,214 @@ public class BTMyDeckController : BTItemController
 
             _shopItemIndexList.Add(new BTShopItem(minionIndex, TYPE_SHOP_ITEM.NORMAL));
         }
+    }
+    /// <summary>
+    /// Gold changed: the shown rows redraw their buttons in place (a held level-up button keeps its
+    /// row), and the shop list is drawn again.
+    /// </summary>
+    public void ChangedTokenNum(BTDouble num)
+    {
+        ResetVisibleCells(_tableMain);
+        ResetVisibleCells(_tableInven);
+        if (_tableShop.gameObject.activeInHierarchy)
+        {
+            ReloadShopTableV();
+        }
+    }
+
+    void ResetVisibleCells(TableView tableView)
+    {
+        if (!tableView.gameObject.activeInHierarchy)
+            return;
+
+        var vr = tableView.visibleRowRange;
+        for (int i = vr.from; i < vr.from + vr.count; ++i)
+        {
+            CellMinion cell = tableView.GetCellAtRow(i) as CellMinion;
+            if (cell != null)
+            {
+                cell.ResetDisplay();
+            }
+        }
+    }
+
+    public override void ReloadMainTableV()
+    {
+        _tableMain.ReloadData();
+    }
+
+    public override void ReloadInvenTableV()
+    {
+        _tableInven.ReloadData();
+    }
+
+    protected override void ReloadShopTableV()
+    {
+        _tableShop.ReloadData();
+    }
+
+    List<uint> GetList(TableView tableView)
+    {
+        return tableView == _tableMain ? _mainItemList : _invenItemList;
+    }
+
+    public int GetNumberOfRowsForTableView(TableView tableView)
+    {
+        if (tableView == _tableShop)
+            return _shopItemIndexList.Count;
+        return GetList(tableView).Count;
+    }
+
+    public float GetHeightForRowInTableView(TableView tableView, int row)
+    {
+        return Screen.width / 6.1f;
+    }
+
+    public TableViewCell GetCellForRowInTableView(TableView tableView, int row)
+    {
+        if (tableView == _tableShop)
+        {
+            CellShopMinion shopCell = tableView.GetReusableCell(_cellShopPrefab.reuseIdentifier) as CellShopMinion;
+            if (shopCell == null)
+            {
+                shopCell = Instantiate(_cellShopPrefab);
+            }
+            int minionIndex = _shopItemIndexList[row]._index;
+            shopCell.Reset(minionIndex, GetCostShopMinion(minionIndex), () => BuyItem(row));
+            return shopCell;
+        }
+
+        CellMinion cell = tableView.GetReusableCell(_cellPrefab.reuseIdentifier) as CellMinion;
+        if (cell == null)
+        {
+            cell = Instantiate(_cellPrefab);
+        }
+        BTMinionData data = GetData(GetList(tableView)[row]) as BTMinionData;
+        cell.Reset(data, () =>
+        {
+            if (data._isOnDeck)
+                PrepareMoveToInven(data);
+            else
+                OnUseItem(data.GetId());
+        });
+        return cell;
+    }
+
+    /// <summary>
+    /// A shop minion costs the gold of its rank (Defs.COST_MINION).
+    /// </summary>
+    public BTDouble GetCostShopMinion(int minionIndex)
+    {
+        return new BTDouble(Defs.COST_MINION[BTDataManager.Instance.GetMinionInfo(minionIndex).Rank]);
+    }
+
+    /// <summary>
+    /// Buys shop entry row for its gold; it leaves the shop and joins the deck, or the inventory when
+    /// the deck is full.
+    /// </summary>
+    protected override void BuyItem(int row)
+    {
+        BTShopItem shopItem = _shopItemIndexList[row];
+        BTDouble cost = GetCostShopMinion(shopItem._index);
+        if (!BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, cost))
+            return;
+
+        if (GetCountOnDeck() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.DECK_MINION) && GetCountOnInven() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_MINION))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_INVEN_MINION);
+            return;
+        }
+
+        _shopItemIndexList.RemoveAt(row);
+        AddNewItem(shopItem._index);
+        BTLocalUser.Instance.SpendToken(TOKEN.GOLD, cost);
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// Deck to inventory, while the inventory has room.
+    /// </summary>
+    protected override void PrepareMoveToInven(BTItem item)
+    {
+        if (GetCountOnInven() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_MINION))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_INVEN_MINION);
+            return;
+        }
+        item._isOnDeck = false;
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// Inventory to deck, while the deck has room.
+    /// </summary>
+    protected override void OnUseItem(uint itemId)
+    {
+        if (GetCountOnDeck() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.DECK_MINION))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_DECK_MINION);
+            return;
+        }
+        GetData(itemId)._isOnDeck = true;
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// The minions changed: lists, counts and the field follow, and the player is saved.
+    /// </summary>
+    void ChangedItems()
+    {
+        ReloadItems();
+        ReloadMainTableV();
+        ReloadInvenTableV();
+        ReloadShopTableV();
+        BTLocalUser.Instance.NotifySubTokenChanged(SUB_TOKEN.DECK_MINION);
+        BTLocalUser.Instance.NotifySubTokenChanged(SUB_TOKEN.INVEN_MINION);
+        BTGameController.Instance.NotifyChangeDeck();
+        BTLocalUser.Instance.SaveMB();
+    }
+
+    protected override void ShowDetailItem(uint itemID, int index)
+    {
+        PopupManager.Instance.Show(POPUP.MINION_DETAIL, itemID, GetData(itemID)._index);
+    }
+
+    /// <summary>
+    /// Medals of a minion's reinforce, which come back when it is sold or withdrawn (as when it is
+    /// consumed by an evolution).
+    /// </summary>
+    public BTDouble GetReinforceMedals(uint itemId)
+    {
+        return BTDataManager.Instance.GetCostReinforce_from_to(0, GetData(itemId)._reinforce.GetValue());
+    }
+
+    /// <summary>
+    /// The minion leaves and the medals of its reinforce come back.
+    /// </summary>
+    public override void SellItem(uint itemId)
+    {
+        BTLocalUser.Instance.AddToken(TOKEN.MEDAL, GetReinforceMedals(itemId));
+        RemoveItem(itemId);
+
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.SELL_MINION);
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.MINION_DETAIL);
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// For Defs.COST_WITHDRAW_MEDAL diamonds the medals of the minion's reinforce come back and it
+    /// stays, at reinforce 0.
+    /// </summary>
+    public void WithdrawMedal(uint itemId)
+    {
+        SpendDia(Defs.COST_WITHDRAW_MEDAL, () =>
+        {
+            BTLocalUser.Instance.AddToken(TOKEN.MEDAL, GetReinforceMedals(itemId));
+            GetData(itemId)._reinforce.Assign(0);
+
+            PopupManager.Instance.ClosePopupIfAlive(POPUP.WITHDRAW_MINION);
+            PopupManager.Instance.ClosePopupIfAlive(POPUP.MINION_DETAIL);
+            ChangedItems();
+        });
     }
 }

@@ -272,6 +272,59 @@ public class BTRelicController : BTItemController
     }
 
     /// <summary>
+    /// The random box: for Defs.COST_RELIC_DIA diamonds, a relic of a rolled rank joins the
+    /// inventory, shown by the box effect.
+    /// </summary>
+    public void ClickRandomBox()
+    {
+        PopupManager.Instance.Show(POPUP.RANDOM_BOX_PURCHASE, (uint)Defs.COST_RELIC_DIA, (int)PopupCommonDia.DESC.BUY_RELIC_BY_DIA, () =>
+        {
+            ReloadInvenList();
+            if (_invenItemList.Count >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_RELIC))
+            {
+                PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_INVEN_RELIC);
+                return;
+            }
+
+            SpendDia(Defs.COST_RELIC_DIA, () =>
+            {
+                int relicIndex = BTDataManager.Instance.GetRandomRelicIndex_fromRank(_relicSystem.GetRankRandom());
+                AddNewItem(relicIndex);
+                ReloadInvenList();
+                ReloadInvenTableV();
+
+                PopupManager.Instance.ClosePopupIfAlive(POPUP.RANDOM_BOX_PURCHASE);
+                PopupManager.Instance.Show(POPUP.FX_RANDOM_BOX, (uint)relicIndex, 0);
+                BTLocalUser.Instance.SaveMB();
+            });
+        });
+    }
+
+    /// <summary>
+    /// The relic leaves, and the gear slot that held it is emptied; it pays nothing back.
+    /// </summary>
+    public override void SellItem(uint itemId)
+    {
+        BTGearRelic[] gears = BTLocalUser.Instance._gearRelics;
+        for (int i = 0; i < gears.Length; ++i)
+        {
+            if (gears[i]._statusGear != STATUS_GEAR.LOCKED && gears[i]._idRelic == itemId)
+            {
+                BTLocalUser.Instance.AssignGearRelic(i, STATUS_GEAR.OPEN, 0);
+            }
+        }
+        RemoveItem(itemId);
+        ReloadItems();
+        ReloadMainTableV();
+        ReloadInvenTableV();
+        CalcAllEffects();
+
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.SELL_RELIC);
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.RELIC_DETAIL);
+        BTLocalUser.Instance.SaveMB();
+    }
+
+    /// <summary>
     /// Ten relics of rolled ranks; each entry gets at most three draws to avoid a duplicate.
     /// </summary>
     protected override void ShuffleRandomItems()

@@ -11,6 +11,11 @@ public class BTShopController : MonoBehaviour
 	const int INDEX_GET_GOLD = 123;
 	const int INDEX_SPEED5 = 124;
 
+	/// <summary>
+	/// The in-game icons of the four effects, each listening on 12000 + its slot.
+	/// </summary>
+	public IngameShopIcon[] _shopIcons;
+
 	BTUpgradeController _upgradeC;
 
 	public void Init()
@@ -22,6 +27,11 @@ public class BTShopController : MonoBehaviour
 		RestoreTime(INDEX_POWERUP10, BTLocalUser.Instance.GetLoadedShopPowerup10Time());
 		RestoreTime(INDEX_GET_GOLD, BTLocalUser.Instance.GetLoadedShopGetGoldTime());
 		RestoreTime(INDEX_SPEED5, BTLocalUser.Instance.GetLoadedShopSpeed5());
+
+		for (int i = 0; i < _shopIcons.Length; ++i)
+		{
+			_shopIcons[i].Register();
+		}
 	}
 
 	/// <summary>

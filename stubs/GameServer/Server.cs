@@ -106,6 +106,7 @@ namespace GameServer {
 			case "OPEN_MAGIC":
 			case "REV_MINION":
 			case "FULL_DUNGEON_TICKET":
+			case "SPEND_DIA":
 				Spend(acc, Int(args, "cost"), reply);
 				break;
 			case "USE_TICKET_SHOP_MINION": UseShopTicket(acc, Int(args, "cost"), Int(args, "ticket"), reply); break;
