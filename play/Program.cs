@@ -3,11 +3,14 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // Plays Unity's part for the game scene: sets the data folder, instantiates the scene view, marks
 // scene 1 active and runs frames. Reads typed commands from standard input, one a line:
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
+//                  (Name[2] in a path: the second active child of that name, as list rows share one)
+//   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   key escape     press the back key for one frame
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
 //   show [PATH]    print the active objects under PATH with their texts and button states
@@ -35,6 +38,10 @@ public static class Program {
 			switch (parts[0]) {
 			case "tap":
 				Tap(arg);
+				break;
+			case "hold":
+				int cut = arg.LastIndexOf(' ');
+				Hold(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "key":
 				Key(arg);
@@ -111,6 +118,25 @@ public static class Program {
 		Run(FRAME);
 	}
 
+	// A long press as Unity's event system gives it: pointer-down to the object's handlers, frames for
+	// the time held, pointer-up, then the click of the release.
+	public static void Hold(string path, float seconds) {
+		GameObject go = Find(path);
+		if (go == null) {
+			System.Console.WriteLine("no active object at " + path);
+			return;
+		}
+		PointerEventData data = new PointerEventData();
+		foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>()) {
+			handler.OnPointerDown(data);
+		}
+		Run(seconds);
+		foreach (IPointerUpHandler handler in go.GetComponents<IPointerUpHandler>()) {
+			handler.OnPointerUp(data);
+		}
+		Tap(path);
+	}
+
 	public static void Key(string name) {
 		if (name != "escape") {
 			System.Console.WriteLine("unknown key: " + name);
@@ -122,7 +148,8 @@ public static class Program {
 		Run(FRAME);
 	}
 
-	// The active object at a path of names from a scene root, e.g. "Game/Canvas/Option".
+	// The active object at a path of names from a scene root, e.g. "Game/Canvas/Option"; "Name[2]" is
+	// the second active child of that name (list rows share one).
 	public static GameObject Find(string path) {
 		string[] names = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
 		foreach (GameObject root in EngineHost.RootObjects) {
@@ -132,9 +159,16 @@ public static class Program {
 			Transform t = root.transform;
 			for (int i = 1; i < names.Length && t != null; i++) {
 				Transform next = null;
+				string name = names[i];
+				int nth = 1;
+				int open = name.LastIndexOf('[');
+				if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out int n)) {
+					name = name.Substring(0, open);
+					nth = n;
+				}
 				for (int c = 0; c < t.childCount; c++) {
 					Transform child = t.GetChild(c);
-					if (child.gameObject.activeSelf && child.name == names[i]) {
+					if (child.gameObject.activeSelf && child.name == name && --nth == 0) {
 						next = child;
 						break;
 					}

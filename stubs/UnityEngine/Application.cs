@@ -157,7 +157,7 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.EventSystems {
-	// Pointer events come from Unity's event system; the stand-in has no pointer, so nothing raises them.
+	// Pointer events come from Unity's event system; the stand-in has no pointer: play's hold raises them.
 	public class PointerEventData {
 	}
 
