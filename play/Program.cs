@@ -9,9 +9,9 @@ using UnityEngine.UI;
 // Plays Unity's part for the game scene: sets the data folder, instantiates the scene view, marks
 // scene 1 active and runs frames. Reads typed commands from standard input, one a line:
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
-//                  (Name[2] in a path: the second active child of that name, as list rows share one)
-//   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
+//                  (a name#N in a path is the N-th active object of that name, from 0)
 //   key escape     press the back key for one frame
+//   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
 //   show [PATH]    print the active objects under PATH with their texts and button states
 //   quit           stop
@@ -148,8 +148,7 @@ public static class Program {
 		Run(FRAME);
 	}
 
-	// The active object at a path of names from a scene root, e.g. "Game/Canvas/Option"; "Name[2]" is
-	// the second active child of that name (list rows share one).
+	// The active object at a path of names from a scene root, e.g. "Game/Canvas/Option".
 	public static GameObject Find(string path) {
 		string[] names = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
 		foreach (GameObject root in EngineHost.RootObjects) {
@@ -159,16 +158,11 @@ public static class Program {
 			Transform t = root.transform;
 			for (int i = 1; i < names.Length && t != null; i++) {
 				Transform next = null;
-				string name = names[i];
-				int nth = 1;
-				int open = name.LastIndexOf('[');
-				if (open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out int n)) {
-					name = name.Substring(0, open);
-					nth = n;
-				}
+				string[] nameAt = names[i].Split('#');
+				int skip = nameAt.Length > 1 ? int.Parse(nameAt[1]) : 0;
 				for (int c = 0; c < t.childCount; c++) {
 					Transform child = t.GetChild(c);
-					if (child.gameObject.activeSelf && child.name == name && --nth == 0) {
+					if (child.gameObject.activeSelf && child.name == nameAt[0] && skip-- == 0) {
 						next = child;
 						break;
 					}

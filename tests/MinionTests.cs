@@ -275,7 +275,7 @@ public class MinionTests {
 
 		Program.Tap("Game/Canvas/Menu/BookRelics");
 		Assert.Equal((BTDataManager.Instance.GetRelicNum() + 5) / 6, Program.Find(POPUPS + "Relic Book(Clone)/Table").GetComponentsInChildren<CellBookRelic>().Length);
-		Program.Tap(POPUPS + "Relic Book(Clone)/Table/CellBookRelic(Clone)[2]/Part0");
+		Program.Tap(POPUPS + "Relic Book(Clone)/Table/CellBookRelic(Clone)#1/Part0");
 		Assert.False(string.IsNullOrEmpty(TextAt(POPUPS + "Relic Spec(Clone)/Name")));
 		Assert.EndsWith("%", TextAt(POPUPS + "Relic Spec(Clone)/Desc"));
 		Assert.Equal(0, EngineHost.ErrorCount);
