@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // Plays Unity's part for the game scene: sets the data folder, instantiates the scene view, marks
@@ -10,6 +11,7 @@ using UnityEngine.UI;
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
 //                  (a name#N in a path is the N-th active object of that name, from 0)
 //   key escape     press the back key for one frame
+//   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
 //   show [PATH]    print the active objects under PATH with their texts and button states
 //   quit           stop
@@ -39,6 +41,10 @@ public static class Program {
 			switch (parts[0]) {
 			case "tap":
 				Tap(arg);
+				break;
+			case "hold":
+				int cut = arg.LastIndexOf(' ');
+				Hold(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1), System.Globalization.CultureInfo.InvariantCulture));
 				break;
 			case "key":
 				Key(arg);
@@ -113,6 +119,25 @@ public static class Program {
 			Debug.LogError(e.ToString());
 		}
 		Run(FRAME);
+	}
+
+	// A long press as Unity's event system gives it: pointer-down to the object's handlers, frames for
+	// the time held, pointer-up, then the click of the release.
+	public static void Hold(string path, float seconds) {
+		GameObject go = Find(path);
+		if (go == null) {
+			System.Console.WriteLine("no active object at " + path);
+			return;
+		}
+		PointerEventData data = new PointerEventData();
+		foreach (IPointerDownHandler handler in go.GetComponents<IPointerDownHandler>()) {
+			handler.OnPointerDown(data);
+		}
+		Run(seconds);
+		foreach (IPointerUpHandler handler in go.GetComponents<IPointerUpHandler>()) {
+			handler.OnPointerUp(data);
+		}
+		Tap(path);
 	}
 
 	public static void Key(string name) {
