@@ -13,6 +13,7 @@ public class BTBaseActor : BTBase {
 	protected BTGameController	m_gc;
 
 	protected double	m_hp;
+	protected double	m_hpMax;
 	protected int		m_atkF;
 	protected int		m_atkJ;
 	protected double	m_defPhysic;
@@ -32,7 +33,7 @@ public class BTBaseActor : BTBase {
 	private bool			m_isWalking;
 	private List<BTAbility>	m_abilities = new List<BTAbility>();
 
-	public float Get_CurrentSpeed()				{ return m_isWalking ? m_speed : 0f; }
+	public float Get_CurrentSpeed()				{ return m_isWalking ? GetSpeed() : 0f; }
 	public bool IsMagicAtk()					{ return m_isMagicAtk; }
 	public double GetHP()						{ return m_hp; }
 	public double GetDef( bool isMagicAtk )		{ return isMagicAtk ? m_defMagic : m_defPhysic; }
@@ -65,6 +66,7 @@ public class BTBaseActor : BTBase {
 		int f, j;
 		hp.GetIntNum_jiSu( out f, out j );
 		m_hp = BTGameController.ToValue( f, j );
+		m_hpMax = m_hp;
 		defPhysic.GetIntNum_jiSu( out f, out j );
 		m_defPhysic = BTGameController.ToValue( f, j );
 		defMagic.GetIntNum_jiSu( out f, out j );
@@ -93,11 +95,33 @@ public class BTBaseActor : BTBase {
 	}
 
 	/// <summary>
-	/// A stun on a stun-immune actor, or any effect on a dead one, goes straight back to the pool.
+	/// Hit points come back up to the actor's full hit points; a dead actor gets none.
+	/// </summary>
+	public void Heal( double value )
+	{
+		if( !IsAlive() )
+			return;
+
+		m_hp = System.Math.Min( m_hp + value, m_hpMax );
+	}
+
+	public bool HasEffect( Defs.TYPE_EFFECT type )
+	{
+		for( int i = 0; i < m_abilities.Count; ++i )
+		{
+			if( m_abilities[i].GetTypeEffect() == type )
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A stun or freeze on a stun-immune actor, or any effect on a dead one, goes straight back to the
+	/// pool.
 	/// </summary>
 	public void AddAbility( BTAbility ability )
 	{
-		if( !IsAlive() || ( m_isImmunStun && ability.GetTypeEffect() == Defs.TYPE_EFFECT.STUN ) )
+		if( !IsAlive() || ( m_isImmunStun && IsStun( ability.GetTypeEffect() ) ) )
 		{
 			ability.Trash();
 			return;
@@ -130,7 +154,7 @@ public class BTBaseActor : BTBase {
 	}
 
 	/// <summary>
-	/// Runs the effects; true while a stun holds.
+	/// Runs the effects; true while a stun or freeze holds.
 	/// </summary>
 	private bool UpdateAbilities( float dt )
 	{
@@ -145,7 +169,7 @@ public class BTBaseActor : BTBase {
 
 			if( isRunning )
 			{
-				if( ability.GetTypeEffect() == Defs.TYPE_EFFECT.STUN )
+				if( IsStun( ability.GetTypeEffect() ) )
 					isStun = true;
 			}
 			else
@@ -172,7 +196,8 @@ public class BTBaseActor : BTBase {
 		BTBaseActor target = m_gc.DetectNearEnemy( this, m_reachDetect );
 		if( target != null && ( m_isRanger || IsTouching( target ) ) )
 		{
-			if( m_hasAtk && m_elapsedAtk >= m_delayAtk )
+			// A sheep (the polymorph spell) does not attack.
+			if( m_hasAtk && m_elapsedAtk >= m_delayAtk && !HasEffect( Defs.TYPE_EFFECT.MORPH ) )
 			{
 				m_elapsedAtk = 0f;
 				Attack( target );
@@ -191,8 +216,21 @@ public class BTBaseActor : BTBase {
 				// Nobody in reach: march on towards the opposite side.
 				dest = new Vector2( IsAlliance() ? BTGameController.FIELD_LENGTH : 0f, pos.y );
 			}
-			MoveTo( pos, dest, m_speed * dt );
+			MoveTo( pos, dest, GetSpeed() * dt );
 		}
+	}
+
+	private static bool IsStun( Defs.TYPE_EFFECT type )
+	{
+		return type == Defs.TYPE_EFFECT.STUN || type == Defs.TYPE_EFFECT.FREEZE;
+	}
+
+	/// <summary>
+	/// A slowed actor (the meteor spell) walks at half speed.
+	/// </summary>
+	private float GetSpeed()
+	{
+		return HasEffect( Defs.TYPE_EFFECT.SPEED_DOWN ) ? m_speed * 0.5f : m_speed;
 	}
 
 	private bool IsTouching( BTBaseActor target )

@@ -536,6 +536,8 @@ public class BTGameController : MonoBehaviour, IWeapon {
 	public void Attack_Direct(BTBaseActor attacker, BTBaseActor target, int atkF, int atkJ, bool isMagicAtk)
 	{
 		if (target == null || !target.isDetectable()) return;
+		// A shield spell blocks the hits of its kind.
+		if (target.HasEffect(isMagicAtk ? Defs.TYPE_EFFECT.SHIELD_MAGIC : Defs.TYPE_EFFECT.SHIELD_PHYSIC)) return;
 
 		double atk = ToValue(atkF, atkJ);
 		if (atk <= 0) return;
@@ -551,6 +553,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 
 	public BTBaseActor GetHero()			{ return _hero; }
 	public BTBaseActor GetEnemyHero()		{ return _enemyHero; }
+	public List<BTMinion> GetMinions(Defs.BTALLY_TYPE ally)	{ return (ally == Defs.BTALLY_TYPE.ALLIANCE) ? _allies : _enemies; }
 
 	/// <summary>
 	/// The nearest detectable opponent of actor within reach, the opposite hero included; null if none.

@@ -27,6 +27,8 @@ public class BtnMagic : MonoBehaviour
 		GetButton().onClick.AddListener(() =>
 		{
 			BTGameController.Instance.m_magicC.ClickMagicButton(_magicIndex);
+			// The cast started the cooldown; CompleteMethod turns the button back on.
+			SetOn(false);
 		});
 	}
 

@@ -454,6 +454,7 @@ public class Defs {
         UNSTUN,
         UNPOISON,
         UNFREEZE,
+        MORPH,
 
         MAX
     }
@@ -477,6 +478,7 @@ public class Defs {
         TYPE_EFFECT.UNSTUN.ToString(), // 행동 가능 상태이다.
         TYPE_EFFECT.UNPOISON.ToString(), // 독이 제거된다.
         TYPE_EFFECT.UNFREEZE.ToString(), // 행동 불능에서 해제됨.
+        TYPE_EFFECT.MORPH.ToString(), // a sheep: walks, does not attack
     };
 
     public enum TYPE_SPAWN  {
