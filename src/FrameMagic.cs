@@ -12,7 +12,7 @@ public class FrameMagic : MonoBehaviour
 
 	/// <summary>
 	/// index selects the enabled or disabled icon from the sprite lists. A null action disables the
-	/// button but leaves its old listeners; a non-null action replaces them.
+	/// button but leaves its old listeners; a non-null action enables it and replaces them.
 	/// </summary>
 	public void Reset(int index, bool isOn, UnityEngine.Events.UnityAction ua = null)
 	{
@@ -27,6 +27,7 @@ public class FrameMagic : MonoBehaviour
 
 		if(ua != null)
 		{
+			_btn.interactable = true;
 			_btn.onClick.RemoveAllListeners();
 			_btn.onClick.AddListener(ua);
 		}

@@ -65,7 +65,7 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 		string title = BTDataManager.Instance.GetLocalizedString(string.Format("magicDesc{0}", magicData._index));
 		if (magicData._index == 0)
 		{
-			string metalstr = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", param1));
+			string metalstr = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", param0));
 			_tMagicDesc.text = string.Format(title, param2, metalstr);
 		}
 		else if (magicData._index == 1)

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Top bar of the spell list: the three deck slots. Slots up to unlockMagicIndex are open; a locked
-/// slot offers the unlock, a filled slot offers to release its spell.
+/// slot offers the unlock, an empty open slot the choice of a spell, a filled slot to release its
+/// spell.
 /// </summary>
 public class TopMenuMagic : MonoBehaviour
 {
@@ -34,13 +35,14 @@ public class TopMenuMagic : MonoBehaviour
 			else
 			{
 				_imgSlots[i].gameObject.SetActive(false);
-				if (isLocked)
+				int slotNum = i;
+				_btnSlots[i].onClick.AddListener(() =>
 				{
-					_btnSlots[i].onClick.AddListener(() =>
-					{
+					if (isLocked)
 						PopupManager.Instance.Show(POPUP.MAGIC_UNLOCK, 0, 0);
-					});
-				}
+					else
+						PopupManager.Instance.Show(POPUP.MAGIC_SELECT, 0, slotNum);
+				});
 			}
 		}
 	}
