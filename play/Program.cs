@@ -14,6 +14,7 @@ using UnityEngine.UI;
 //   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
 //   show [PATH]    print the active objects under PATH with their texts and button states
+//                  (a fighter on the field with its side, hit points, x and running effects)
 //   quit           stop
 public static class Program {
 	const float FRAME = 1f / 30f;
@@ -212,6 +213,16 @@ public static class Program {
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) {
 			sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+		}
+		BTBaseActor actor = t.GetComponent<BTBaseActor>();
+		if (actor != null) {
+			sb.AppendFormat(" [{0} hp {1:0} x {2:0}", actor.IsAlliance() ? "ally" : "enemy", actor.GetHP(), actor.GetPos().x);
+			foreach (Defs.TYPE_EFFECT effect in Enum.GetValues(typeof(Defs.TYPE_EFFECT))) {
+				if (actor.HasEffect(effect)) {
+					sb.Append(' ').Append(effect);
+				}
+			}
+			sb.Append(']');
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) {
