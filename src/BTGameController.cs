@@ -116,6 +116,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 		m_questC.ShowUpOfflineReport(MarchOffline());
 
 		_isInited = true;
+		m_boxC.CheckAttendReward();
 
 		if (!BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_GAME_START))
 		{

@@ -72,6 +72,8 @@ public class GameStartTests {
 	public void BackKeySavesAndOpensExitAndASecondStartLoadsTheSave() {
 		string data = NewDataFolder();
 		Program.Start(data);
+		// The first start's attendance reward closes itself after 2.5 s of game time.
+		for (int i = 0; i < 90; i++) EngineHost.Tick(1f / 30f);
 		Program.Tap(QUEST0 + "/Open");
 		BTLocalUser.Instance.SetCurrentFloor(7);
 		string player = Player();
