@@ -10,7 +10,7 @@ using UnityEngine.UI;
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
 //   key escape     press the back key for one frame
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
-//   show [PATH]    print the active objects under PATH with their texts and button states
+//   show [PATH]    print the active objects under PATH with their texts, button states and clear images
 //   quit           stop
 public static class Program {
 	const float FRAME = 1f / 30f;
@@ -181,6 +181,10 @@ public static class Program {
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) {
 			sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+		}
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.color.a == 0f) {
+			sb.Append(" [clear]");
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) {
