@@ -13,7 +13,7 @@ using UnityEngine.UI;
 //   key escape     press the back key for one frame
 //   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
-//   show [PATH]    print the active objects under PATH with their texts and button states
+//   show [PATH]    print the active objects under PATH with their texts, button states and clear images
 //                  (a fighter on the field with its side, hit points, x and running effects)
 //   quit           stop
 public static class Program {
@@ -223,6 +223,10 @@ public static class Program {
 				}
 			}
 			sb.Append(']');
+		}
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.color.a == 0f) {
+			sb.Append(" [clear]");
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) {

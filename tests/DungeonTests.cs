@@ -113,10 +113,11 @@ public class DungeonTests {
 		Assert.Equal("Refill your dungeon tickets?", TextAt(DIA + "/Desc"));
 		Assert.Equal("20", TextAt(DIA + "/Cost"));
 
+		int dia = int.Parse(TextAt("Game/Canvas/HUD/Diamond"));
 		Program.Tap(DIA + "/Confirm");
 		Program.Run(0.2f);
 		Assert.Equal(1, Tickets());
-		Assert.Equal("80", TextAt("Game/Canvas/HUD/Diamond"));
+		Assert.Equal((dia - 20).ToString(), TextAt("Game/Canvas/HUD/Diamond"));
 		Assert.Null(Program.Find(DIA));
 		Assert.NotNull(Program.Find(DETAIL));
 	}
