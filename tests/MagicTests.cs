@@ -20,6 +20,8 @@ public class MagicTests {
 	static void StartNewGame() {
 		EngineHost.SystemLanguage = SystemLanguage.English;
 		Program.Start(Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N")));
+		// A new player's diamonds, without the day's attendance reward.
+		User.AssignToken(TOKEN.DIAMOND, new BTDouble(100), true);
 	}
 
 	static string TextAt(string path) {
