@@ -31,6 +31,7 @@ public class BTBaseActor : BTBase {
 	private float			m_elapsedAtk;
 	private bool			m_isWalking;
 	private List<BTAbility>	m_abilities = new List<BTAbility>();
+	private DisplayBar		m_hpBar;		// the HP bar BTGameController.CreateActor puts under the actor
 
 	public float Get_CurrentSpeed()				{ return m_isWalking ? m_speed : 0f; }
 	public bool IsMagicAtk()					{ return m_isMagicAtk; }
@@ -71,6 +72,11 @@ public class BTBaseActor : BTBase {
 		m_defMagic = BTGameController.ToValue( f, j );
 		atk.GetIntNum_jiSu( out m_atkF, out m_atkJ );
 
+		float halfX;
+		m_hpBar = GetComponentInChildren<DisplayBar>();
+		m_hpBar.InitBarInfo( (float)m_hp, gc.IsHero( this ) ? Defs.SIZE_HP_BAR.BIG : Defs.SIZE_HP_BAR.NORMAL, out halfX );
+		m_hpBar.ResetBarColor( ally == Defs.BTALLY_TYPE.ALLIANCE ? Color.green : Color.red );
+
 		m_elapsedAtk = 0f;
 		m_isWalking = false;
 		SetGroundPos( pos );
@@ -84,6 +90,7 @@ public class BTBaseActor : BTBase {
 			return;
 
 		m_hp -= value;
+		m_hpBar.SetHP( (float)m_hp );
 		if( m_hp <= 0d )
 		{
 			SetAlive( false );

@@ -43,6 +43,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 	public BTEnemyController		m_enemyC;
 
 	public GameObject				m_allObjects;		// parent of the battle objects and the spells
+	public DisplayBar				m_stageBar;			// the enemies of the battle still to beat
 	public GameObject[]				m_prefabWeapons;	// ranged weapons by MinionParam.AtkIndex / TowerParam.RangeIndex
 
 	private bool _isInited;
@@ -352,6 +353,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 		if (minion.GetAllyIndex() == Defs.BTALLY_TYPE.ENEMY)
 		{
 			_enemies.Remove(minion);
+			m_stageBar.SetHP(_numToSpawn + _enemies.Count);
 			m_dailyQuestC.NotifyKillMinion(minion.GetIndex());
 		}
 		else
@@ -420,6 +422,10 @@ public class BTGameController : MonoBehaviour, IWeapon {
 
 	private void SpawnDeck()
 	{
+		// Each start has reserved its enemies before its deck comes in.
+		float halfX;
+		m_stageBar.InitBarInfo(_numToSpawn + _enemies.Count, Defs.SIZE_HP_BAR.TOO_BIG, out halfX);
+
 		List<BTItem> list = m_myDeckC.GetAllItemList();
 		for (int i = 0; i < list.Count; ++i)
 		{
@@ -514,6 +520,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 	{
 		GameObject obj = new GameObject(name);
 		obj.transform.SetParent(m_allObjects.transform);
+		((GameObject)Instantiate(Resources.Load("UI/Common/HpBar"))).transform.SetParent(obj.transform);
 		return obj.AddComponent<T>();
 	}
 

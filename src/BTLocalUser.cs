@@ -483,6 +483,10 @@ public class BTLocalUser : MonoBehaviour {
 		_tokens[(int)token].Add(num);
 		
 		NotifyTokenChanged(token);
+		// The fly-ins of this token (FXGetToken) show a gain; adding 0 only refreshes the displays.
+		if (num.IsBiggerEqual(new BTDouble(1))) {
+			BTValueChangeDetector.Instance.Detect_Value_String((int)GAME_VALUE.GET_TOKEN + (int)token, num.GetStringNum());
+		}
 	}
 	
 	/// <summary>

@@ -57,6 +57,14 @@ public class BTValueChangeDetector
 		}
 	}
 
+	public void Detect_Value_String(int key, string value)
+	{
+		foreach (BTValueReciever reciever in GetRecievers(key).ToArray())
+		{
+			reciever.NotifyString(value);
+		}
+	}
+
 	List<BTValueReciever> GetRecievers(int key)
 	{
 		List<BTValueReciever> list;
