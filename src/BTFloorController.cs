@@ -120,6 +120,12 @@ public class BTFloorController : MonoBehaviour {
 		{
 			BTLocalUser.Instance.SetMaxThisTimeStage(stage);
 		}
+		// A best stage over all rebirths is posted to the leaderboard.
+		if (BTLocalUser.Instance.GetScore_maxStage() < stage)
+		{
+			BTLocalUser.Instance.SetScore_maxStage(stage);
+			BTPlayGameManager.Instance.SendScore_MaxStage(stage);
+		}
 
 		BTLocalUser.Instance.SaveMB();
 		// Saved before the fade starts so the new stage persists even if the app closes
