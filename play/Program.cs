@@ -11,8 +11,9 @@ using UnityEngine.UI;
 //                  (a name#N in a path is the N-th active object of that name, from 0)
 //   key escape     press the back key for one frame
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
-//   show [PATH]    print the active objects under PATH with their texts and button states
+//   show [PATH]    print the active objects under PATH with their texts, button states and clear images
 //   quit           stop
+//   key home       send the app to the background and back (OnApplicationPause true, then false)
 public static class Program {
 	const float FRAME = 1f / 30f;
 	const string SCENE_VIEW = "Scenes/Game";
@@ -116,6 +117,12 @@ public static class Program {
 	}
 
 	public static void Key(string name) {
+		if (name == "home") {
+			EngineHost.Pause(true);
+			EngineHost.Pause(false);
+			Run(FRAME);
+			return;
+		}
 		if (name != "escape") {
 			System.Console.WriteLine("unknown key: " + name);
 			return;
@@ -184,9 +191,17 @@ public static class Program {
 		if (button != null) {
 			sb.Append(button.interactable ? " [button]" : " [button, disabled]");
 		}
+		DisplayBar bar = t.GetComponent<DisplayBar>();
+		if (bar != null) {
+			sb.Append(" [bar ").Append(Mathf.RoundToInt(100f * bar.m_hpbar.transform.localScale.x / bar.m_bg.transform.localScale.x)).Append("%]");
+		}
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) {
 			sb.Append(toggle.isOn ? " [toggle on]" : " [toggle off]");
+		}
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.color.a == 0f) {
+			sb.Append(" [clear]");
 		}
 		sb.Append('\n');
 		for (int i = 0; i < t.childCount; i++) {
