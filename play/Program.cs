@@ -16,6 +16,7 @@ using UnityEngine.UI;
 //   show [PATH]    print the active objects under PATH with their texts, button states and clear images
 //                  (a fighter on the field with its side, hit points, x and running effects)
 //   quit           stop
+//   key home       send the app to the background and back (OnApplicationPause true, then false)
 public static class Program {
 	const float FRAME = 1f / 30f;
 	const string SCENE_VIEW = "Scenes/Game";
@@ -142,6 +143,12 @@ public static class Program {
 	}
 
 	public static void Key(string name) {
+		if (name == "home") {
+			EngineHost.Pause(true);
+			EngineHost.Pause(false);
+			Run(FRAME);
+			return;
+		}
 		if (name != "escape") {
 			System.Console.WriteLine("unknown key: " + name);
 			return;
@@ -209,6 +216,10 @@ public static class Program {
 		Button button = t.GetComponent<Button>();
 		if (button != null) {
 			sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+		}
+		DisplayBar bar = t.GetComponent<DisplayBar>();
+		if (bar != null) {
+			sb.Append(" [bar ").Append(Mathf.RoundToInt(100f * bar.m_hpbar.transform.localScale.x / bar.m_bg.transform.localScale.x)).Append("%]");
 		}
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) {
