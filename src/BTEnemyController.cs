@@ -362,7 +362,6 @@ public class BTEnemyController : MonoBehaviour {
 			PvpEnemyData info = relicList[i];
 			RelicParam rParams = BTDataManager.Instance.GetRelicInfo(info._index);
 			int effectType = rParams.Effect;
-			int effectTypeOther = rParams.Effect;
 
 			// Bonus grows linearly with relic level, e.g. base 10, step 3, level 4 gives 22.
 			int effectValue = rParams.EffectV + rParams.EffectUp * info._level;
@@ -370,14 +369,6 @@ public class BTEnemyController : MonoBehaviour {
 			int updateValue = m_currEffectValueList[effectType];
 			updateValue = updateValue + effectValue;
 			m_currEffectValueList[effectType] = updateValue;
-
-			if (effectTypeOther != (int)EFFECT.NONE)
-			{
-				int effectValueOther = rParams.EffectV + rParams.EffectUp * info._level;
-				updateValue = m_currEffectValueList[effectTypeOther];
-				updateValue = updateValue + effectValueOther;
-				m_currEffectValueList[effectTypeOther] = updateValue;
-			}
 		}
 	}
 
