@@ -10,7 +10,7 @@ using UnityEngine.UI;
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
 //   key escape     press the back key for one frame
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
-//   show [PATH]    print the active objects under PATH with their texts and button states
+//   show [PATH]    print the active objects under PATH with their texts, sprites and button states
 //   quit           stop
 public static class Program {
 	const float FRAME = 1f / 30f;
@@ -173,6 +173,10 @@ public static class Program {
 		Text text = t.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text)) {
 			sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+		}
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.sprite != null) {
+			sb.Append(" <").Append(image.sprite.name).Append('>');
 		}
 		Button button = t.GetComponent<Button>();
 		if (button != null) {

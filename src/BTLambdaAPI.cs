@@ -207,8 +207,11 @@ public class BTLambdaAPI : MonoBehaviour {
 	}
 
 	public void CallPvpMakeFullTicket() {
-		Send(BT_REQUEST.PVP_MAKE_FULL_TICKET, Args("cost", Defs.COST_MAKE_PVP_TICKET_FULL), r =>
-			BTGameController.Instance.m_pvpC.ResponsePvpMakeFullTicket(Int(r, "tickets")));
+		Send(BT_REQUEST.PVP_MAKE_FULL_TICKET, Args("cost", Defs.COST_MAKE_PVP_TICKET_FULL), r => {
+			BTGameController.Instance.m_pvpC.ResponsePvpMakeFullTicket(Int(r, "tickets"));
+			PopupManager.Instance.ClosePopupIfAlive(POPUP.COMMON_DIAMOND);
+			BTGameController.Instance.m_pvpC._pvpMenu.RefreshInfo();
+		});
 	}
 	#endregion
 

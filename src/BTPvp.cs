@@ -16,10 +16,14 @@ public class BTPvp : MonoBehaviour
 		RefreshInfo();
 	}
 
+	/// <summary>
+	/// The fight itself starts here, once the server has started it and spent the ticket.
+	/// </summary>
 	public void ShowPvpIngame()
 	{
 		_goMain.SetActive(false);
 		_goIngame.SetActive(true);
+		BTGameController.Instance.StartPVPBattle();
 	}
 
 	/// <summary>

@@ -13,6 +13,13 @@ public class PopupPvp : MonoBehaviour, IPopup
 		_btnMatch.onClick.RemoveAllListeners();
 		_btnMatch.onClick.AddListener(() => 
 		{
+            BTPVPController pvpC = BTGameController.Instance.m_pvpC;
+            // With no ticket left the button offers to refill the tickets for diamonds instead.
+            if (pvpC._tickets <= 0)
+            {
+                PopupManager.Instance.Show(POPUP.COMMON_DIAMOND, (uint)Defs.COST_MAKE_PVP_TICKET_FULL, (int)PopupCommonDia.DESC.MAKE_PVP_TICKET_FULL, pvpC.MakePvpTicketFull);
+                return;
+            }
             PopupManager.Instance.Show(POPUP.PVP_MATCH, 0u, 0);
 		});
 	}

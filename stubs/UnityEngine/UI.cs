@@ -105,8 +105,15 @@ namespace UnityEngine.UI {
 
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		[SerializeField] bool m_IsOn;
+		[SerializeField] ToggleGroup m_Group;
 
-		// A new value is announced to the listeners, as in Unity.
+		public ToggleGroup group {
+			get { return m_Group; }
+			set { m_Group = value; }
+		}
+
+		// A new value is announced to the listeners, as in Unity; one turned on turns the others of
+		// its group off first.
 		public bool isOn {
 			get { return m_IsOn; }
 			set {
@@ -114,7 +121,21 @@ namespace UnityEngine.UI {
 					return;
 				}
 				m_IsOn = value;
+				if (value && m_Group != null) {
+					m_Group.NotifyToggleOn(this);
+				}
 				onValueChanged.Invoke(value);
+			}
+		}
+	}
+
+	// The toggles below it that name it as their group: one of them at a time is on.
+	public class ToggleGroup : MonoBehaviour {
+		internal void NotifyToggleOn(Toggle toggle) {
+			foreach (Toggle other in GetComponentsInChildren<Toggle>(true)) {
+				if (other != toggle && other.group == this) {
+					other.isOn = false;
+				}
 			}
 		}
 	}
