@@ -213,6 +213,20 @@ public class BTLambdaAPI : MonoBehaviour {
 			BTGameController.Instance.m_pvpC._pvpMenu.RefreshInfo();
 		});
 	}
+
+	/// <summary>
+	/// The server's pushes, with no request behind them, come in between frames; "push" names the
+	/// answer.
+	/// </summary>
+	void Update() {
+		foreach (Dictionary<string, object> push in _server.Poll()) {
+			BTPVPController pvp = BTGameController.Instance.m_pvpC;
+			switch (Str(push, "push")) {
+			case "LEAGUE_CLOSE": pvp.ResponseLeagueClose(); break;
+			case "SYNCH_PVP_INFO": pvp.ResponseSynchPvpInfo(Int(push, "tickets"), Int(push, "remainTime")); break;
+			}
+		}
+	}
 	#endregion
 
 	#region MAIL, COUPON, SAVE / LOAD (NotifyReq)

@@ -3,7 +3,8 @@
 // keeps in a file of its own under the data folder: the account with its diamonds and its league
 // (ground, rating, tickets, records, rankings, old seasons, generated opponents), the mail box,
 // coupons and save codes. Every reply is a dictionary of string to object; an "errorCode" key marks
-// a refused request.
+// a refused request. A season of the league lasts 14 days, or the seconds that the environment
+// variable BT_LEAGUE_SECONDS sets; its close is pushed to the client (Poll).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,8 @@ namespace GameServer {
 		State _state;
 		Random _rand = new Random();
 		JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true };
+		int _leagueSec = LEAGUE_SEC;
+		List<Dictionary<string, object>> _pushes = new List<Dictionary<string, object>>();
 
 		/// <summary>
 		/// A first start seeds the league, a few coupons and one rebirth code (read them in the
@@ -43,6 +46,10 @@ namespace GameServer {
 		/// </summary>
 		public Server(string dataFolder) {
 			_path = Path.Combine(dataFolder, FILE_NAME);
+			int sec;
+			if (int.TryParse(Environment.GetEnvironmentVariable("BT_LEAGUE_SECONDS"), out sec) && sec > 0) {
+				_leagueSec = sec;
+			}
 			if (File.Exists(_path)) {
 				_state = JsonSerializer.Deserialize<State>(File.ReadAllText(_path), _options);
 				return;
@@ -73,15 +80,7 @@ namespace GameServer {
 		public Dictionary<string, object> Handle(string req, Dictionary<string, object> args) {
 			long now = Now();
 			Account acc = GetAccount(args, now);
-			while (now >= _state.LeagueStart + LEAGUE_SEC) {
-				CloseLeague(acc);
-			}
-			// Tickets come back one per TICKET_SEC while under the maximum.
-			if (acc.Tickets < MAX_TICKET) {
-				int n = (int)((now - acc.TicketTime) / TICKET_SEC);
-				acc.Tickets = Math.Min(MAX_TICKET, acc.Tickets + n);
-				acc.TicketTime += n * TICKET_SEC;
-			}
+			CloseDueLeagues(acc, now);
 
 			Dictionary<string, object> reply = new Dictionary<string, object>();
 			switch (req) {
@@ -145,6 +144,46 @@ namespace GameServer {
 
 			File.WriteAllText(_path, JsonSerializer.Serialize(_state, _options));
 			return reply;
+		}
+
+		/// <summary>
+		/// The messages sent since the last call with no request behind them ("push" names them): a
+		/// season that has ended is closed here too, while no request comes.
+		/// </summary>
+		public List<Dictionary<string, object>> Poll() {
+			long now = Now();
+			if (_state.Account != null && now >= _state.LeagueStart + _leagueSec) {
+				CloseDueLeagues(_state.Account, now);
+				File.WriteAllText(_path, JsonSerializer.Serialize(_state, _options));
+			}
+			List<Dictionary<string, object>> pushes = _pushes;
+			_pushes = new List<Dictionary<string, object>>();
+			return pushes;
+		}
+
+		/// <summary>
+		/// Closes every season that has ended and gives back the tickets due, one per TICKET_SEC
+		/// while under the maximum. A player who entered the league is told of the close
+		/// (LEAGUE_CLOSE) and then of its tickets (SYNCH_PVP_INFO).
+		/// </summary>
+		void CloseDueLeagues(Account acc, long now) {
+			bool isClosed = false;
+			while (now >= _state.LeagueStart + _leagueSec) {
+				CloseLeague(acc);
+				isClosed = true;
+			}
+			if (acc.Tickets < MAX_TICKET) {
+				int n = (int)((now - acc.TicketTime) / TICKET_SEC);
+				acc.Tickets = Math.Min(MAX_TICKET, acc.Tickets + n);
+				acc.TicketTime += n * TICKET_SEC;
+			}
+			if (isClosed && acc.InLeague) {
+				Dictionary<string, object> synch = new Dictionary<string, object>();
+				synch["push"] = "SYNCH_PVP_INFO";
+				PutTickets(acc, now, synch);
+				_pushes.Add(new Dictionary<string, object> { { "push", "LEAGUE_CLOSE" } });
+				_pushes.Add(synch);
+			}
 		}
 
 		/// <summary>
@@ -324,6 +363,7 @@ namespace GameServer {
 			acc.Minions = Str(args, "minions");
 			acc.Relics = Str(args, "relics");
 			acc.Magics = Str(args, "magics");
+			acc.InLeague = true;
 			acc.Name = acc.Me.Name = Str(args, "name");
 			acc.Me.Nation = Str(args, "nation");
 
@@ -516,7 +556,7 @@ namespace GameServer {
 			}
 			acc.Me.WinAtk = acc.Me.LoseAtk = acc.Me.WinDef = acc.Me.LoseDef = 0;
 			_state.LeagueVer++;
-			_state.LeagueStart += LEAGUE_SEC;
+			_state.LeagueStart += _leagueSec;
 		}
 
 		List<Player> AllPlayers(Account acc) {
@@ -589,7 +629,7 @@ namespace GameServer {
 		}
 
 		void PutLeague(long now, Dictionary<string, object> reply) {
-			int sec = (int)(_state.LeagueStart + LEAGUE_SEC - now);
+			int sec = (int)(_state.LeagueStart + _leagueSec - now);
 			reply["secCloseLeague"] = sec;
 			reply["weekNumRemain"] = sec / WEEK_SEC;
 			reply["leagueNum"] = _state.OldTop100.Count;

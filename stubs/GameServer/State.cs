@@ -72,6 +72,7 @@ namespace GameServer {
 		public string Minions = "[]";
 		public string Relics = "[]";
 		public string Magics = "[]";
+		public bool InLeague;
 		public string EnemyUid;
 		public List<Record> Records = new List<Record>();
 	}
