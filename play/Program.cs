@@ -13,7 +13,7 @@ using UnityEngine.UI;
 //   key escape     press the back key for one frame
 //   hold PATH SECONDS  press the object at that path for that much game time, then release it (a long press)
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
-//   show [PATH]    print the active objects under PATH with their texts, button states and clear images
+//   show [PATH]    print the active objects under PATH with their texts, sprites, button states and clear images
 //                  (a fighter on the field with its side, hit points, x and running effects)
 //   quit           stop
 //   key home       send the app to the background and back (OnApplicationPause true, then false)
@@ -212,6 +212,10 @@ public static class Program {
 		Text text = t.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text)) {
 			sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+		}
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.sprite != null) {
+			sb.Append(" <").Append(image.sprite.name).Append('>');
 		}
 		Button button = t.GetComponent<Button>();
 		if (button != null) {

@@ -228,8 +228,25 @@ public class BTLambdaAPI : MonoBehaviour {
 	}
 
 	public void CallPvpMakeFullTicket() {
-		Send(BT_REQUEST.PVP_MAKE_FULL_TICKET, Args("cost", Defs.COST_MAKE_PVP_TICKET_FULL), r =>
-			BTGameController.Instance.m_pvpC.ResponsePvpMakeFullTicket(Int(r, "tickets")));
+		Send(BT_REQUEST.PVP_MAKE_FULL_TICKET, Args("cost", Defs.COST_MAKE_PVP_TICKET_FULL), r => {
+			BTGameController.Instance.m_pvpC.ResponsePvpMakeFullTicket(Int(r, "tickets"));
+			PopupManager.Instance.ClosePopupIfAlive(POPUP.COMMON_DIAMOND);
+			BTGameController.Instance.m_pvpC._pvpMenu.RefreshInfo();
+		});
+	}
+
+	/// <summary>
+	/// The server's pushes, with no request behind them, come in between frames; "push" names the
+	/// answer.
+	/// </summary>
+	void Update() {
+		foreach (Dictionary<string, object> push in _server.Poll(BTLocalUser.Instance.GetUserId())) {
+			BTPVPController pvp = BTGameController.Instance.m_pvpC;
+			switch (Str(push, "push")) {
+			case "LEAGUE_CLOSE": pvp.ResponseLeagueClose(); break;
+			case "SYNCH_PVP_INFO": pvp.ResponseSynchPvpInfo(Int(push, "tickets"), Int(push, "remainTime")); break;
+			}
+		}
 	}
 	#endregion
 
