@@ -239,7 +239,6 @@ public static class Program {
 			}
 			sb.Append(']');
 		}
-		Image image = t.GetComponent<Image>();
 		if (image != null && image.color.a == 0f) {
 			sb.Append(" [clear]");
 		}
