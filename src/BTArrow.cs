@@ -190,8 +190,7 @@ public class BTArrow : BTWeapon
 			ApplyAttack();
 			// 타격 이펙트
 			Quaternion quat = transform.rotation;
-			// This builds Euler angles from the quaternion's components, not from its angles.
-			m_hit.gameObject.transform.rotation = Quaternion.Euler(quat.x, quat.y, -quat.z);
+			m_hit.gameObject.transform.rotation = quat;
 			m_hit.SetBulletPos(pos);
 			m_hit.gameObject.SetActive(true);
 			m_hit.Hit( m_target, true );

@@ -496,6 +496,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 	private BTMinion SpawnActor(Defs.BTALLY_TYPE ally, BTMinionData data, bool isPvp, int num)
 	{
 		BTMinion minion = (_poolMinion.Count > 0) ? _poolMinion.Pop() : CreateActor<BTMinion>("Minion");
+		minion.gameObject.name = (ally == Defs.BTALLY_TYPE.ALLIANCE) ? "Minion" : "Enemy";
 		minion.gameObject.SetActive(true);
 
 		float x = (ally == Defs.BTALLY_TYPE.ALLIANCE) ? SPAWN_OFFSET : FIELD_LENGTH - SPAWN_OFFSET;
