@@ -238,6 +238,15 @@ public class BTGameController : MonoBehaviour, IWeapon {
 		SpawnDeck();
 	}
 
+	/// <summary>
+	/// Ends the battle with no result (a rebirth): the curtain's StartFloor brings the next one.
+	/// </summary>
+	public void StopBattle()
+	{
+		_state = STATE.NONE;
+		ClearBattle();
+	}
+
 	public void Defeat_Battle()
 	{
 		FinishBattle(false);
