@@ -241,6 +241,15 @@ public class BTGameController : MonoBehaviour, IWeapon {
 		SpawnDeck();
 	}
 
+	/// <summary>
+	/// Ends the battle with no result (a rebirth): the curtain's StartFloor brings the next one.
+	/// </summary>
+	public void StopBattle()
+	{
+		_state = STATE.NONE;
+		ClearBattle();
+	}
+
 	public void Defeat_Battle()
 	{
 		FinishBattle(false);
@@ -504,6 +513,7 @@ public class BTGameController : MonoBehaviour, IWeapon {
 	private BTMinion SpawnActor(Defs.BTALLY_TYPE ally, BTMinionData data, bool isPvp, int num)
 	{
 		BTMinion minion = (_poolMinion.Count > 0) ? _poolMinion.Pop() : CreateActor<BTMinion>("Minion");
+		minion.gameObject.name = (ally == Defs.BTALLY_TYPE.ALLIANCE) ? "Minion" : "Enemy";
 		minion.gameObject.SetActive(true);
 
 		float x = (ally == Defs.BTALLY_TYPE.ALLIANCE) ? SPAWN_OFFSET : FIELD_LENGTH - SPAWN_OFFSET;
