@@ -221,6 +221,7 @@ public class BattleTests {
 	[Fact]
 	public void RebirthNeedsStage30AndTheStage50TutorialAndBelowStage50GivesNoBuffLevel() {
 		StartNewGame();
+		FramesUntil(() => Program.Find(POPUP) == null, 5);	// the day's attendance reward closes itself
 		BTLocalUser user = BTLocalUser.Instance;
 		user.SetCurrentFloor(29);
 		Program.Tap("Game/Canvas/HUD/Head/Rebirth");
