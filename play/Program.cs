@@ -8,6 +8,7 @@ using UnityEngine.UI;
 // Plays Unity's part for the game scene: sets the data folder, instantiates the scene view, marks
 // scene 1 active and runs frames. Reads typed commands from standard input, one a line:
 //   tap PATH       click the Button (or flip the Toggle) of the active object at that hierarchy path
+//                  (a name#N in a path is the N-th active object of that name, from 0)
 //   key escape     press the back key for one frame
 //   wait SECONDS   run frames of game time (wall-clock time passes with it, as on a phone)
 //   show [PATH]    print the active objects under PATH with their texts and button states
@@ -132,9 +133,11 @@ public static class Program {
 			Transform t = root.transform;
 			for (int i = 1; i < names.Length && t != null; i++) {
 				Transform next = null;
+				string[] nameAt = names[i].Split('#');
+				int skip = nameAt.Length > 1 ? int.Parse(nameAt[1]) : 0;
 				for (int c = 0; c < t.childCount; c++) {
 					Transform child = t.GetChild(c);
-					if (child.gameObject.activeSelf && child.name == names[i]) {
+					if (child.gameObject.activeSelf && child.name == nameAt[0] && skip-- == 0) {
 						next = child;
 						break;
 					}
