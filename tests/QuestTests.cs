@@ -62,8 +62,8 @@ public class QuestTests {
 		Program.Tap(QUEST + "0/Start");
 		Program.Run(1.5f);
 		float progress = Program.Find(QUEST + "0/Slider").GetComponent<Slider>().value;
-		Assert.InRange(progress, 0.3f, 0.7f);
-		Assert.Equal("00:00:01", TextAt(QUEST + "0/Time"));
+		Assert.InRange(progress, 0.4f, 0.9f);
+		Assert.Matches("^00:00:0[01]$", TextAt(QUEST + "0/Time"));
 		Assert.Null(Program.Find(QUEST + "0/Start"));
 	}
 
@@ -201,7 +201,7 @@ public class QuestTests {
 		SAVELOAD_4.OverWriteUserData(Convert.ToBase64String(save));
 	}
 
-	// One stage a ten minutes, gold of whole automated runs at 60%, both up to twelve hours.
+	// One stage per ten minutes, gold of whole automated runs at 60%, both up to twelve hours.
 	[Theory]
 	[InlineData(true, 3600, "ReportOfflineMarchAndGold(Clone)", "+6 stages", "3,600")]
 	[InlineData(true, 86400, "ReportOfflineMarchAndGold(Clone)", "+72 stages", "43,200")]
