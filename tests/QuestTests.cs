@@ -149,6 +149,7 @@ public class QuestTests {
 	[InlineData(true, "70")]
 	public void AutoForDiamondsIsLocalBeforeStage50AndAServerSpendAfter(bool pastStage50, string diamonds) {
 		StartNewGame();
+		BTLocalUser.Instance.AssignToken(TOKEN.DIAMOND, new BTDouble(100), true);	// without the attendance reward
 		BTLocalUser.Instance.SetTutorialDone(TUTORIAL_INDEX.FIRST_STAGE50, pastStage50);
 		AddGold(200);
 		Program.Tap(QUEST + "0/Open");
