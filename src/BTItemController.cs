@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
 using BT_DB;
+using Tacticsoft;
 
 /// <summary>
 /// 아이템을 관리하는 컨트롤러입니다.
@@ -29,6 +30,13 @@ public class BTItemController : MonoBehaviour
 
     private bool _isInvenSortDown = false;
     public TopMenuItem _topMenu;
+
+    /// <summary>
+    /// The deck, inventory and shop lists; the subclass is their data source and makes the cells.
+    /// </summary>
+    public TableView _tableMain;
+    public TableView _tableInven;
+    public TableView _tableShop;
 
     public virtual void Init()
     {
@@ -141,6 +149,23 @@ public class BTItemController : MonoBehaviour
         {
             _invenItemList.Sort(compareUp);
         }
+    }
+
+    public int GetCountOnDeck()
+    {
+        int count = 0;
+        var enumer = _items.GetEnumerator();
+        while (enumer.MoveNext())
+        {
+            if (enumer.Current.Value._isOnDeck)
+                count++;
+        }
+        return count;
+    }
+
+    public int GetCountOnInven()
+    {
+        return _items.Count - GetCountOnDeck();
     }
 
     public List<BTItem> GetAllItemList()
@@ -299,7 +324,7 @@ public class BTItemController : MonoBehaviour
 
     void RequestRefreshToken(int useDia)
     {
-        BTLambdaAPI.Instance.CallUseTicketShopMinion(useDia, this);
+        BTLambdaAPI.Instance.CallUseTicketShopMinion(useDia, _ticketToken, this);
     }
 
     /// <summary>
@@ -310,7 +335,7 @@ public class BTItemController : MonoBehaviour
     {
         PopupManager.Instance.ClosePopupIfAlive(POPUP.COMMON_DIAMOND);
 
-        BTLocalUser.Instance.AssignToken(TOKEN.MINION_TICKET, new BTDouble(shopTicket));
+        BTLocalUser.Instance.AssignToken(_ticketToken, new BTDouble(shopTicket));
 
         // A zero or negative remainTime leaves the current timer running.
         if (remainTime > 0)
@@ -326,7 +351,7 @@ public class BTItemController : MonoBehaviour
     {
         PopupManager.Instance.ClosePopupIfAlive(POPUP.COMMON_DIAMOND);
 
-        BTLocalUser.Instance.AssignToken(TOKEN.MINION_TICKET, new BTDouble(shopTicket));
+        BTLocalUser.Instance.AssignToken(_ticketToken, new BTDouble(shopTicket));
 
         if (remainTime > 0)
         {
@@ -431,8 +456,25 @@ public class BTItemController : MonoBehaviour
         _revolutionData.AddMedals(token, medal);
     }
 
+    /// <summary>
+    /// Prepares the evolution of itemId by its recipe (BTRevolutionData.Reset).
+    /// </summary>
     public virtual void ResetRevolution(uint id)
     {
+        RevParam param = GetRevolutionInfo(GetData(id)._index);
+        _revolutionData.Reset(id, param, this);
+        if (param != null)
+        {
+            CalcRevMedals();
+        }
+    }
+
+    /// <summary>
+    /// The evolution recipe of an item index: the minion table here, the relic table for relics.
+    /// </summary>
+    protected virtual RevParam GetRevolutionInfo(int index)
+    {
+        return BTDataManager.Instance.GetRevolutionMinionInfo(index);
     }
 
     public virtual void CalcRevMedals()
@@ -463,7 +505,7 @@ public class BTItemController : MonoBehaviour
         BTItem targetItem = GetData(_revolutionData._targetId);
 
         // The target's data is read before RemoveItem deletes it.
-        RevParam param = BTDataManager.Instance.GetRevolutionMinionInfo(targetItem._index);
+        RevParam param = GetRevolutionInfo(targetItem._index);
 
         Dictionary<int, uint> materials = _revolutionData.GetMaterials();
         var enumer = materials.GetEnumerator();
@@ -507,6 +549,33 @@ public class BTItemController : MonoBehaviour
         ReloadInvenTableV();
 
         CBAnalytics.Instance.EventMinionRevolution(targetIndex);
+    }
+
+    /// <summary>
+    /// Evolution paid (locally or by the server): the prepared target and materials become the
+    /// evolved item. The reply names only the index; without a prepared target of that index the
+    /// strongest owned copy evolves.
+    /// </summary>
+    public void ResponseRevoluetion(int index)
+    {
+        BTItem target = GetData(_revolutionData._targetId);
+        if (target == null || target._index != index)
+        {
+            List<uint> ids = GetIdsFromIndex(index);
+            ResetRevolution(ids[ids.Count - 1]);
+        }
+
+        Revolution();
+        EndRevolution(index, GetRevolutionInfo(index).RevIndex);
+
+        BTLocalUser.Instance.SaveMB();
+    }
+
+    /// <summary>
+    /// After an evolution: the subclass closes its popups and shows its evolution effect.
+    /// </summary>
+    protected virtual void EndRevolution(int index, int revIndex)
+    {
     }
 
     /// <summary>
@@ -568,14 +637,34 @@ public class BTItemController : MonoBehaviour
     /////////////////////////////////////////////////////////////////////////
     public virtual void ReloadMainTableV()
     {
+        _tableMain.ReloadData();
     }
 
     protected virtual void ReloadShopTableV()
     {
+        _tableShop.ReloadData();
     }
 
     public virtual void ReloadInvenTableV()
     {
+        _tableInven.ReloadData();
+    }
+
+    protected List<uint> GetList(TableView tableView)
+    {
+        return tableView == _tableMain ? _mainItemList : _invenItemList;
+    }
+
+    public int GetNumberOfRowsForTableView(TableView tableView)
+    {
+        if (tableView == _tableShop)
+            return _shopItemIndexList.Count;
+        return GetList(tableView).Count;
+    }
+
+    public float GetHeightForRowInTableView(TableView tableView, int row)
+    {
+        return Screen.width / 6.1f;
     }
 
     protected virtual void PrepareMoveToInven(BTItem item)

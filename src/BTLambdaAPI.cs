@@ -103,10 +103,11 @@ public class BTLambdaAPI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// costDia 0 uses a shop ticket. The reply goes to the controller whose shop asked.
+	/// costDia 0 uses a shop ticket (ticketToken: the minion's or the relic's). The reply goes to the
+	/// controller whose shop asked.
 	/// </summary>
-	public void CallUseTicketShopMinion(int costDia, BTItemController asker) {
-		int ticket = BTLocalUser.Instance.GetToken(TOKEN.MINION_TICKET).GetInt1000ForSecure();
+	public void CallUseTicketShopMinion(int costDia, TOKEN ticketToken, BTItemController asker) {
+		int ticket = BTLocalUser.Instance.GetToken(ticketToken).GetInt1000ForSecure();
 		Send(BT_REQUEST.USE_TICKET_SHOP_MINION, Args("cost", costDia, "ticket", ticket), r =>
 			asker.ResponseUseicket(Int(r, "ticket"), Int(r, "remainTime")));
 	}
@@ -125,6 +126,10 @@ public class BTLambdaAPI : MonoBehaviour {
 
 	public void CallRevMinion(int costDia, int minionIndex) {
 		Send(BT_REQUEST.REV_MINION, Args("cost", costDia), r => BTGameController.Instance.m_myDeckC.ResponseRevoluetion(minionIndex));
+	}
+
+	public void CallRevRelic(int costDia, int relicIndex) {
+		Send(BT_REQUEST.REV_RELIC, Args("cost", costDia), r => BTGameController.Instance.m_relicC.ResponseRevoluetion(relicIndex));
 	}
 
 	public void CallFullDungeonTicket(int costDia) {

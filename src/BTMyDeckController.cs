@@ -10,9 +10,6 @@ using Tacticsoft;
 /// </summary>
 public class BTMyDeckController : BTItemController, ITableViewDataSource
 {
-    public TableView _tableMain;
-    public TableView _tableInven;
-    public TableView _tableShop;
     public CellMinion _cellPrefab;
     public CellShopMinion _cellShopPrefab;
 
@@ -50,23 +47,6 @@ public class BTMyDeckController : BTItemController, ITableViewDataSource
 
         // Gold decides which level-up and buy buttons can be pressed.
         BTLocalUser.Instance.RegistDisplayToken(TOKEN.GOLD, gameObject);
-    }
-
-    public int GetCountOnDeck()
-    {
-        int count = 0;
-        var enumer = _items.GetEnumerator();
-        while (enumer.MoveNext())
-        {
-            if (enumer.Current.Value._isOnDeck)
-                count++;
-        }
-        return count;
-    }
-
-    public int GetCountOnInven()
-    {
-        return _items.Count - GetCountOnDeck();
     }
 
     /// <summary>
@@ -132,42 +112,15 @@ public class BTMyDeckController : BTItemController, ITableViewDataSource
     }
 
     /// <summary>
-    /// Evolution paid (locally or by the server): the prepared target and materials become the
-    /// evolved minion, shown by the evolution effect.
+    /// The evolved minion is shown by the evolution effect; the used minion's detail closes.
     /// </summary>
-    public void ResponseRevoluetion(int minionIndex)
+    protected override void EndRevolution(int index, int revIndex)
     {
-        RevParam param = BTDataManager.Instance.GetRevolutionMinionInfo(minionIndex);
-
-        // The reply names only the minion index; without a prepared target of that index the
-        // strongest owned copy evolves.
-        BTItem target = GetData(_revolutionData._targetId);
-        if (target == null || target._index != minionIndex)
-        {
-            List<uint> ids = GetIdsFromIndex(minionIndex);
-            ResetRevolution(ids[ids.Count - 1]);
-        }
-
-        Revolution();
         BTGameController.Instance.NotifyChangeDeck();
 
         PopupManager.Instance.ClosePopupIfAlive(POPUP.MINION_REVOLUTION);
-        PopupManager.Instance.Show(POPUP.FX_REV_MINION, (uint)param.RevIndex, minionIndex);
-
-        BTLocalUser.Instance.SaveMB();
-    }
-
-    /// <summary>
-    /// Prepares the evolution of itemId by its recipe (BTRevolutionData.Reset).
-    /// </summary>
-    public override void ResetRevolution(uint id)
-    {
-        RevParam param = BTDataManager.Instance.GetRevolutionMinionInfo(GetData(id)._index);
-        _revolutionData.Reset(id, param, this);
-        if (param != null)
-        {
-            CalcRevMedals();
-        }
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.MINION_DETAIL);
+        PopupManager.Instance.Show(POPUP.FX_REV_MINION, (uint)revIndex, index);
     }
 
     /// <summary>
@@ -260,38 +213,6 @@ public class BTMyDeckController : BTItemController, ITableViewDataSource
                 cell.ResetDisplay();
             }
         }
-    }
-
-    public override void ReloadMainTableV()
-    {
-        _tableMain.ReloadData();
-    }
-
-    public override void ReloadInvenTableV()
-    {
-        _tableInven.ReloadData();
-    }
-
-    protected override void ReloadShopTableV()
-    {
-        _tableShop.ReloadData();
-    }
-
-    List<uint> GetList(TableView tableView)
-    {
-        return tableView == _tableMain ? _mainItemList : _invenItemList;
-    }
-
-    public int GetNumberOfRowsForTableView(TableView tableView)
-    {
-        if (tableView == _tableShop)
-            return _shopItemIndexList.Count;
-        return GetList(tableView).Count;
-    }
-
-    public float GetHeightForRowInTableView(TableView tableView, int row)
-    {
-        return Screen.width / 6.1f;
     }
 
     public TableViewCell GetCellForRowInTableView(TableView tableView, int row)

@@ -1,12 +1,17 @@
 using UnityEngine;
 using System.Collections.Generic;
 using BT_DB;
+using Tacticsoft;
 
 /// <summary>
 /// 유물 컨트롤러입니다. 보유 유물, 유물 상점, 장비 슬롯과 유물/퀘스트/환생 효과의 합계를 관리합니다.
+/// The relic deck is the row of gear slots: a relic on the deck sits in the slot of its GearIndex.
+/// The deck, inventory and shop lists show a CellRelic a row.
 /// </summary>
-public class BTRelicController : BTItemController
+public class BTRelicController : BTItemController, ITableViewDataSource
 {
+    public CellRelic _cellPrefab;
+
     /// <summary>
     /// One slot view per Defs.GEAR_INDEX, in that order.
     /// </summary>
@@ -44,6 +49,10 @@ public class BTRelicController : BTItemController
         {
             _equipGears[i].Init((Defs.GEAR_INDEX)i);
         }
+
+        _tableMain.dataSource = this;
+        _tableInven.dataSource = this;
+        _tableShop.dataSource = this;
 
         ReloadItems();
         ReloadMainTableV();
@@ -224,10 +233,12 @@ public class BTRelicController : BTItemController
     }
 
     /// <summary>
-    /// The relic deck view is the row of gear slots.
+    /// The relic deck: its list and the row of gear slots.
     /// </summary>
     public override void ReloadMainTableV()
     {
+        base.ReloadMainTableV();
+
         BTGearRelic[] gears = BTLocalUser.Instance._gearRelics;
         for (int i = 0; i < _equipGears.Length; ++i)
         {
@@ -247,13 +258,164 @@ public class BTRelicController : BTItemController
         }
     }
 
-    /// <summary>
-    /// Prepares the evolution of itemId by its recipe (BTRevolutionData.Reset).
-    /// </summary>
-    public override void ResetRevolution(uint id)
+    protected override RevParam GetRevolutionInfo(int index)
     {
-        RevParam param = BTDataManager.Instance.GetRevolutionRelicInfo(GetData(id)._index);
-        _revolutionData.Reset(id, param, this);
+        return BTDataManager.Instance.GetRevolutionRelicInfo(index);
+    }
+
+    /// <summary>
+    /// The evolved relic joins the inventory, shown by the evolution effect; the gear slots of the
+    /// consumed relics open again.
+    /// </summary>
+    protected override void EndRevolution(int index, int revIndex)
+    {
+        ChangedItems();
+
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.RELIC_REVOLUTION);
+        PopupManager.Instance.ClosePopupIfAlive(POPUP.RELIC_DETAIL);
+        PopupManager.Instance.Show(POPUP.FX_REV_RELIC, (uint)revIndex, index);
+    }
+
+    /// <summary>
+    /// "effect: value%" of a relic index at a level, as a gear slot shows it.
+    /// </summary>
+    public string GetEffectDesc(int index, int lv)
+    {
+        RelicParam relicInfo = BTDataManager.Instance.GetRelicInfo(index);
+        string name = BTDataManager.Instance.GetLocalizedString("re" + relicInfo.Effect.ToString());
+        return string.Format("{0}: {1}%", name, GetDisplayEffectValue((Defs.RELIC_EFFECT)relicInfo.Effect, relicInfo.EffectV + relicInfo.EffectUp * lv));
+    }
+
+    /// <summary>
+    /// Inventory to deck: the relic goes into the gear slot of its GearIndex, which must be bought
+    /// and empty.
+    /// </summary>
+    public void EquipGear(uint itemId)
+    {
+        BTItem item = GetData(itemId);
+        int gear = BTDataManager.Instance.GetRelicInfo(item._index).GearIndex;
+        STATUS_GEAR status = BTLocalUser.Instance._gearRelics[gear]._statusGear;
+        if (status != STATUS_GEAR.OPEN)
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)(status == STATUS_GEAR.LOCKED ? PopupCommon.DESC.LOCK_RELIC_SLOT : PopupCommon.DESC.NO_EMPTY_RELIC_SLOT));
+            return;
+        }
+        item._isOnDeck = true;
+        BTLocalUser.Instance.AssignGearRelic(gear, STATUS_GEAR.EQUIP, itemId);
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// Deck to inventory, while the inventory has room; its gear slot opens.
+    /// </summary>
+    protected override void PrepareMoveToInven(BTItem item)
+    {
+        if (GetCountOnInven() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_RELIC))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_INVEN_RELIC);
+            return;
+        }
+        item._isOnDeck = false;
+        ChangedItems();
+    }
+
+    /// <summary>
+    /// The inventory relics that fit a gear slot.
+    /// </summary>
+    public List<uint> GetIdsForGear(int gear)
+    {
+        ReloadInvenList();
+        return _invenItemList.FindAll(id => BTDataManager.Instance.GetRelicInfo(_items[id]._index).GearIndex == gear);
+    }
+
+    /// <summary>
+    /// The relics changed: a gear slot whose relic left the deck opens again, and lists, slots, the
+    /// inventory count and the effects follow; the player is saved.
+    /// </summary>
+    void ChangedItems()
+    {
+        BTGearRelic[] gears = BTLocalUser.Instance._gearRelics;
+        for (int i = 0; i < gears.Length; ++i)
+        {
+            BTItem item = GetData(gears[i]._idRelic);
+            if (gears[i]._statusGear == STATUS_GEAR.EQUIP && (item == null || !item._isOnDeck))
+            {
+                BTLocalUser.Instance.AssignGearRelic(i, STATUS_GEAR.OPEN, 0);
+            }
+        }
+
+        ReloadItems();
+        ReloadMainTableV();
+        ReloadInvenTableV();
+        ReloadShopTableV();
+        CalcAllEffects();
+        BTLocalUser.Instance.NotifySubTokenChanged(SUB_TOKEN.INVEN_RELIC);
+        BTLocalUser.Instance.SaveMB();
+    }
+
+    /// <summary>
+    /// A shop relic costs CostF x 10^CostJ of its Token (a dungeon material).
+    /// </summary>
+    BTDouble GetCostShopRelic(RelicParam param)
+    {
+        return new BTDouble(param.CostF, param.CostJ);
+    }
+
+    /// <summary>
+    /// Buys shop entry row for its token; it leaves the shop and joins the inventory.
+    /// </summary>
+    protected override void BuyItem(int row)
+    {
+        BTShopItem shopItem = _shopItemIndexList[row];
+        RelicParam param = BTDataManager.Instance.GetRelicInfo(shopItem._index);
+        if (!BTLocalUser.Instance.IsFullToken((TOKEN)param.Token, GetCostShopRelic(param)))
+            return;
+
+        if (GetCountOnInven() >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_RELIC))
+        {
+            PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FULL_INVEN_RELIC);
+            return;
+        }
+
+        _shopItemIndexList.RemoveAt(row);
+        AddNewItem(shopItem._index);
+        BTLocalUser.Instance.SpendToken((TOKEN)param.Token, GetCostShopRelic(param));
+        ChangedItems();
+    }
+
+    protected override void ShowDetailItem(uint itemID, int index)
+    {
+        PopupManager.Instance.Show(POPUP.RELIC_DETAIL, itemID, GetData(itemID)._index);
+    }
+
+    /// <summary>
+    /// A shop row's frame shows the relic's detail with its evolution recipe; an owned row's frame
+    /// its own detail, and its button moves it between deck and inventory.
+    /// </summary>
+    public TableViewCell GetCellForRowInTableView(TableView tableView, int row)
+    {
+        CellRelic cell = tableView.GetReusableCell(_cellPrefab.reuseIdentifier) as CellRelic;
+        if (cell == null)
+        {
+            cell = Instantiate(_cellPrefab);
+        }
+        if (tableView == _tableShop)
+        {
+            int relicIndex = _shopItemIndexList[row]._index;
+            RelicParam param = BTDataManager.Instance.GetRelicInfo(relicIndex);
+            cell.Reset(relicIndex, 0, () => PopupManager.Instance.Show(POPUP.RELIC_DETAIL, 0, relicIndex), (TOKEN)param.Token, GetCostShopRelic(param), () => BuyItem(row));
+            return cell;
+        }
+
+        BTItem item = GetData(GetList(tableView)[row]);
+        cell.Reset(item._index, item._reinforce.GetValue(), () => ShowDetail(item.GetId()), TOKEN.NONE, null, () =>
+        {
+            if (item._isOnDeck)
+                PrepareMoveToInven(item);
+            else
+                EquipGear(item.GetId());
+        });
+        return cell;
     }
 
     /// <summary>
@@ -290,12 +452,10 @@ public class BTRelicController : BTItemController
             {
                 int relicIndex = BTDataManager.Instance.GetRandomRelicIndex_fromRank(_relicSystem.GetRankRandom());
                 AddNewItem(relicIndex);
-                ReloadInvenList();
-                ReloadInvenTableV();
+                ChangedItems();
 
                 PopupManager.Instance.ClosePopupIfAlive(POPUP.RANDOM_BOX_PURCHASE);
                 PopupManager.Instance.Show(POPUP.FX_RANDOM_BOX, (uint)relicIndex, 0);
-                BTLocalUser.Instance.SaveMB();
             });
         });
     }
@@ -305,23 +465,11 @@ public class BTRelicController : BTItemController
     /// </summary>
     public override void SellItem(uint itemId)
     {
-        BTGearRelic[] gears = BTLocalUser.Instance._gearRelics;
-        for (int i = 0; i < gears.Length; ++i)
-        {
-            if (gears[i]._statusGear != STATUS_GEAR.LOCKED && gears[i]._idRelic == itemId)
-            {
-                BTLocalUser.Instance.AssignGearRelic(i, STATUS_GEAR.OPEN, 0);
-            }
-        }
         RemoveItem(itemId);
-        ReloadItems();
-        ReloadMainTableV();
-        ReloadInvenTableV();
-        CalcAllEffects();
+        ChangedItems();
 
         PopupManager.Instance.ClosePopupIfAlive(POPUP.SELL_RELIC);
         PopupManager.Instance.ClosePopupIfAlive(POPUP.RELIC_DETAIL);
-        BTLocalUser.Instance.SaveMB();
     }
 
     /// <summary>

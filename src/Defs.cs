@@ -109,6 +109,7 @@ public class Defs {
     public const int DIA_ONE_MINION_DECK  = 100; // 유닛 덱 확장 갯수
     public const int DIA_ONE_MINION_INVEN = 50;  // 유닛 인벤 확장 갯수
     public const int DIA_ONE_RELIC_INVEN  = 50;  // 아이템 인벤 확장 갯수
+    public const int DIA_ONE_RELIC_DECK   = 100; // one relic gear slot (RELIC_SLOT_BUY)
 
     // MAX INVENTORY'S COST
     public const int MAX_COST_INVEN   = 1200;

@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Minions held against the size of their place (deck or inventory): registers with BTLocalUser,
-/// which sends NotifyChangeSubToken when the place grows or its minions change.
+/// Minions or relics held against the size of their place (minion deck or inventory, relic
+/// inventory): registers with BTLocalUser, which sends NotifyChangeSubToken when the place grows or
+/// what it holds changes.
 /// </summary>
 public class IngameSubToken : MonoBehaviour {
 
@@ -24,8 +25,8 @@ public class IngameSubToken : MonoBehaviour {
 	}
 
 	public void NotifyChangeSubToken(int level) {
-		BTMyDeckController deck = BTGameController.Instance.m_myDeckC;
-		int count = (_subToken == SUB_TOKEN.DECK_MINION) ? deck.GetCountOnDeck() : deck.GetCountOnInven();
+		BTItemController items = (_subToken == SUB_TOKEN.INVEN_RELIC) ? BTGameController.Instance.m_relicC : BTGameController.Instance.m_myDeckC;
+		int count = (_subToken == SUB_TOKEN.DECK_MINION) ? items.GetCountOnDeck() : items.GetCountOnInven();
 		_tNum.text = string.Format("{0}/{1}", count, BTLocalUser.Instance.GetSize(_subToken));
 	}
 }

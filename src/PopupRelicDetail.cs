@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Detail of one relic: param is the owned relic's id (0 for a relic shown from the shop), index is
-/// the relic index. Its PanelRelicRev shows the evolution of an owned relic or the shop recipe.
+/// the relic index. Its PanelRelicRev shows the evolution of an owned relic or the shop recipe; an
+/// owned relic can be sold.
 /// </summary>
 public class PopupRelicDetail : MonoBehaviour, IPopup
 {
@@ -12,6 +13,7 @@ public class PopupRelicDetail : MonoBehaviour, IPopup
 	public Text _tReinforce;
 	public Text _tDesc;
 	public PanelRelicRev _panelRelicRev;
+	public Button _btnSell;
 
 	public void GoActive()
 	{
@@ -32,13 +34,19 @@ public class PopupRelicDetail : MonoBehaviour, IPopup
 		else
 			_tReinforce.text = string.Empty;
 
-		// The effect at this level, as EquipGearUI shows it.
-		BT_DB.RelicParam relicInfo = BTDataManager.Instance.GetRelicInfo(index);
-		string name = BTDataManager.Instance.GetLocalizedString("re" + relicInfo.Effect.ToString());
-		int effectValue = relicInfo.EffectV + relicInfo.EffectUp * lv;
-		_tDesc.text = string.Format("<color=#FFFFFFFF>{0}:</color> {1}%", name, BTGameController.Instance.m_relicC.GetDisplayEffectValue((Defs.RELIC_EFFECT)relicInfo.Effect, effectValue));
+		_tDesc.text = BTGameController.Instance.m_relicC.GetEffectDesc(index, lv);
 
 		_panelRelicRev.RefreshDisplay(itemId == 0);
+
+		_btnSell.gameObject.SetActive(itemId != 0);
+		_btnSell.onClick.RemoveAllListeners();
+		_btnSell.onClick.AddListener(() =>
+		{
+			PopupManager.Instance.Show(POPUP.SELL_RELIC, (uint)PopupCommon.TYPE.YES_NO, (int)PopupCommon.DESC.REALLY_SELL_RELIC, () =>
+			{
+				BTGameController.Instance.m_relicC.SellItem(itemId);
+			});
+		});
 	}
 
 	public void GoActive(UnityEngine.Events.UnityAction action)

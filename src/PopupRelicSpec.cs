@@ -20,9 +20,7 @@ public class PopupRelicSpec : MonoBehaviour, IPopup
 		_imgRelic.sprite = BTGameController.Instance.m_spriteProvider._iconRelics[index];
 		_imgRank.sprite = BTGameController.Instance.m_spriteProvider._iconRanks[relicInfo.Rank];
 		_tName.text = BTDataManager.Instance.GetLocalizedString(string.Format("r{0}", index));
-
-		string name = BTDataManager.Instance.GetLocalizedString("re" + relicInfo.Effect.ToString());
-		_tDesc.text = string.Format("{0}: {1}%", name, BTGameController.Instance.m_relicC.GetDisplayEffectValue((Defs.RELIC_EFFECT)relicInfo.Effect, relicInfo.EffectV));
+		_tDesc.text = BTGameController.Instance.m_relicC.GetEffectDesc(index, 0);
 	}
 
 	public void GoActive(UnityEngine.Events.UnityAction action)

@@ -127,6 +127,7 @@ namespace GameServer {
 			case "UNLOCK_MAGIC_SLOT":
 			case "OPEN_MAGIC":
 			case "REV_MINION":
+			case "REV_RELIC":
 			case "FULL_DUNGEON_TICKET":
 			case "SPEND_DIA":
 				Spend(acc, Int(args, "cost"), reply);
