@@ -354,7 +354,7 @@ public class BTRelicController : BTItemController, ITableViewDataSource
     }
 
     /// <summary>
-    /// A shop relic costs CostF x 10^CostJ of its Token (a dungeon material).
+    /// A shop relic costs CostF x 1000^CostJ of its Token (a dungeon material).
     /// </summary>
     BTDouble GetCostShopRelic(RelicParam param)
     {
