@@ -176,7 +176,7 @@ namespace GameServer {
 		/// </summary>
 		public List<Dictionary<string, object>> Poll(string uid) {
 			long now = Now();
-			if (now >= _state.LeagueStart + _leagueSec && File.Exists(_path)) {
+			if (_state != null && now >= _state.LeagueStart + _leagueSec) {
 				_state = JsonSerializer.Deserialize<State>(File.ReadAllText(_path), _options);
 				Account acc = _state.Accounts.Find(x => x.Uid == uid);
 				if (acc != null) {
