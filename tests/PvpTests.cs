@@ -90,6 +90,7 @@ public class PvpTests {
 		Transform record = Rows(PANEL + "/Record/Table").Single();
 		Assert.Equal(enemy, Text(record, "Name"));
 		Assert.Equal(won ? "Victory" : "Defeat", Text(record, "Result"));
+		Assert.Equal(0, EngineHost.ErrorCount);
 	}
 
 	[Fact]
