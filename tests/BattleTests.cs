@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The battle floor by floor, the curtain with the stage skip, 5x speed and the rebirth, through the game scene as
 // play/ starts it.
@@ -12,25 +12,6 @@ public class BattleTests {
 	const string FIELD = "Game/Field";
 	const string STAGE = "Game/Canvas/HUD/Head/Stage";
 	const string POPUP = "Game/Canvas/Popup";
-
-	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
-		return data;
-	}
-
-	// Game time only, as fast as the frames run: the battle counts Time.deltaTime.
-	static void FramesUntil(Func<bool> done, float maxSeconds) {
-		for (float t = 0; t < maxSeconds && !done(); t += 1f / 30f) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
 
 	static IEnumerable<Transform> Tree(Transform t) {
 		yield return t;

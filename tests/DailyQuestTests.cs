@@ -1,9 +1,7 @@
-using System;
-using System.IO;
 using System.Linq;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Daily quests (HUD button, popup, kills, claim, cancel, refill, badge) and the attendance reward.
 public class DailyQuestTests {
@@ -16,23 +14,9 @@ public class DailyQuestTests {
 	static BTDailyQuestController Daily { get { return BTGameController.Instance.m_dailyQuestC; } }
 
 	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
-		Frames(() => Program.Find(FX_ATTEND) == null, 3);
+		string data = TestGame.StartNewGame();
+		FramesUntil(() => Program.Find(FX_ATTEND) == null, 3);
 		return data;
-	}
-
-	// Game time only, as fast as the frames run.
-	static void Frames(Func<bool> done, float maxSeconds) {
-		for (float t = 0; t < maxSeconds && !done(); t += 1f / 30f) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
 	}
 
 	static bool BadgeOn() {
@@ -56,14 +40,14 @@ public class DailyQuestTests {
 	// Points quest 0 at an enemy of the running floor, one kill to go, and lets the battle kill it.
 	static DailyQuest FinishFirstQuestByKilling() {
 		BTMinion enemy = null;
-		Frames(() => (enemy = BTGameController.Instance.m_allObjects.GetComponentsInChildren<BTMinion>()
+		FramesUntil(() => (enemy = BTGameController.Instance.m_allObjects.GetComponentsInChildren<BTMinion>()
 			.FirstOrDefault(m => m.IsAlive() && m.GetAllyIndex() == Defs.BTALLY_TYPE.ENEMY)) != null, 30);
 		DailyQuest dq = Daily.GetDailyQuest(0);
 		dq._dqd._mindex0 = enemy.GetIndex();
 		dq._dqd._num0 = 1;
 		dq._dqd._rewardDia = 15;
 		dq._dqd._rewardGold = 30;
-		Frames(() => dq._isDone, 60);
+		FramesUntil(() => dq._isDone, 60);
 		Assert.True(dq._isDone);
 		return dq;
 	}
@@ -109,7 +93,7 @@ public class DailyQuestTests {
 		Assert.DoesNotContain(dq, Daily._dailyQuestList);
 		Assert.Equal(2, Rows());
 		Assert.StartsWith(BTDataManager.Instance.GetLocalizedString("uiRemainTime") + ": 07:59:5", TextAt(POPUP + "/Desc"));
-		Frames(() => false, 2.6f);
+		FramesUntil(() => false, 2.6f);
 		Assert.Null(Program.Find(FX_QUEST));
 	}
 
@@ -138,7 +122,7 @@ public class DailyQuestTests {
 		Assert.False(BadgeOn());
 
 		Daily.GetComponent<BTUpgradeController>().StartUpgradeWithRemainTime(0, 0);
-		Frames(() => false, 0.1f);
+		FramesUntil(() => false, 0.1f);
 		Assert.True(BadgeOn());
 		Program.Tap(BUTTON);
 		Assert.Equal(3, Rows());
@@ -153,7 +137,7 @@ public class DailyQuestTests {
 
 		Program.Tap(BUTTON);
 		Program.Tap(CELL + "/Reward");
-		Frames(() => Program.Find(FX_QUEST) != null, 1);
+		FramesUntil(() => Program.Find(FX_QUEST) != null, 1);
 
 		Assert.Equal(Plus(dia, 15), Dia());
 		Assert.Equal("15", TextAt(FX_QUEST + "/Dia"));
@@ -161,10 +145,10 @@ public class DailyQuestTests {
 
 	[Fact]
 	public void TheAttendanceRewardComesOnTheFirstStartOfADayOnly() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
+		string data = NewDataFolder();
 		Program.Start(data);
 		Assert.Equal(string.Format(BTDataManager.Instance.GetLocalizedString("uiDailyRewardDesc"), 10), TextAt(FX_ATTEND + "/Desc"));
-		Frames(() => false, 2.5f);
+		FramesUntil(() => false, 2.5f);
 		Assert.Null(Program.Find(FX_ATTEND));
 		string dia = Dia();
 
@@ -183,7 +167,7 @@ public class DailyQuestTests {
 		BTLocalUser.Instance.SetLoadedTimeAttendReward(Formula.GetUnixTimeStampUTC() - 86400);
 		BTGameController.Instance.m_boxC.Init();
 		BTGameController.Instance.m_boxC.CheckAttendReward();
-		Frames(() => false, 0.1f);
+		FramesUntil(() => false, 0.1f);
 		Assert.Equal(Plus(dia, 20), Dia());
 	}
 }

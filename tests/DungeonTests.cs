@@ -1,8 +1,6 @@
-using System;
-using System.IO;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Dungeons as play reaches them: the Dungeon panel, the detail, the fight, its end and the tickets.
 public class DungeonTests {
@@ -10,25 +8,6 @@ public class DungeonTests {
 	const string POPUPS = "Game/Canvas/Popup";
 	const string DETAIL = POPUPS + "/Dungeon Detail(Clone)";
 	const string DIA = POPUPS + "/CommonDia(Clone)";
-
-	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
-		return data;
-	}
-
-	// Game time only: the fight counts Time.deltaTime.
-	static void FramesUntil(Func<bool> done, float maxSeconds) {
-		for (float t = 0; t < maxSeconds && !done(); t += 1f / 30f) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
 
 	static int Tickets() {
 		return BTLocalUser.Instance.GetToken(TOKEN.DUNGEON_TICKET).GetInt1000ForSecure();

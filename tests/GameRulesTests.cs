@@ -1,24 +1,11 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The rules the start rests on: the big numbers, the battle's two outcomes and a quest run.
 public class GameRulesTests {
 	const string QUEST0 = "Game/Canvas/Quest/Table/QuestElement(Clone)";
-
-	static void StartNewGame() {
-		Program.Start(Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N")));
-	}
-
-	// Game time only, as fast as the frames run: the battle counts Time.deltaTime.
-	static void FramesUntil(Func<bool> done, float maxSeconds) {
-		for (float t = 0; t < maxSeconds && !done(); t += 1f / 30f) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
 
 	[Fact]
 	public void BTLocalUsersOwnChecksOfTheBigNumbersPass() {

@@ -1,28 +1,14 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+using static TestGame;
 
 // The game as play/ starts it: the game scene view on a data folder of the test's own.
 public class GameStartTests {
 	const string HUD = "Game/Canvas/HUD";
 	const string QUEST0 = "Game/Canvas/Quest/Table/QuestElement(Clone)";
 	const string EXIT = "Game/Canvas/Popup/Exit(Clone)";
-
-	static string NewDataFolder() {
-		return Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
 
 	// What a save must bring back: tokens, floor and the minions with their state.
 	static string Player() {
@@ -37,8 +23,7 @@ public class GameStartTests {
 
 	[Fact]
 	public void FirstStartMakesANewPlayerAndShowsItsTokens() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(NewDataFolder());
+		StartNewGame();
 
 		Assert.True(BTGameController.IsInited());
 		Assert.Equal(1, BTLocalUser.Instance.GetCurrentFloor());

@@ -1,26 +1,13 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The HUD widgets, the offer wall, the app's pause and the leaderboard, through the game scene as
 // play/ starts it.
 public class HudTests {
 	const string HUD = "Game/Canvas/HUD/";
-
-	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
-		return data;
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
 
 	static float BarScale(Transform bar) {
 		return bar.Find("Bar").localScale.x;

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Spells: the spell list (open, level up), the deck slots and their popups, casting from the HUD,
 // each spell's work on the field, and the enemy's spells with silence.
@@ -15,35 +15,16 @@ public class MagicTests {
 	const string POPUP = "Game/Canvas/Popup/";
 
 	static BTGameController GC { get { return BTGameController.Instance; } }
-	static BTLocalUser User { get { return BTLocalUser.Instance; } }
 
 	static void StartNewGame() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N")));
+		TestGame.StartNewGame();
 		// A new player's diamonds, without the day's attendance reward.
 		User.AssignToken(TOKEN.DIAMOND, new BTDouble(100), true);
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
 	}
 
 	static bool IsTappable(string path) {
 		GameObject go = Program.Find(path);
 		return go != null && go.GetComponent<Button>().interactable;
-	}
-
-	static int Dia() {
-		return User.GetToken(TOKEN.DIAMOND).GetInt1000ForSecure();
-	}
-
-	// Game time only, as fast as the frames run.
-	static void Frames(float seconds, float frame = 1f / 30f) {
-		for (float t = 0; t < seconds; t += frame) {
-			EngineHost.Tick(frame);
-		}
 	}
 
 	static List<BTMinion> Enemies() {
@@ -193,7 +174,7 @@ public class MagicTests {
 		Assert.Equal(allies + 3, GC.GetMinions(Defs.BTALLY_TYPE.ALLIANCE).Count);
 		Assert.Equal("Summon", TextAt(POPUP + "FxMagic(Clone)/Name"));
 		Assert.False(IsTappable(HUD + "/Magic0"));
-		Frames(1.5f);
+		FramesUntil(() => false, 1.5f);
 		Assert.Null(Program.Find(POPUP + "FxMagic(Clone)"));
 		Assert.Equal("88", TextAt(HUD + "/Magic0/Timer"));
 
@@ -202,7 +183,7 @@ public class MagicTests {
 		Program.Tap(HUD + "/Magic0");
 		Assert.Equal(fielded, GC.GetMinions(Defs.BTALLY_TYPE.ALLIANCE).Count);
 
-		Frames(89f, 0.5f);
+		FramesUntil(() => false, 89f, 0.5f);
 		Assert.True(IsTappable(HUD + "/Magic0"));
 		Assert.Null(Program.Find(HUD + "/Magic0/Timer"));
 	}
@@ -226,7 +207,7 @@ public class MagicTests {
 		GC.Attack_Direct(hero, hero, 1000, 0, true);
 		Assert.True(hero.GetHP() < full);
 		Assert.True(GC.GetMinions(Defs.BTALLY_TYPE.ALLIANCE).All(m => m.HasEffect(Defs.TYPE_EFFECT.SHIELD_PHYSIC)));
-		Frames(5.1f);
+		FramesUntil(() => false, 5.1f);
 		Assert.False(hero.HasEffect(Defs.TYPE_EFFECT.SHIELD_PHYSIC));
 
 		GC.m_magicC.ClickMagicButton((int)Defs.MAGIC_INDEX.SHIELD_MAGIC);
@@ -244,10 +225,10 @@ public class MagicTests {
 		GC.m_magicC.ClickMagicButton((int)Defs.MAGIC_INDEX.FREEZE);
 		BTMinion enemy = Enemies()[0];
 		float x = enemy.GetPos().x;
-		Frames(1.5f);
+		FramesUntil(() => false, 1.5f);
 		Assert.True(enemy.HasEffect(Defs.TYPE_EFFECT.FREEZE));
 		Assert.Equal(x, enemy.GetPos().x);
-		Frames(1f);
+		FramesUntil(() => false, 1f);
 		Assert.False(enemy.HasEffect(Defs.TYPE_EFFECT.FREEZE));
 
 		// Teleport: the nearest one goes back to its side, stunned.
@@ -287,7 +268,7 @@ public class MagicTests {
 		Assert.True(GC.m_magicC.IsSilentMe());
 		Assert.NotNull(Program.Find(HUD + "/Magic0/Silent"));
 		Assert.False(IsTappable(HUD + "/Magic0"));
-		Frames(5.1f);
+		FramesUntil(() => false, 5.1f);
 		Assert.False(GC.m_magicC.IsSilentMe());
 		Assert.True(IsTappable(HUD + "/Magic0"));
 

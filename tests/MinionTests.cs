@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Minions and the shop, through the game scene as play starts it: the deck and inventory lists,
 // level-ups, the shop and its refresh, the random box, slots, the detail, specs and books, sale and
@@ -16,41 +16,8 @@ public class MinionTests {
 	const string SHOP = "Game/Canvas/Shop/Minion";
 	const string POPUPS = "Game/Canvas/Popup/";
 
-	static BTMyDeckController Deck {
-		get { return BTGameController.Instance.m_myDeckC; }
-	}
-
-	static BTLocalUser User {
-		get { return BTLocalUser.Instance; }
-	}
-
-	static void StartNewGame() {
-		Program.Start(Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N")));
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
-
-	static string Text(string key) {
-		return BTDataManager.Instance.GetLocalizedString(key);
-	}
-
 	static List<string> Names(string list) {
 		return Program.Find(list + "/Table").GetComponentsInChildren<CellMinion>().Select(c => c._tName.text).ToList();
-	}
-
-	static string Token(TOKEN token) {
-		return User.GetToken(token).GetData();
-	}
-
-	// The server answers on a later frame.
-	static void Frames(int n) {
-		for (int i = 0; i < n; i++) {
-			EngineHost.Tick(1f / 30f);
-		}
 	}
 
 	[Fact]

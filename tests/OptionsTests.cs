@@ -1,10 +1,10 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The options, coupon, save and load by code, mail and the start's prompts, through the game scene
 // as play/ starts it; the game server stand-in answers from a state file of the test's own.
@@ -13,23 +13,6 @@ public class OptionsTests {
 	const string OPTION = POPUP + "Option(Clone)";
 	const string COUPON = POPUP + "Option Coupon(Clone)";
 	const string LOAD = POPUP + "Option Load(Clone)";
-
-	static string NewFolder() {
-		return Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
-
-	// The server answers on a later frame.
-	static void Frames(int n) {
-		for (int i = 0; i < n; i++) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
 
 	static void Open(string button) {
 		Program.Tap("Game/Canvas/HUD/Option");
@@ -53,10 +36,6 @@ public class OptionsTests {
 		return TextAt(POPUP + "Option Save(Clone)/Code");
 	}
 
-	static int Dia() {
-		return BTLocalUser.Instance.GetToken(TOKEN.DIAMOND).GetInt1000ForSecure();
-	}
-
 	static string Player() {
 		BTLocalUser user = BTLocalUser.Instance;
 		string minions = string.Join(",", BTGameController.Instance.m_myDeckC.GetAllItemList().Select(m => m._index + ":" + m._isOnDeck).OrderBy(s => s));
@@ -74,8 +53,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void OptionsShowTheUsersInfo() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(NewFolder());
+		StartNewGame();
 
 		Open("Info");
 
@@ -88,9 +66,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void ConfirmingKoreanQuitsAndTheNextStartIsInKorean() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		string data = NewFolder();
-		Program.Start(data);
+		string data = StartNewGame();
 		Open("Language");
 
 		Program.Tap(POPUP + "Option Language(Clone)/Table/CellLanguage(Clone)#1");
@@ -104,8 +80,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void ACouponPaysOnceAndIsRefusedAfter() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(NewFolder());
+		StartNewGame();
 		string code = Regex.Match(ServerState(), "\"Code\":\"([A-Z0-9]{8})\",\"Token\":\"DIAMOND\",\"Value\":100").Groups[1].Value;
 		int dia = Dia();
 		Open("Coupon");
@@ -125,8 +100,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void CouponsOfTheWrongLengthOrUnknownAreRefused() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(NewFolder());
+		StartNewGame();
 		Open("Coupon");
 
 		Program.Tap(COUPON + "/Confirm");
@@ -151,8 +125,8 @@ public class OptionsTests {
 	[Fact]
 	public void ASavedCodeLoadsTheSamePlayerIntoAnotherFolderAndLocksOutTheFirst() {
 		EngineHost.SystemLanguage = SystemLanguage.English;
-		string first = NewFolder(), second = NewFolder();
-		GameServer.Server.StateFolder = NewFolder();
+		string first = NewDataFolder(), second = NewDataFolder();
+		GameServer.Server.StateFolder = NewDataFolder();
 		try {
 			Program.Start(first);
 			Program.Tap("Game/Canvas/Quest/Table/QuestElement(Clone)/Open");
@@ -193,8 +167,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void LoadRefusesShortAndUnknownCodesAndARebirthLoadWithoutItsRebirthCode() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(NewFolder());
+		StartNewGame();
 		string code = SaveToCode();
 		Program.Key("escape");
 		Frames(10);
@@ -221,9 +194,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void ARebirthCodeTurnsTheLoadIntoARebirthLoad() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		string data = NewFolder();
-		Program.Start(data);
+		string data = StartNewGame();
 		BTLocalUser.Instance.SetCurrentFloor(9);
 		string player = Player();
 		string code = SaveToCode();
@@ -250,9 +221,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void PastStage50AMailIsReadAndClaimedWithItsDiamonds() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		string data = NewFolder();
-		Program.Start(data);
+		string data = StartNewGame();
 		Assert.Null(Program.Find("Game/Canvas/HUD/Mail"));
 		StartPastStage50(data);
 		Frames(2);
@@ -279,7 +248,7 @@ public class OptionsTests {
 
 	[Fact]
 	public void ANewerVersionOnTheServerAsksForTheUpdateAndSupportWritesAMail() {
-		string data = NewFolder();
+		string data = NewDataFolder();
 		Program.Start(data);
 		File.WriteAllText(Path.Combine(data, "gameserver.json"), ServerState().Replace("\"Version\":\"1.0\"", "\"Version\":\"1.1\""));
 		Assert.Null(Program.Find(POPUP + "MinorVersionUpdate(Clone)"));

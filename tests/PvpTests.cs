@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using BT_DB;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The PVP league as play/ starts it: the HUD's Pvp button, the league panel and its tabs, the match,
 // the fight and its result, the refill, and the season's close, against the game server stand-in
@@ -18,28 +18,10 @@ public class PvpTests {
 	const string WIN = POPUP + "/Result Win Pvp(Clone)";
 	const string LOSE = POPUP + "/Result Lose Pvp(Clone)";
 
-	static void StartNewGame() {
-		EngineHost.SystemLanguage = SystemLanguage.English;
-		Program.Start(Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N")));
-	}
-
-	// Game time only, as fast as the frames run: the battle counts Time.deltaTime.
-	static void FramesUntil(Func<bool> done, float maxSeconds) {
-		for (float t = 0; t < maxSeconds && !done(); t += 1f / 30f) {
-			EngineHost.Tick(1f / 30f);
-		}
-	}
-
 	// The server answers on a later frame.
 	static void Tap(string path) {
 		Program.Tap(path);
 		FramesUntil(() => false, 0.1f);
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
 	}
 
 	static List<Transform> Rows(string table) {

@@ -1,8 +1,8 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The quest tab as play/ starts it: open, run, level up, automate, the quest buff, the quest detail,
 // the gold help and the offline report of a second start.
@@ -10,18 +10,6 @@ public class QuestTests {
 	const string QUEST = "Game/Canvas/Quest/Table/QuestElement(Clone)#";
 	const string TOP = "Game/Canvas/Quest/TopMenu";
 	const string POPUP = "Game/Canvas/Popup/";
-
-	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
-		return data;
-	}
-
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
 
 	static string Gold() {
 		return BTLocalUser.Instance.GetToken(TOKEN.GOLD).GetStringNum();

@@ -1,9 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Relics, gear slots and evolution as play reaches them: the relic shop and lists, a relic in its
 // gear slot and the effect it brings, slot purchase and change, the relic detail, and minion and
@@ -20,46 +19,16 @@ public class RelicTests {
 		get { return BTGameController.Instance.m_relicC; }
 	}
 
-	static BTMyDeckController Deck {
-		get { return BTGameController.Instance.m_myDeckC; }
-	}
-
-	static BTLocalUser User {
-		get { return BTLocalUser.Instance; }
-	}
-
 	// A new player with the relic shop page open.
 	static string StartNewGame() {
-		string data = Path.Combine(Path.GetTempPath(), "bt-test-" + Guid.NewGuid().ToString("N"));
-		Program.Start(data);
+		string data = TestGame.StartNewGame();
 		Program.Tap("Game/Canvas/Menu/Shop");
 		Program.Tap("Game/Canvas/Shop/TabRelic");
 		return data;
 	}
 
-	static string TextAt(string path) {
-		GameObject go = Program.Find(path);
-		Assert.True(go != null, "no active object at " + path);
-		return go.GetComponent<Text>().text;
-	}
-
-	static string Text(string key) {
-		return BTDataManager.Instance.GetLocalizedString(key);
-	}
-
-	static string Token(TOKEN token) {
-		return User.GetToken(token).GetData();
-	}
-
 	static bool Interactable(string path) {
 		return Program.Find(path).GetComponent<Button>().interactable;
-	}
-
-	// The server answers on a later frame.
-	static void Frames(int n) {
-		for (int i = 0; i < n; i++) {
-			EngineHost.Tick(1f / 30f);
-		}
 	}
 
 	// Buys relicIndex from the first row of the relic shop, with just its price of its token.
