@@ -148,9 +148,10 @@ public class PvpTests {
 
 		Tap("Game/Canvas/HUD/Head/Pvp");
 		Tap(LEAGUE + "/OldTop100");
-		Transform season = Rows(POPUP + "/Old Top100(Clone)/Table").Single();
-		Assert.Equal("Season 1 Results", Text(season, "Season"));
-		Tap(POPUP + "/Old Top100(Clone)/Table/CellOldTop100(Clone)");
+		// Each 2 s closes one more season: a slow machine may list more than the first.
+		int season = Rows(POPUP + "/Old Top100(Clone)/Table").FindIndex(r => Text(r, "Season") == "Season 1 Results");
+		Assert.True(season >= 0);
+		Tap(POPUP + "/Old Top100(Clone)/Table/CellOldTop100(Clone)#" + season);
 		Assert.Equal("Season 1 Results", TextAt(POPUP + "/Show Old Top100(Clone)/Title"));
 		List<int> ratings = Rows(POPUP + "/Show Old Top100(Clone)/Table").Select(r => int.Parse(Text(r, "Rating"))).ToList();
 		Assert.Equal(99, ratings.Count);
