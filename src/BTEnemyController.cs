@@ -362,6 +362,8 @@ public class BTEnemyController : MonoBehaviour {
 			PvpEnemyData info = relicList[i];
 			RelicParam rParams = BTDataManager.Instance.GetRelicInfo(info._index);
 			int effectType = rParams.Effect;
+			// RelicParam holds one effect: a relic has no secondary one.
+			int effectTypeOther = (int)EFFECT.NONE;
 
 			// Bonus grows linearly with relic level, e.g. base 10, step 3, level 4 gives 22.
 			int effectValue = rParams.EffectV + rParams.EffectUp * info._level;
@@ -369,6 +371,14 @@ public class BTEnemyController : MonoBehaviour {
 			int updateValue = m_currEffectValueList[effectType];
 			updateValue = updateValue + effectValue;
 			m_currEffectValueList[effectType] = updateValue;
+
+			if (effectTypeOther != (int)EFFECT.NONE)
+			{
+				int effectValueOther = rParams.EffectV + rParams.EffectUp * info._level;
+				updateValue = m_currEffectValueList[effectTypeOther];
+				updateValue = updateValue + effectValueOther;
+				m_currEffectValueList[effectTypeOther] = updateValue;
+			}
 		}
 	}
 

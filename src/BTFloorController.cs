@@ -186,6 +186,7 @@ public class BTFloorController : MonoBehaviour {
 		{
 			BTLocalUser.Instance.SetMaxThisTimeStage(floor);
 		}
+		BTLocalUser.Instance.SetCurrentFloor(floor);
 
 		BTLocalUser.Instance.SaveMB();
 		PlayerPrefs.Save();

@@ -73,6 +73,7 @@ public class BTLambdaAPI : MonoBehaviour {
 
 	#region QUEST, MAGIC, SHOP, DUNGEON
 	public void CallAutoQuest(int costDia) {
+		if (_waiting.Contains(BT_REQUEST.AUTO_QUEST)) return;
 		Send(BT_REQUEST.AUTO_QUEST, Args("cost", costDia), r => BTGameController.Instance.m_questC.ResponseAutoQuest());
 	}
 

@@ -779,6 +779,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         {
             if (_ground == 0)
             {
+                m_rankingGuide.SetActive(true);
                 m_rankingTableView.gameObject.SetActive(false);
             }
             else
@@ -786,6 +787,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
                 m_rankingTableView.gameObject.SetActive(true);
                 m_rankingTableView.dataSource = this;
                 m_rankingTableView.ReloadData();
+                m_rankingGuide.SetActive(false);
             }
             _topMenuPvpRanking.Reset(ground, groundMinRating, groundMaxRation, rewardDia, rewardHonor);
         }

@@ -32,11 +32,12 @@ public class MinionUpgradeButton : MonoBehaviour
         _indexQ = indexQ;
         _upgradeUnit = upgradeUnit;
 
-        // Reset can run before Awake on an inactive object, so the component is fetched again
+        // Reset can run before Awake on an inactive object, so the components are fetched again
         // here.
         if (_disBtnUpgrade == null)
         {
             _disBtnUpgrade = GetComponent<DisableButton>();
+            _btnUpgrade = GetComponent<Button>();
         }
 
         BT_DB.MinionParam param = BTDataManager.Instance.GetMinionInfo(_indexQ);

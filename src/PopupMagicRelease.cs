@@ -66,7 +66,7 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 		if (magicData._index == 0)
 		{
 			string metalstr = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", param0));
-			_tMagicDesc.text = string.Format(title, param2, metalstr);
+			_tMagicDesc.text = string.Format(title, param1, metalstr);
 		}
 		else if (magicData._index == 1)
 		{

@@ -140,10 +140,9 @@ public class QuestElement : TableViewCell
         UnactiveArrowStart();
         UnactiveArrowOpen();
         var isGameStart = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_GAME_START);
-        // Tutorial arrows appear only on the first quest, after game start and before it is
-        // opened, until the stage-50 tutorial is done; the open arrow comes before the start
-        // arrow.
-        if (prepindex == 0 && isGameStart && !qd._isOpened)
+        // Tutorial arrows appear only on the first quest while it is not running, after game
+        // start, until the stage-50 tutorial is done; the open arrow comes before the start arrow.
+        if (prepindex == 0 && isGameStart && !isUpgrading)
         {
             bool isDone = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_STAGE50);
             if (!isDone)

@@ -30,6 +30,7 @@ public class QuestUpgradeButton : MonoBehaviour
         if (_disBtnUpgrade == null)
         {
             _disBtnUpgrade = GetComponent<DisableButton>();
+            _btnUpgrade = GetComponent<Button>();
         }
         BT_DB.QuestParam prmQ = BTDataManager.Instance.GetQuestInfo(indexQ);
         BTDouble curCost = BTGameController.Instance.m_questC.GetCurrUpgradeCost(prmQ, curLev, upgradeUnit);

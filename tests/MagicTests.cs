@@ -163,6 +163,14 @@ public class MagicTests {
 		Assert.Null(Program.Find(HUD + "/Magic1"));
 		Program.Tap(SLOT + "1");
 		Assert.True(IsTappable(select + "Magic3"));
+		Assert.False(IsTappable(select + "Magic1"));
+		// Spell 1, once open, can be picked in the same popup.
+		Program.Key("escape");
+		Frames(10);
+		Program.Tap(CELL + "1/Open");
+		Program.Tap(POPUP + "CommonDia(Clone)/Confirm");
+		Program.Tap(SLOT + "1");
+		Assert.True(IsTappable(select + "Magic1"));
 	}
 
 	[Fact]

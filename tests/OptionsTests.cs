@@ -159,6 +159,7 @@ public class OptionsTests {
 			Frames(2);
 			Assert.Equal("This account is in use on another device. (" + BTLocalUser.Instance.GetUserId() + ")", TextAt(POPUP + "NotMatchingDevice(Clone)/Info"));
 			Program.Key("escape");
+			Assert.NotNull(Program.Find(POPUP + "NotMatchingDevice(Clone)"));
 			Assert.True(EngineHost.QuitRequested);
 		} finally {
 			GameServer.Server.StateFolder = null;

@@ -148,8 +148,11 @@ public class QuestTests {
 		Assert.Equal("90", BTLocalUser.Instance.GetToken(TOKEN.DIAMOND).GetStringNum());
 		Assert.Equal(1, BTGameController.Instance.m_questC.GetAutoQuestNextIndex());
 
+		// Two taps in one frame buy one automation: the next quest is closed.
 		BTLocalUser.Instance.AddToken(TOKEN.DIAMOND, new BTDouble(1000));
-		Program.Tap(TOP + "/AutoDia");
+		Button autoDia = Program.Find(TOP + "/AutoDia").GetComponent<Button>();
+		autoDia.onClick.Invoke();
+		autoDia.onClick.Invoke();
 		Program.Run(0.1f);
 		Assert.Equal(diamonds, BTLocalUser.Instance.GetToken(TOKEN.DIAMOND).GetStringNum());
 		Assert.Equal(2, BTGameController.Instance.m_questC.GetAutoQuestNextIndex());
