@@ -78,13 +78,13 @@ public class SAVELOAD_0
             // expired reloads as finished rather than as a negative time.
             FBMagicInfo.CreateFBMagicInfo(fbb, data._index, data._isOpened, data._deckNum, data._level, Mathf.Max(timeLeftForMagicDesigreeUp, 0));
         }
-        VectorOffset minionVectorOffset = fbb.EndVector();
+        VectorOffset magicVectorOffset = fbb.EndVector();
 
         int unlockMagicIndex = BTGameController.Instance.m_magicC.GetUnlocakMagicIndex();
         // Child vectors and tables must be finished before the parent table is started. That is
         // why every list below is ended before its Start call.
         FB_BT_SAVE.FBMagic.StartFBMagic(fbb);
-        FB_BT_SAVE.FBMagic.AddMagicList(fbb, minionVectorOffset);
+        FB_BT_SAVE.FBMagic.AddMagicList(fbb, magicVectorOffset);
         FB_BT_SAVE.FBMagic.AddUnlockMagicIndex(fbb, unlockMagicIndex);
         Offset<FBMagic> magicOffset = FB_BT_SAVE.FBMagic.EndFBMagic(fbb);
 
@@ -98,7 +98,7 @@ public class SAVELOAD_0
             BTDungeonData data = dungeonList[i];
 
             bool isOpen = BTGameController.Instance.m_dungeonC.IsOpenDungeon(data._index);
-            double endTime2 = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
+            double dungeonEndTime = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
 
             // Difficulty is capped at 5 and progress at 9 before writing. Example: a stored
             // difficulty of 7 is saved as 5. Because the assignment changes the live BTDungeonData
@@ -113,7 +113,7 @@ public class SAVELOAD_0
                 data._progress = 9;
             }
 
-            FBDungeonInfo.CreateFBDungeonInfo(fbb, isOpen, endTime2, data._difficulty, data._progress);
+            FBDungeonInfo.CreateFBDungeonInfo(fbb, isOpen, dungeonEndTime, data._difficulty, data._progress);
         }
         VectorOffset dungeonVectorOffset = fbb.EndVector();
 
@@ -184,30 +184,30 @@ public class SAVELOAD_0
         int size = BTGameController.Instance.m_questC.GetQuestNum();
         FB_BT_SAVE.FBQuest.StartQuestListVector(fbb, size);
         // A quest keeps its progress only if it is auto or opened. Any other quest is saved as
-        // closed, with doZip false and a start time of 0, whatever its runtime state.
+        // closed, with isDoing false and an end time of 0, whatever its runtime state.
         for (int i = size - 1; i >= 0; --i)
         {
             QuestData data = BTGameController.Instance.m_questC.GetQuestData(i);
 
             bool isOpened = data._isOpened;
             int level = data._level.GetValue();
-            bool doZip;
-            double startTime;
+            bool isDoing;
+            double questEndTime;
             if (data._isAuto)
             {
-                BTGameController.Instance.m_questC.GetDoingInfo(i, out doZip, out startTime);
+                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoing, out questEndTime);
             }
             else if (data._isOpened)
             {
-                BTGameController.Instance.m_questC.GetDoingInfo(i, out doZip, out startTime);
+                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoing, out questEndTime);
             }
             else
             {
-                doZip = false;
+                isDoing = false;
                 isOpened = false;
-                startTime = 0.0d;
+                questEndTime = 0.0d;
             }
-            FBQuestInfo.CreateFBQuestInfo(fbb, isOpened, doZip, level, startTime);
+            FBQuestInfo.CreateFBQuestInfo(fbb, isOpened, isDoing, level, questEndTime);
         }
         VectorOffset questVectorOffset = fbb.EndVector();
 
@@ -300,10 +300,10 @@ public class SAVELOAD_0
         BTSafeInt[] numBuyShopItem = BTLocalUser.Instance.GetNumBuyShopItems();
         // Exactly 42 purchase counters are copied. GetNumBuyShopItems must return at least 42
         // entries or the indexing throws.
-        int[] numTypes = new int[42];
-        for (int i = 0; i < 42; i++)
-            numTypes[i] = numBuyShopItem[i].GetValue();
-        VectorOffset numBuyShopItemOffset = FB_BT_SAVE.FBUser.CreateNumBuyShopItemVector(fbb, numTypes);
+        int[] buyCounts = new int[SHOP_ITEM_INDEX.__SIZE];
+        for (int i = 0; i < SHOP_ITEM_INDEX.__SIZE; i++)
+            buyCounts[i] = numBuyShopItem[i].GetValue();
+        VectorOffset numBuyShopItemOffset = FB_BT_SAVE.FBUser.CreateNumBuyShopItemVector(fbb, buyCounts);
 
         FB_BT_SAVE.FBUser.StartFBUser(fbb);
 
@@ -330,8 +330,8 @@ public class SAVELOAD_0
         FB_BT_SAVE.FBUser.AddScoreMaxStage(fbb, BTLocalUser.Instance.GetScore_maxStage());
 
         // 시간제한 상점
-        FB_BT_SAVE.FBUser.AddSpeed2Time(fbb, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(121));
-        FB_BT_SAVE.FBUser.AddPowerup10Time(fbb, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(122));
+        FB_BT_SAVE.FBUser.AddSpeed2Time(fbb, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.SPEED2));
+        FB_BT_SAVE.FBUser.AddPowerup10Time(fbb, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.POWERUP));
         FB_BT_SAVE.FBUser.AddGetGoldTime(fbb, 0);
 
         // 인앱결재 구매건수
@@ -342,7 +342,7 @@ public class SAVELOAD_0
         FB_BT_SAVE.FBUser.AddTimeAttedReward(fbb, timestampReward);
         // TimeReserve1 carries the end time of upgrade item 123. On load it is passed to
         // SetLoadedShopGetGoldTime.
-        FB_BT_SAVE.FBUser.AddTimeReserve1(fbb, BTGameController.Instance.m_shopC.GetUpgradeEndTime(123));
+        FB_BT_SAVE.FBUser.AddTimeReserve1(fbb, BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.GET_GOLD));
         FB_BT_SAVE.FBUser.AddTimeReserve2(fbb, 0.0d);
         FB_BT_SAVE.FBUser.AddTimeReserve3(fbb, 0.0d);
         FB_BT_SAVE.FBUser.AddTimeReserve4(fbb, 0.0d);
@@ -370,8 +370,8 @@ public class SAVELOAD_0
         Offset<FBUser> user = FB_BT_SAVE.FBUser.EndFBUser(fbb);
 
         // 튜토리얼
-        bool[] tutorialArray = new bool[22];
-        for (TUTORIAL_INDEX idx = TUTORIAL_INDEX.FIRST_GAME_START; (int)idx < 22; ++idx)
+        bool[] tutorialArray = new bool[(int)TUTORIAL_INDEX.MAX];
+        for (TUTORIAL_INDEX idx = TUTORIAL_INDEX.FIRST_GAME_START; idx < TUTORIAL_INDEX.MAX; ++idx)
         {
             tutorialArray[(int)idx] = BTLocalUser.Instance.GetTutorialDone(idx);
         }
@@ -455,9 +455,9 @@ public class SAVELOAD_0
             return false;
         }
 
-        byte[] decodedByte = File.ReadAllBytes(Application.persistentDataPath + '/' + file);
+        byte[] encodedByte = File.ReadAllBytes(Application.persistentDataPath + '/' + file);
 
-        ByteBuffer bb = new ByteBuffer(SF.DecryptByte(decodedByte));
+        ByteBuffer bb = new ByteBuffer(SF.DecryptByte(encodedByte));
 
         // The identifier is checked before any live state is cleared, so a file with the wrong
         // identifier leaves the current player data untouched.
@@ -713,9 +713,9 @@ public class SAVELOAD_0
             return false;
         }
 
-        byte[] decodedByte = File.ReadAllBytes(Application.persistentDataPath + '/' + file);
+        byte[] encodedByte = File.ReadAllBytes(Application.persistentDataPath + '/' + file);
 
-        ByteBuffer bb = new ByteBuffer(SF.DecryptByte(decodedByte));
+        ByteBuffer bb = new ByteBuffer(SF.DecryptByte(encodedByte));
 
         // As in the main loader, this check comes before ClearLoadUserInfoLists, so a temporary
         // file with the wrong identifier changes nothing.

@@ -25,8 +25,7 @@ public class SAVELOAD_1
 	/// Returns true when BTGameController is not initialised yet, meaning saving must not go ahead.
 	/// </summary>
 	private static bool CheckNullError() {
-		bool isInited = BTGameController.IsInited();
-		if (isInited) {
+		if (BTGameController.IsInited()) {
 			return false;
 		}
 		return true;
@@ -179,22 +178,22 @@ public class SAVELOAD_1
             QuestData lData = BTGameController.Instance.m_questC.GetQuestData (i);
             bool isOpend = lData._isOpened;
             int lev = lData._level.GetValue();
-            bool isStartTime = false;
+            bool isDoing = false;
             double time = 0;
             // Auto quests always save their running state. A quest that is neither auto nor opened
-            // is saved as closed, with no start flag and time 0, whatever its current state is.
+            // is saved as closed, not doing and with time 0, whatever its current state is.
             if (lData._isAuto == true) {
-                BTGameController.Instance.m_questC.GetDoingInfo (i, out isStartTime, out time);
+                BTGameController.Instance.m_questC.GetDoingInfo (i, out isDoing, out time);
             } else {
                 if (lData._isOpened == true) {
-                    BTGameController.Instance.m_questC.GetDoingInfo (i, out isStartTime, out time);
+                    BTGameController.Instance.m_questC.GetDoingInfo (i, out isDoing, out time);
                 } else {
-                    isStartTime = false;
+                    isDoing = false;
                     isOpend = false;
                     time = 0;
                 }
             }
-            FBQuestInfo.CreateFBQuestInfo (lBuilder, isOpend, isStartTime, lev, time);
+            FBQuestInfo.CreateFBQuestInfo (lBuilder, isOpend, isDoing, lev, time);
         }
         var questList = lBuilder.EndVector ();
         FBQuest.StartFBQuest (lBuilder);
@@ -277,14 +276,14 @@ public class SAVELOAD_1
         BTSafeInt[] lNumBuyShopItems = BTLocalUser.Instance.GetNumBuyShopItems();
         // Exactly 42 purchase counts are saved. GetNumBuyShopItems must return at least 42
         // entries, or indexing throws before anything is written.
-        int[] changeArr2 = new int[42];
-        for (int i = 0; i < 42; i++) {
-            changeArr2[i] = (int)lNumBuyShopItems[i].GetValue();
+        int[] buyCounts = new int[SHOP_ITEM_INDEX.__SIZE];
+        for (int i = 0; i < SHOP_ITEM_INDEX.__SIZE; i++) {
+            buyCounts[i] = lNumBuyShopItems[i].GetValue();
         }
 
         // The vector is created before StartFBUser because, like strings, it cannot be built
         // inside an open table.
-        var numBuyShopItem = FBUser.CreateNumBuyShopItemVector (lBuilder, changeArr2);
+        var numBuyShopItem = FBUser.CreateNumBuyShopItemVector (lBuilder, buyCounts);
 
         FBUser.StartFBUser (lBuilder);
         FBUser.AddId (lBuilder, idOffset);
@@ -370,7 +369,7 @@ public class SAVELOAD_1
 
         
         // save file name
-        string InfoName = string.Format (FILENAME_FORMAT_SAVE, (int)1);
+        string InfoName = string.Format (FILENAME_FORMAT_SAVE, 1);
 
         // 파일로 쓰기
         using (MemoryStream ms = new MemoryStream (lBuilder.DataBuffer.Data, lBuilder.DataBuffer.Position, lBuilder.Offset)) {
@@ -400,7 +399,7 @@ public class SAVELOAD_1
     public static void OverWriteUserData (string encryptedBase64String) {
         // Text that is not valid base64 makes FromBase64String throw before any file is touched.
         byte[] decodedData = Convert.FromBase64String (encryptedBase64String);
-        string InfoName = string.Format (FILENAME_FORMAT_SAVE_TMP, (int)1);
+        string InfoName = string.Format (FILENAME_FORMAT_SAVE_TMP, 1);
         // The bytes are written to the temporary file, not the main one. LoadTmpUserData is the
         // reader for this file.
         File.WriteAllBytes (Application.persistentDataPath + "/" +  InfoName, decodedData);
@@ -412,7 +411,7 @@ public class SAVELOAD_1
 	/// </summary>
 	public static bool LoadUserData() {
 		// Save File Name
-		string InfoName = string.Format (FILENAME_FORMAT_SAVE, (int)1);
+		string InfoName = string.Format (FILENAME_FORMAT_SAVE, 1);
 
 		// 파일 불러오기.
 		bool isExistFile = System.IO.File.Exists (Application.persistentDataPath + "/" + InfoName);
@@ -536,9 +535,9 @@ public class SAVELOAD_1
         BTLocalUser.Instance.SetLastCoupon (lUser.LastCoupon);
         BTLocalUser.Instance.SetCurrentFloor (lUser.CurrentFloor);
         BTLocalUser.Instance.SetMaxThisTimeStage (lUser.CurrentMaxFloor);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.DECK_MINION, (int)lUser.LevDeckMinion);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_MINION, (int)lUser.LevInvenMinion);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_RELIC, (int)lUser.LevInvenRelic);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.DECK_MINION, lUser.LevDeckMinion);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_MINION, lUser.LevInvenMinion);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_RELIC, lUser.LevInvenRelic);
         BTLocalUser.Instance.SetArchievement_totalMedal (lUser.ArchievementTotalMedal);
         BTLocalUser.Instance.SetArchievement_totalReinforce (lUser.ArchievementTotalReinforce);
         BTLocalUser.Instance.SetArchievement_totalRev (lUser.ArchievementTotalRev);
@@ -587,7 +586,7 @@ public class SAVELOAD_1
     /// </summary>
     public static bool LoadTmpUserData() {
         // Temporary Save File Name
-        string InfoName = string.Format (FILENAME_FORMAT_SAVE_TMP, (int)1);
+        string InfoName = string.Format (FILENAME_FORMAT_SAVE_TMP, 1);
 
         // 파일 불러오기.
         bool isExistFile = System.IO.File.Exists (Application.persistentDataPath + "/" + InfoName);
@@ -709,9 +708,9 @@ public class SAVELOAD_1
         BTLocalUser.Instance.SetLastCoupon (lUser.LastCoupon);
         BTLocalUser.Instance.SetCurrentFloor (lUser.CurrentFloor);
         BTLocalUser.Instance.SetMaxThisTimeStage (lUser.CurrentMaxFloor);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.DECK_MINION, (int)lUser.LevDeckMinion);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_MINION, (int)lUser.LevInvenMinion);
-        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_RELIC, (int)lUser.LevInvenRelic);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.DECK_MINION, lUser.LevDeckMinion);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_MINION, lUser.LevInvenMinion);
+        BTLocalUser.Instance.AssignSubToken (SUB_TOKEN.INVEN_RELIC, lUser.LevInvenRelic);
         BTLocalUser.Instance.SetArchievement_totalMedal (lUser.ArchievementTotalMedal);
         BTLocalUser.Instance.SetArchievement_totalReinforce (lUser.ArchievementTotalReinforce);
         BTLocalUser.Instance.SetArchievement_totalRev (lUser.ArchievementTotalRev);

@@ -14,8 +14,7 @@ public class SAVELOAD_2
 
     static bool CheckNullError()
     {
-        bool isInited = BTGameController.IsInited();
-        if (isInited == true)
+        if (BTGameController.IsInited() == true)
         {
             return false;
         }

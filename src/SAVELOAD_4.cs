@@ -74,8 +74,8 @@ public class SAVELOAD_4
         for (int i = listDungeon.Count - 1; i >= 0; --i)
         {
             BTDungeonData data = listDungeon[i];
-            bool isIdoDungeon = BTGameController.Instance.m_dungeonC.IsOpenDungeon(data._index);
-            double time2 = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
+            bool isOpenDungeon = BTGameController.Instance.m_dungeonC.IsOpenDungeon(data._index);
+            double dungeonEndTime = BTGameController.Instance.m_dungeonC.GetDungeonEndTime(data._index);
 
             // Out-of-range values are clamped before writing, and the clamp also changes the live
             // BTDungeonData, since data refers to the same list element.
@@ -91,7 +91,7 @@ public class SAVELOAD_4
                 data._progress = (int)DungeonProgress.PROGRESS_9;
             }
 
-            FBDungeonInfo.CreateFBDungeonInfo(builder, isIdoDungeon, time2, data._difficulty, data._progress);
+            FBDungeonInfo.CreateFBDungeonInfo(builder, isOpenDungeon, dungeonEndTime, data._difficulty, data._progress);
         }
 
         var dungeonList = builder.EndVector();
@@ -116,11 +116,11 @@ public class SAVELOAD_4
         StringOffset offsetdia = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.DIAMOND).GetData());
         StringOffset offsetscore = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.HONOR).GetData());
         StringOffset offsetTrophy = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.TROPHY).GetData());
-        StringOffset offsettoken12 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_0).GetData());
-        StringOffset offsettoken13 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_1).GetData());
-        StringOffset offsettoken14 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_2).GetData());
-        StringOffset offsettoken15 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_3).GetData());
-        StringOffset offsettoken16 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_4).GetData());
+        StringOffset offsetMaterial0 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_0).GetData());
+        StringOffset offsetMaterial1 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_1).GetData());
+        StringOffset offsetMaterial2 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_2).GetData());
+        StringOffset offsetMaterial3 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_3).GetData());
+        StringOffset offsetMaterial4 = builder.CreateString(BTLocalUser.Instance.GetToken(TOKEN.MATERIAL_4).GetData());
 
         FBTokens.StartFBTokens(builder);
         FBTokens.AddGold(builder, offsetgold);
@@ -147,12 +147,12 @@ public class SAVELOAD_4
         offsetTicket = FBTicket.CreateFBTicket(builder, BTLocalUser.Instance.GetToken(TOKEN.PVP_TICKET).GetInt1000ForSecure(), 1234 );
         FBTokens.AddTicketPVP(builder, offsetTicket);
 
-        FBTokens.AddMaterial0(builder, offsettoken12);
-        FBTokens.AddMaterial1(builder, offsettoken13);
-        FBTokens.AddMaterial2(builder, offsettoken14);
-        FBTokens.AddMaterial3(builder, offsettoken15);
-        FBTokens.AddMaterial4(builder, offsettoken16);
-        var fbokens = FBTokens.EndFBTokens(builder);
+        FBTokens.AddMaterial0(builder, offsetMaterial0);
+        FBTokens.AddMaterial1(builder, offsetMaterial1);
+        FBTokens.AddMaterial2(builder, offsetMaterial2);
+        FBTokens.AddMaterial3(builder, offsetMaterial3);
+        FBTokens.AddMaterial4(builder, offsetMaterial4);
+        var offsetTokens = FBTokens.EndFBTokens(builder);
 
         // step 2.
         int questNum = BTGameController.Instance.m_questC.GetQuestNum();
@@ -165,25 +165,25 @@ public class SAVELOAD_4
             var isOpened = quest._isOpened;
             var levelValue = quest._level.GetValue();
             bool isDoingQuest;
-            double startTime;
+            double endTime;
             // Auto and opened quests both take their doing state from GetDoingInfo. Any other
-            // quest is saved as closed and idle with a start time of 0, whatever its _isOpened
+            // quest is saved as closed and idle with an end time of 0, whatever its _isOpened
             // flag holds.
             if (quest._isAuto == true)
             {
-                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoingQuest, out startTime);
+                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoingQuest, out endTime);
             }
             else if (quest._isOpened == true)
             {
-                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoingQuest, out startTime);
+                BTGameController.Instance.m_questC.GetDoingInfo(i, out isDoingQuest, out endTime);
             }
             else
             {
                 isDoingQuest = false;
                 isOpened = false;
-                startTime = 0;
+                endTime = 0;
             }
-            FBQuestInfo.CreateFBQuestInfo(builder, isOpened, isDoingQuest, levelValue, startTime);
+            FBQuestInfo.CreateFBQuestInfo(builder, isOpened, isDoingQuest, levelValue, endTime);
         }
 
         var questList = builder.EndVector();
@@ -198,60 +198,60 @@ public class SAVELOAD_4
         FBQuest.AddAutoTime(builder, autoTime);
         var quests = FBQuest.EndFBQuest(builder);
 
-        List<BTItem> list = BTGameController.Instance.m_myDeckC.GetAllItemList();
-        FBMinion.StartMinionListVector(builder, list.Count);
+        List<BTItem> listMinion = BTGameController.Instance.m_myDeckC.GetAllItemList();
+        FBMinion.StartMinionListVector(builder, listMinion.Count);
 
         // Minions and relics are written front to back, unlike the shop lists, so they read back
         // in reverse order. Each item is cast with 'as', so any element that is not a BTMinionData
         // or BTRelicData becomes null at the field access.
-        for (int i = 0; i < list.Count; ++i)
+        for (int i = 0; i < listMinion.Count; ++i)
         {
-            BTItem item = list[i];
+            BTItem item = listMinion[i];
             BTMinionData data = item as BTMinionData;
             FBMinionInfo.CreateFBMinionInfo(builder, data.GetId(), data._index, data._rank, data._level, data._reinforce.GetValue(), data._isOnDeck);
         }
 
-        var items = builder.EndVector();
+        var minionList = builder.EndVector();
 
-        List<BTShopItem> shop = BTGameController.Instance.m_myDeckC.GetShopList();
-        FBMinion.StartShopListVector(builder, shop.Count);
+        List<BTShopItem> listShopMinion = BTGameController.Instance.m_myDeckC.GetShopList();
+        FBMinion.StartShopListVector(builder, listShopMinion.Count);
 
         // Shop lists are written in reverse so they read back in the original order.
-        for (int i = shop.Count - 1; i >= 0; --i)
+        for (int i = listShopMinion.Count - 1; i >= 0; --i)
         {
-            BTShopItem item = shop[i];
+            BTShopItem item = listShopMinion[i];
             FBShopInfo.CreateFBShopInfo(builder, item._index, (int)item._type);
         }
 
-        var shops = builder.EndVector();
+        var minionShopList = builder.EndVector();
 
         FBMinion.StartFBMinion(builder);
-        FBMinion.AddMinionList(builder, items);
-        FBMinion.AddShopList(builder, shops);
+        FBMinion.AddMinionList(builder, minionList);
+        FBMinion.AddShopList(builder, minionShopList);
         var offsetMinion = FBMinion.EndFBMinion(builder);
 
-        List<BTItem> list2 = BTGameController.Instance.m_relicC.GetAllItemList();
-        FBRelic.StartRelicListVector(builder, list2.Count);
+        List<BTItem> listRelic = BTGameController.Instance.m_relicC.GetAllItemList();
+        FBRelic.StartRelicListVector(builder, listRelic.Count);
 
-        for (int i = 0; i < list2.Count; ++i)
+        for (int i = 0; i < listRelic.Count; ++i)
         {
-            BTItem item = list2[i];
+            BTItem item = listRelic[i];
             BTRelicData data = item as BTRelicData;
             FBRelicInfo.CreateFBRelicInfo(builder, data.GetId(), data._index, data._rank, data._reinforce.GetValue(), data._isOnDeck);
         }
 
-        var items2 = builder.EndVector();
+        var relicList = builder.EndVector();
 
-        List<BTShopItem> shop2 = BTGameController.Instance.m_relicC.GetShopList();
-        FBRelic.StartShopListVector(builder, shop2.Count);
+        List<BTShopItem> listShopRelic = BTGameController.Instance.m_relicC.GetShopList();
+        FBRelic.StartShopListVector(builder, listShopRelic.Count);
 
-        for (int i = shop2.Count - 1; i >= 0; --i)
+        for (int i = listShopRelic.Count - 1; i >= 0; --i)
         {
-            BTShopItem item = shop2[i];
+            BTShopItem item = listShopRelic[i];
             FBShopInfo.CreateFBShopInfo(builder, item._index, (int)item._type);
         }
 
-        var shops2 = builder.EndVector();
+        var relicShopList = builder.EndVector();
 
         var gear = BTLocalUser.Instance._gearRelics;
 
@@ -271,8 +271,8 @@ public class SAVELOAD_4
 
 
         FBRelic.StartFBRelic(builder);
-        FBRelic.AddRelicList(builder, items2);
-        FBRelic.AddShopList(builder, shops2);
+        FBRelic.AddRelicList(builder, relicList);
+        FBRelic.AddShopList(builder, relicShopList);
         FBRelic.AddEquipGear( builder, gears );
 
         var offsetRelic = FBRelic.EndFBRelic(builder);
@@ -283,8 +283,8 @@ public class SAVELOAD_4
         BTSafeInt[] numBuyShopItems = BTLocalUser.Instance.GetNumBuyShopItems();
         // The purchase counters are copied with a fixed count of 42, so GetNumBuyShopItems must
         // return at least 42 entries or indexing throws. Any entries past 42 are not saved.
-        int[] intNumBuyShopItems = new int[42];
-        for (int i = 0; i < 42; ++i)
+        int[] intNumBuyShopItems = new int[SHOP_ITEM_INDEX.__SIZE];
+        for (int i = 0; i < SHOP_ITEM_INDEX.__SIZE; ++i)
         {
             intNumBuyShopItems[i] = numBuyShopItems[i].GetValue();
         }
@@ -307,14 +307,14 @@ public class SAVELOAD_4
         FBUser.AddScoreMaxStage(builder, BTLocalUser.Instance.GetScore_maxStage());
         // Upgrade end times 121 and 122 are truncated to int, while 123 and 124 are stored as
         // doubles in the reserve time fields.
-        FBUser.AddSpeed2Time(builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(121));
-        FBUser.AddPowerup10Time(builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(122));
+        FBUser.AddSpeed2Time(builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.SPEED2));
+        FBUser.AddPowerup10Time(builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.POWERUP));
         FBUser.AddGetGoldTime(builder, 0);
         FBUser.AddNumBuyShopItem(builder, numBuyShopItemsOffset);
         double timeAttendReward = BTGameController.Instance.m_boxC.GetRewardAttendTime();
         FBUser.AddTimeAttedReward(builder, timeAttendReward);
-        FBUser.AddTimeReserve1(builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime(123));
-        FBUser.AddTimeReserve2(builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime(124));
+        FBUser.AddTimeReserve1(builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime(SHOP_ITEM_INDEX.GET_GOLD));
+        FBUser.AddTimeReserve2(builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime((int)TIME_MACHINE.SPEED5));
         // TimeReserve3 records the save moment, and LoadUserData hands it on as the last update
         // time.
         FBUser.AddTimeReserve3(builder, Formula.GetUnixTimeStampUTC());
@@ -383,7 +383,7 @@ public class SAVELOAD_4
         // Add tokens
         Save.StartSave(builder);
         Save.AddVersion(builder, VERSION_SAVEFILE);
-        Save.AddToken(builder, fbokens);
+        Save.AddToken(builder, offsetTokens);
         Save.AddQuest(builder, quests);
         Save.AddMinion(builder, offsetMinion);
         Save.AddRelic(builder, offsetRelic);
@@ -502,7 +502,7 @@ public class SAVELOAD_4
         {
             FBDungeonInfo dungeon = fbDungeon.GetDungeonList(i);
 
-            var dungeonInfo = new BTDungeonInfo( dungeon.IsDoing, dungeon.Time, (int)dungeon.Difficulty, (int)dungeon.Progress );
+            var dungeonInfo = new BTDungeonInfo( dungeon.IsDoing, dungeon.Time, dungeon.Difficulty, dungeon.Progress );
 
             BTLocalUser.Instance.AddLoadedDungeonInfo(dungeonInfo);
         }
@@ -593,8 +593,8 @@ public class SAVELOAD_4
             BTLocalUser.Instance.AssignGearRelic( i, STATUS_GEAR.LOCKED, 0 );
         }
 
-        int gear = relic.EquipGearLength;
-        for ( int i = 0; i < gear; ++i )
+        int gearNum = relic.EquipGearLength;
+        for ( int i = 0; i < gearNum; ++i )
         {
             FBEquipGearInfo sinfo = relic.GetEquipGear( i );
 
@@ -636,12 +636,12 @@ public class SAVELOAD_4
         save.GetMagic( magic );
 
         BTLocalUser.Instance.ClearLoadedMagicData();
-        int magicSQL = magic.MagicListLength;
+        int magicNum = magic.MagicListLength;
         // Exactly 10 magic entries are always loaded. Entries beyond the stored count get
         // defaults: closed, level 0 and deck -1.
-        for ( int i = 0; i < 10; ++i )
+        for ( int i = 0; i < Defs.TOTAL_MAGICS; ++i )
         {
-            if ( magicSQL - 1 < i )
+            if ( magicNum - 1 < i )
             {
                 BTMagicData sMagicInfo = new BTMagicData(i, false, 0, -1, 0);
                 BTLocalUser.Instance.AddLoadedMagicData( sMagicInfo );

@@ -185,7 +185,7 @@ public class SAVELOAD_3 {
         FBTokens.AddMaterial3( builder, material3Offset );
         FBTokens.AddMaterial4( builder, material4Offset );
 
-        Offset<FBTokens> tokenQuest = FBTokens.EndFBTokens( builder );
+        Offset<FBTokens> fbToken = FBTokens.EndFBTokens( builder );
 
 
         //-- Quest
@@ -259,10 +259,10 @@ public class SAVELOAD_3 {
 
         // Backwards so shop slot order matches on load.
         for (int i=mList.Count-1; i>=0; i--) {
-            BTShopItem m = mList[i];
+            BTShopItem shopItem = mList[i];
             // The shop type enum is stored as its int value. The loader casts it back to
             // TYPE_SHOP_ITEM, so renumbering that enum changes what old saves load as.
-            FBShopInfo.CreateFBShopInfo( builder, m._index, (int)m._type );
+            FBShopInfo.CreateFBShopInfo( builder, shopItem._index, (int)shopItem._type );
         }
 
         VectorOffset shopListOffset = builder.EndVector();
@@ -282,15 +282,15 @@ public class SAVELOAD_3 {
             BTItem item = rList[i];
             // Every item in this list is expected to be a BTRelicData. Any other type gives null
             // here and throws below.
-            BTRelicData mData = item as BTRelicData;
+            BTRelicData rData = item as BTRelicData;
 
             FBRelicInfo.CreateFBRelicInfo(
                 builder,
-                mData.GetId(),
-                mData._index,
-                mData._rank,
-                mData._reinforce.GetValue(),
-                mData._isOnDeck
+                rData.GetId(),
+                rData._index,
+                rData._rank,
+                rData._reinforce.GetValue(),
+                rData._isOnDeck
                 );
         }
 
@@ -302,8 +302,8 @@ public class SAVELOAD_3 {
 
         // Backwards so relic shop slot order matches on load.
         for (int i = rsList.Count - 1; i >= 0; i--) {
-            BTShopItem m = rsList[i];
-            FBShopInfo.CreateFBShopInfo( builder, m._index, (int)m._type );
+            BTShopItem shopItem = rsList[i];
+            FBShopInfo.CreateFBShopInfo( builder, shopItem._index, (int)shopItem._type );
         }
 
         VectorOffset relicShopListOffset = builder.EndVector();
@@ -315,9 +315,9 @@ public class SAVELOAD_3 {
         // Backwards so gear slot i in the file is slot i of _gearRelics. The loader assigns slots
         // by index.
         for (int i = gearRelics.Length - 1; i >= 0; i--) {
-            BTGearRelic var = gearRelics[i];
+            BTGearRelic gearRelic = gearRelics[i];
             // The gear status enum is stored as an int, next to the id of the equipped relic.
-            FBEquipGearInfo.CreateFBEquipGearInfo( builder, (int)var._statusGear, var._idRelic );
+            FBEquipGearInfo.CreateFBEquipGearInfo( builder, (int)gearRelic._statusGear, gearRelic._idRelic );
         }
 
         VectorOffset equipGearOffset = builder.EndVector();
@@ -335,13 +335,13 @@ public class SAVELOAD_3 {
         StringOffset nameOffset = builder.CreateString( BTLocalUser.Instance.GetUserName() );
         StringOffset lastCouponOffset = builder.CreateString( BTLocalUser.Instance.GetLastCoupon() );
 
-        BTSafeInt[] btSafeInt = BTLocalUser.Instance.GetNumBuyShopItems();
+        BTSafeInt[] numBuyShopItems = BTLocalUser.Instance.GetNumBuyShopItems();
 
         // Always holds exactly SHOP_ITEM_INDEX.__SIZE entries. GetNumBuyShopItems must return at
         // least that many, or the copy goes out of range.
-        int[] intData = new int[ (int)SHOP_ITEM_INDEX.__SIZE ];
-        for (int i = 0; i < (int)SHOP_ITEM_INDEX.__SIZE; i++) { intData[i] = btSafeInt[i].GetValue(); }
-        VectorOffset numBuyShopItemVector = FBUser.CreateNumBuyShopItemVector( builder, intData );
+        int[] buyCounts = new int[ SHOP_ITEM_INDEX.__SIZE ];
+        for (int i = 0; i < SHOP_ITEM_INDEX.__SIZE; i++) { buyCounts[i] = numBuyShopItems[i].GetValue(); }
+        VectorOffset numBuyShopItemVector = FBUser.CreateNumBuyShopItemVector( builder, buyCounts );
 
         FBUser.StartFBUser( builder );
         FBUser.AddId( builder, idOffset );
@@ -359,10 +359,9 @@ public class SAVELOAD_3 {
         FBUser.AddArchievementTotalReinforce( builder, BTLocalUser.Instance.GetArchievement_totalReinforce() );
         FBUser.AddArchievementTotalRev( builder, BTLocalUser.Instance.GetArchievement_totalRev() );
         FBUser.AddScoreMaxStage( builder, BTLocalUser.Instance.GetScore_maxStage() );
-        // End times are cast to int here, so any fraction of a second is dropped. The loader casts
-        // them to int again.
-        FBUser.AddSpeed2Time( builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime( (int)SHOP_ITEM_INDEX.TIME_RUN2_MIN60 ) );
-        FBUser.AddPowerup10Time( builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime( (int)SHOP_ITEM_INDEX.POWERUP10_MIN60 ) );
+        // End times are cast to int here, so any fraction of a second is dropped.
+        FBUser.AddSpeed2Time( builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime( SHOP_ITEM_INDEX.TIME_RUN2_MIN60 ) );
+        FBUser.AddPowerup10Time( builder, (int)BTGameController.Instance.m_shopC.GetUpgradeEndTime( SHOP_ITEM_INDEX.POWERUP10_MIN60 ) );
         FBUser.AddGetGoldTime( builder, 0 );
         FBUser.AddNumBuyShopItem( builder, numBuyShopItemVector );
 
@@ -370,10 +369,10 @@ public class SAVELOAD_3 {
         FBUser.AddTimeAttedReward( builder, timeAttendBonus );
         // TimeReserve1 holds the OPEN_DUNGEON upgrade end time. The loader passes it to
         // SetLoadedShopGetGoldTime.
-        FBUser.AddTimeReserve1( builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime( (int)SHOP_ITEM_INDEX.OPEN_DUNGEON ) );
+        FBUser.AddTimeReserve1( builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime( SHOP_ITEM_INDEX.OPEN_DUNGEON ) );
         // TimeReserve2 holds the GET_GOLD upgrade end time. The loader passes it to
         // SetLoadedShopSpeed5.
-        FBUser.AddTimeReserve2( builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime( (int)SHOP_ITEM_INDEX.GET_GOLD ) );
+        FBUser.AddTimeReserve2( builder, BTGameController.Instance.m_shopC.GetUpgradeEndTime( SHOP_ITEM_INDEX.GET_GOLD ) );
         // TimeReserve3 is the save timestamp. The loader restores it as the last update time.
         FBUser.AddTimeReserve3( builder, Formula.GetUnixTimeStampUTC() );
         FBUser.AddTimeReserve4( builder, 0 );
@@ -400,11 +399,11 @@ public class SAVELOAD_3 {
         Offset<FBUser> fbUser = FBUser.EndFBUser( builder );
 
         //-- Tutorial
-        bool [] arr = new bool[ (int)TUTORIAL_INDEX.__MAX__ ];
+        bool [] isTutorialDone = new bool[ (int)TUTORIAL_INDEX.__MAX__ ];
         for (TUTORIAL_INDEX i = TUTORIAL_INDEX.FIRST_GAME_START; i < TUTORIAL_INDEX.__MAX__; i++) {
-            arr[(int)i] = BTLocalUser.Instance.GetTutorialDone( i );
+            isTutorialDone[(int)i] = BTLocalUser.Instance.GetTutorialDone( i );
         }
-        VectorOffset tutoialOffset = Save.CreateTutoialVector( builder, arr );
+        VectorOffset tutoialOffset = Save.CreateTutoialVector( builder, isTutorialDone );
 
 
         // All child objects are finished above, because the root table can only reference offsets
@@ -412,7 +411,7 @@ public class SAVELOAD_3 {
         Save.StartSave( builder );
 
         Save.AddVersion( builder, VERSION_SAVEFILE );
-        Save.AddToken( builder, tokenQuest );
+        Save.AddToken( builder, fbToken );
         Save.AddQuest( builder, fbQuest );
         Save.AddMinion( builder, fbMinion );
         Save.AddRelic( builder, fbRelic );
@@ -422,7 +421,7 @@ public class SAVELOAD_3 {
         Save.AddDungeon( builder, fbDungeon );
         Save.AddTutoial( builder, tutoialOffset );
 
-        // Added last among the fields, as the existing comment requires.
+        // Added last among the fields.
         Save.AddSignature( builder, SIGNATURE );        // ... SIGNATURE should be our last job.
 
         Offset<FB_BT_SAVE.Save> saveOffset = Save.EndSave( builder );
@@ -603,8 +602,8 @@ public class SAVELOAD_3 {
         int gearRNum = relics.EquipGearLength;
         // Assumes the saved slot count is at most ten, matching the slots reset above.
         for (int i = 0; i < gearRNum; i++) {
-            FBEquipGearInfo equLInfo = relics.GetEquipGear( i );
-            BTLocalUser.Instance.AssignGearRelic( i, equLInfo );
+            FBEquipGearInfo gearInfo = relics.GetEquipGear( i );
+            BTLocalUser.Instance.AssignGearRelic( i, gearInfo );
         }
 
         //-- User info
@@ -623,8 +622,8 @@ public class SAVELOAD_3 {
         BTLocalUser.Instance.SetArchievement_totalReinforce( userInfo.ArchievementTotalReinforce );
         BTLocalUser.Instance.SetArchievement_totalRev( userInfo.ArchievementTotalRev );
         BTLocalUser.Instance.SetScore_maxStage( userInfo.ScoreMaxStage );
-        BTLocalUser.Instance.SetLoadedShopSpeed2Time( (int)userInfo.Speed2Time );
-        BTLocalUser.Instance.SetLoadedShopPowerup10Time( (int)userInfo.Powerup10Time );
+        BTLocalUser.Instance.SetLoadedShopSpeed2Time( userInfo.Speed2Time );
+        BTLocalUser.Instance.SetLoadedShopPowerup10Time( userInfo.Powerup10Time );
         BTLocalUser.Instance.SetLoadedTimeAttendReward( userInfo.TimeAttedReward );
 
         BTLocalUser.Instance.SetArchievement_totalRebirth( userInfo.Reserve0 );
@@ -655,7 +654,7 @@ public class SAVELOAD_3 {
         // Always produces exactly ten magic entries. Missing entries become defaults: index i,
         // closed, value 0, deck -1 and time 0. Example: a save with 7 magics gets defaults for
         // indexes 7 to 9.
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < Defs.TOTAL_MAGICS; i++) {
             // True once i has passed the last saved index, i.e. when i >= magicNum.
             if (magicNum - 1 < i) {
                 BTMagicData mNewData = new BTMagicData( i, false, 0, -1, 0 );
@@ -823,8 +822,8 @@ public class SAVELOAD_3 {
 
         int gearRNum = relics.EquipGearLength;
         for (int i = 0; i < gearRNum; i++) {
-            FBEquipGearInfo equLInfo = relics.GetEquipGear( i );
-            BTLocalUser.Instance.AssignGearRelic( i, equLInfo );
+            FBEquipGearInfo gearInfo = relics.GetEquipGear( i );
+            BTLocalUser.Instance.AssignGearRelic( i, gearInfo );
         }
 
         //-- User info
@@ -843,8 +842,8 @@ public class SAVELOAD_3 {
         BTLocalUser.Instance.SetArchievement_totalReinforce( userInfo.ArchievementTotalReinforce );
         BTLocalUser.Instance.SetArchievement_totalRev( userInfo.ArchievementTotalRev );
         BTLocalUser.Instance.SetScore_maxStage( userInfo.ScoreMaxStage );
-        BTLocalUser.Instance.SetLoadedShopSpeed2Time( (int)userInfo.Speed2Time );
-        BTLocalUser.Instance.SetLoadedShopPowerup10Time( (int)userInfo.Powerup10Time );
+        BTLocalUser.Instance.SetLoadedShopSpeed2Time( userInfo.Speed2Time );
+        BTLocalUser.Instance.SetLoadedShopPowerup10Time( userInfo.Powerup10Time );
         BTLocalUser.Instance.SetLoadedTimeAttendReward( userInfo.TimeAttedReward );
 
         BTLocalUser.Instance.SetArchievement_totalRebirth( userInfo.Reserve0 );
@@ -871,7 +870,7 @@ public class SAVELOAD_3 {
         int magicNum = magics.MagicListLength;
 
         // Always produces exactly ten magic entries, filling missing indexes with defaults.
-        for (int i = 0; i < 10; i++) {
+        for (int i = 0; i < Defs.TOTAL_MAGICS; i++) {
             if (magicNum - 1 < i) {
                 BTMagicData mNewData = new BTMagicData( i, false, 0, -1, 0 );
                 BTLocalUser.Instance.AddLoadedMagicData( mNewData );
