@@ -20,7 +20,7 @@ public class BTArrow : BTWeapon
 	private 	Vector2 		m_supposeEndPos;
 
 	private		bool			_isMiss;
-	private		float			_isMissRadius;
+	private		float			_missRadius;
 	
 	private		BTHit			m_hit;
 
@@ -43,10 +43,10 @@ public class BTArrow : BTWeapon
 		m_baseHeight += UnityEngine.Random.Range(-10f, 20f);							// 목표의 높이에 + 향상 -10~20
 
 		// Creates one hit effect per arrow as a child, hidden until impact.
-		GameObject obj = Instantiate( Resources.Load("hit_effect/hit_bleeding_small") ) as GameObject;
-		obj.transform.SetParent( transform );
-		m_hit = obj.GetComponent<BTHit>();
-		obj.SetActive( false );
+		GameObject hitEffect = Instantiate( Resources.Load("hit_effect/hit_bleeding_small") ) as GameObject;
+		hitEffect.transform.SetParent( transform );
+		m_hit = hitEffect.GetComponent<BTHit>();
+		hitEffect.SetActive( false );
 
 		m_audioSource = GetComponent<AudioSource>();
 	}
@@ -55,7 +55,7 @@ public class BTArrow : BTWeapon
 	public void willMiss( bool isMiss, float radius = 90.0f )
 	{
 		_isMiss = isMiss;
-		_isMissRadius = radius;
+		_missRadius = radius;
 	}
 
 	public override void ResetInfo( BTBaseActor target, BTBaseActor attacker, Vector2 posStart )
@@ -88,10 +88,10 @@ public class BTArrow : BTWeapon
 		{
 			// A random offset of 10 up to the radius on each axis, with a random sign, so the miss
 			// point is never within 10 of the prediction.
-			float ox = UnityEngine.Random.Range(10f, _isMissRadius );							// 충돌하지 않도록 상하좌우 가장자리 벗어난 지점 또는 침묵구역으로 이동
+			float ox = UnityEngine.Random.Range(10f, _missRadius );							// 충돌하지 않도록 상하좌우 가장자리 벗어난 지점 또는 침묵구역으로 이동
 			float oxr =  UnityEngine.Random.Range(-1f, 1.0f );
 			if( oxr > 0.0f ) ox *= -1f;	
-			float oy =  UnityEngine.Random.Range(10f, _isMissRadius );							// 충돌하지 않도록 상하좌우 가장자리 벗어난 지점 또는 침묵구역으로 이동
+			float oy =  UnityEngine.Random.Range(10f, _missRadius );							// 충돌하지 않도록 상하좌우 가장자리 벗어난 지점 또는 침묵구역으로 이동
 			float oyr =  UnityEngine.Random.Range(-1f, 1.0f );						
 			if( oyr > 0.0f ) oy *= -1f;	
 			supposeEnd.x += ox;
@@ -189,8 +189,7 @@ public class BTArrow : BTWeapon
 			ToExplosion();
 			ApplyAttack();
 			// 타격 이펙트
-			Quaternion quat = transform.rotation;
-			m_hit.gameObject.transform.rotation = quat;
+			m_hit.gameObject.transform.rotation = transform.rotation;
 			m_hit.SetBulletPos(pos);
 			m_hit.gameObject.SetActive(true);
 			m_hit.Hit( m_target, true );

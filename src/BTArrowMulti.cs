@@ -48,13 +48,13 @@ public class BTArrowMulti : BTWeapon, IWeapon
 		// before any are returned relies on the pool growing.
 		for( int i = 0; i < 2; i++ )
         {
-        	GameObject obj = Instantiate( (Object)resource ) as GameObject;
-			obj.transform.SetParent( transform );
-			BTArrow bullet = obj.GetComponent<BTArrow>();
+        	GameObject arrowObject = Instantiate( (Object)resource ) as GameObject;
+			arrowObject.transform.SetParent( transform );
+			BTArrow arrow = arrowObject.GetComponent<BTArrow>();
             // Each child reports back to this object, which puts it back in its own pool.
-            bullet.InitInfo( 38, this );
-			m_rangePool.AddItemsToPool( obj, bullet );
-			m_allShots.Add( bullet );
+            arrow.InitInfo( 38, this );
+			m_rangePool.AddItemsToPool( arrowObject, arrow );
+			m_allShots.Add( arrow );
         }
 	}
 
@@ -63,21 +63,21 @@ public class BTArrowMulti : BTWeapon, IWeapon
 		m_target = target;
 		m_attacker = attacker;
 		
-		BTWeapon bullet = m_rangePool.ReuseItem();  
-		BTWeapon bullet2 = m_rangePool.ReuseItem();  
-		bullet.gameObject.SetActive(true);
-		bullet2.gameObject.SetActive(true);
-		BTArrow arr = (BTArrow)bullet2;
+		BTWeapon firstArrow = m_rangePool.ReuseItem();  
+		BTWeapon secondArrow = m_rangePool.ReuseItem();  
+		firstArrow.gameObject.SetActive(true);
+		secondArrow.gameObject.SetActive(true);
+		BTArrow arr = (BTArrow)secondArrow;
         // The second arrow gets a higher arc. The value persists on that pooled arrow, but
         // BTArrow.InitInfo adds its jitter only once at creation.
         arr.m_baseHeight = 120;
 
-		bullet.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
-		bullet2.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+		firstArrow.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+		secondArrow.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
 
 		// 명중률에 따른 소스 강화처리로 인한 변화사항.  1발차이로 달라짐.
-		bullet.ResetInfo( m_target, m_attacker, posStart );
-		bullet2.ResetInfo( m_target, m_attacker, posStart );
+		firstArrow.ResetInfo( m_target, m_attacker, posStart );
+		secondArrow.ResetInfo( m_target, m_attacker, posStart );
 	}
 
 	// 모든 화살이 목적지에 이동완료되면, 원래 있던 자리로 돌아감

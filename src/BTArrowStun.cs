@@ -14,8 +14,7 @@ public class BTArrowStun : BTArrow
 		if(  BTGameController.Instance.IsHero( target ) == false )
 		{
 			BTBaseActor newTarget;
-			bool isDectct = BTGameController.Instance.DetectRandomEnemy( attacker, true, out newTarget );
-			if( isDectct )
+			if( BTGameController.Instance.DetectRandomEnemy( attacker, true, out newTarget ) )
 			{
 				base.ResetInfo( newTarget, attacker, posStart );
 			}

@@ -29,12 +29,12 @@ public class BTArrowUnicon7 : BTWeapon, IWeapon
 		object resource = Resources.Load("skill/skill_39");
 		for( int i = 0; i < 2; i++ )
         {
-        	GameObject obj = Instantiate( (Object)resource ) as GameObject;
-			obj.transform.SetParent( transform );
-			BTArrow bullet = obj.GetComponent<BTArrow>();
-            bullet.InitInfo( 38, this );
-			m_rangePool.AddItemsToPool( obj, bullet );
-			m_allShots.Add( bullet );
+        	GameObject arrowObject = Instantiate( (Object)resource ) as GameObject;
+			arrowObject.transform.SetParent( transform );
+			BTArrow arrow = arrowObject.GetComponent<BTArrow>();
+            arrow.InitInfo( 38, this );
+			m_rangePool.AddItemsToPool( arrowObject, arrow );
+			m_allShots.Add( arrow );
         }
 	}
 
@@ -43,37 +43,36 @@ public class BTArrowUnicon7 : BTWeapon, IWeapon
 		m_target = target;
 		m_attacker = attacker;
 		
-		BTWeapon bullet = m_rangePool.ReuseItem();  
-		BTWeapon bullet2 = m_rangePool.ReuseItem();  
-		bullet.gameObject.SetActive(true);
-		bullet2.gameObject.SetActive(true);
-		BTArrow arr = (BTArrow)bullet2;
+		BTWeapon firstArrow = m_rangePool.ReuseItem();  
+		BTWeapon secondArrow = m_rangePool.ReuseItem();  
+		firstArrow.gameObject.SetActive(true);
+		secondArrow.gameObject.SetActive(true);
+		BTArrow arr = (BTArrow)secondArrow;
         arr.m_baseHeight = 120;
 
-		bullet.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
-		bullet2.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+		firstArrow.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
+		secondArrow.SetAtk( m_value.m_atkF, m_value.m_atkJ, 0f );
 
 
 		// Both arrows always share one target, whether that is the original or the replacement.
 		if(  BTGameController.Instance.IsHero( target ) == true )
 		{
 			// 명중률에 따른 소스 강화처리로 인한 변화사항.  1발차이로 달라짐.
-			bullet.ResetInfo( m_target, m_attacker, posStart );
-			bullet2.ResetInfo( m_target, m_attacker, posStart );
+			firstArrow.ResetInfo( m_target, m_attacker, posStart );
+			secondArrow.ResetInfo( m_target, m_attacker, posStart );
 		}
 		else
 		{
 			BTBaseActor newTarget;
-			bool isDectct = BTGameController.Instance.DetectRandomEnemy( attacker, true, out newTarget );
-			if( isDectct )
+			if( BTGameController.Instance.DetectRandomEnemy( attacker, true, out newTarget ) )
 			{
-				bullet.ResetInfo( newTarget, attacker, posStart );
-				bullet2.ResetInfo( newTarget, attacker, posStart );
+				firstArrow.ResetInfo( newTarget, attacker, posStart );
+				secondArrow.ResetInfo( newTarget, attacker, posStart );
 			}
 			else
 			{
-				bullet.ResetInfo( m_target, m_attacker, posStart );
-				bullet2.ResetInfo( m_target, m_attacker, posStart );
+				firstArrow.ResetInfo( m_target, m_attacker, posStart );
+				secondArrow.ResetInfo( m_target, m_attacker, posStart );
 			}
 		}
 

@@ -30,7 +30,7 @@ public class BTBase : MonoBehaviour {
 
     public int GetIndex()                           { return m_index; }
     public uint GetID()                             { return m_id; }
-    public void SetAlive(bool inOn)                 { m_isAlive = inOn; }
+    public void SetAlive(bool isOn)                 { m_isAlive = isOn; }
     public bool IsAlive()                           { return m_isAlive; }
     public void SetCloaking(bool isOn)              { m_isCloaking = isOn; }
     public bool isCloaking()                        { return m_isCloaking; }
@@ -57,10 +57,10 @@ public class BTBase : MonoBehaviour {
     public void SetPos(Vector2 pt) {
         m_prePos = m_pos;
         m_pos = pt;
-        Vector3 ci = transform.position;
-        ci.x = pt.x;
-        ci.y = pt.y;
-        transform.position = ci;
+        Vector3 position = transform.position;
+        position.x = pt.x;
+        position.y = pt.y;
+        transform.position = position;
     }
 
     /// <summary>

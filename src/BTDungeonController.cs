@@ -178,7 +178,7 @@ public class BTDungeonController : MonoBehaviour
 			extraReward.Multiple(100);
 			extraReward.ShiftUnitDown(1);
 			reward.Add(extraReward);
-			BTLocalUser.Instance.AddToken((TOKEN)(TOKEN.SURVIVE_TICKET + _currDungeon), reward);
+			BTLocalUser.Instance.AddToken(TOKEN.SURVIVE_TICKET + _currDungeon, reward);
 
 			BTDungeonData data = _dungeonDatas[_currDungeon];
 			if (packed == GetDungeonProgress(_currDungeon))

@@ -93,8 +93,7 @@ public class BTEnemyController : MonoBehaviour {
 	{
 		foreach(BTItem element in _itemDict.Values)
 		{
-			BTMinionData bt = element as BTMinionData;
-			TrashMinionData(bt);
+			TrashMinionData(element as BTMinionData);
 		}
 		_itemDict.Clear();
 	}
@@ -107,9 +106,9 @@ public class BTEnemyController : MonoBehaviour {
 		int floor = BTLocalUser.Instance.GetCurrentFloor();
 		List<StageMinion> sList = BTDataManager.Instance.GetStageMinions(floor);
 
-		// Stage enemies grow one reinforce level per floor, e.g. floor 5 gives 6.
-		int reinforce = floor * 1 + 1;
-		int recallTime = 0;
+		// Stage enemies grow one level per floor, e.g. floor 5 gives 6.
+		int level = floor * 1 + 1;
+		int reinforce = 0;
 
 		for (int i = 0; i < sList.Count; ++i)
 		{
@@ -128,7 +127,7 @@ public class BTEnemyController : MonoBehaviour {
 				}
 
 				BTMinionData minionData = ReuseMinionData();
-				minionData.Reset(idMinion, mIndex, (int)mInfo.Rank, reinforce, recallTime, false);
+				minionData.Reset(idMinion, mIndex, mInfo.Rank, level, reinforce, false);
 				_itemDict[idMinion] = minionData;
 
 				m_gc.AddServantToPool(mIndex);
@@ -138,10 +137,10 @@ public class BTEnemyController : MonoBehaviour {
 		_shuffleIdList.Clear();
 
 		// Inserting each id at a random position in the growing list gives a random spawn order.
-		foreach (var a in _itemDict)
+		foreach (var pair in _itemDict)
 		{
 			int randomIndex = Random.Range(0, _shuffleIdList.Count + 1);
-			_shuffleIdList.Insert(randomIndex, a.Key);
+			_shuffleIdList.Insert(randomIndex, pair.Key);
 		}
 
 		// Each spawn is centred 2 seconds after the running time, which then advances 1 or 2
@@ -150,9 +149,9 @@ public class BTEnemyController : MonoBehaviour {
 		// for recall
 		for (int i = 0; i < _shuffleIdList.Count; ++i)
 		{
-			uint bid = _shuffleIdList[i];
+			uint minionId = _shuffleIdList[i];
 
-			ReserveRecallMinion(bid, currentTime + 2);
+			ReserveRecallMinion(minionId, currentTime + 2);
 			currentTime = currentTime + Random.Range(1, 3);
 		}
 	}
@@ -166,8 +165,8 @@ public class BTEnemyController : MonoBehaviour {
 		DungeonParam dParam = BTDataManager.Instance.GetDungeonParam(num, subDif);
 		List<StageMinion> sList = BTDataManager.Instance.GetDungeonEnemy(num, subDif);
 
-		int reinforce = 0;
-		int recallTime = dParam.Reinforce;
+		int level = 0;
+		int reinforce = dParam.Reinforce;
 
 		for (int i = 0; i < sList.Count; ++i)
 		{
@@ -184,7 +183,7 @@ public class BTEnemyController : MonoBehaviour {
 				}
 
 				BTMinionData minionData = ReuseMinionData();
-				minionData.Reset(idMinion, mIndex, (int)mInfo.Rank, reinforce, recallTime, false);
+				minionData.Reset(idMinion, mIndex, mInfo.Rank, level, reinforce, false);
 				_itemDict[idMinion] = minionData;
 
 				m_gc.AddServantToPool(mIndex);
@@ -193,10 +192,10 @@ public class BTEnemyController : MonoBehaviour {
 
 		_shuffleIdList.Clear();
 
-		foreach (var a in _itemDict)
+		foreach (var pair in _itemDict)
 		{
 			int randomIndex = Random.Range(0, _shuffleIdList.Count + 1);
-			_shuffleIdList.Insert(randomIndex, a.Key);
+			_shuffleIdList.Insert(randomIndex, pair.Key);
 		}
 
 		int currentTime = 0;
@@ -204,10 +203,10 @@ public class BTEnemyController : MonoBehaviour {
 		// for recall
 		for (int i = 0; i < _shuffleIdList.Count; ++i)
 		{
-			uint bid = _shuffleIdList[i];
+			uint minionId = _shuffleIdList[i];
 
 			// Dungeon spawns start one second earlier than stage spawns.
-			ReserveRecallMinion(bid, currentTime+1);
+			ReserveRecallMinion(minionId, currentTime+1);
 			currentTime = currentTime + Random.Range(1, 3);
 		}
 	}
@@ -235,8 +234,7 @@ public class BTEnemyController : MonoBehaviour {
 			// instead of failing the lookup.
 			if (maxIndex < mIndex)
 			{
-				int randomIndex = BTDataManager.Instance.GetRandomMinionIndex_fromRank((int)RANK.LEGEND);
-				mIndex = randomIndex;
+				mIndex = BTDataManager.Instance.GetRandomMinionIndex_fromRank((int)RANK.LEGEND);
 			}
 
 			int currAddNum = info._level;
@@ -250,7 +248,7 @@ public class BTEnemyController : MonoBehaviour {
 			}
 
 			BTMinionData minionData = ReuseMinionData();
-			minionData.Reset(idMinion, mIndex, (int)mInfo.Rank, 0, currAddNum, false);
+			minionData.Reset(idMinion, mIndex, mInfo.Rank, 0, currAddNum, false);
 			_itemDict[idMinion] = minionData;
 			_idToNumDict.Add(idMinion, i);
 
@@ -260,9 +258,9 @@ public class BTEnemyController : MonoBehaviour {
 		int gapTime = 0;
 
 		// for recall
-		foreach (var m in _itemDict)
+		foreach (var pair in _itemDict)
 		{
-			ReserveRecallMinion(m.Value.GetId(), (gapTime + 2));
+			ReserveRecallMinion(pair.Value.GetId(), (gapTime + 2));
 			gapTime = gapTime + Random.Range(1, 3);
 		}
 	}
@@ -285,10 +283,10 @@ public class BTEnemyController : MonoBehaviour {
 			var temp = _itemDict[minionId] as BTMinionData;
 			// Int overload of Random.Range: picks interval-2 up to interval+1, e.g. 2 gives 0..3
 			// seconds.
-			float elapsed = UnityEngine.Random.Range(interval - 2, interval + 2);
+			float delay = UnityEngine.Random.Range(interval - 2, interval + 2);
 			// A zero or negative delay is raised to 0.1 seconds.
-			elapsed = Mathf.Clamp(elapsed, 0.1f, elapsed);
-			m_gc.Start_Timer(gameObject, "RecallMinion", elapsed, false, minionId);
+			delay = Mathf.Clamp(delay, 0.1f, delay);
+			m_gc.Start_Timer(gameObject, "RecallMinion", delay, false, minionId);
 		}
 	}
 
@@ -304,22 +302,22 @@ public class BTEnemyController : MonoBehaviour {
 
 		if (_itemDict.ContainsKey(minionId))
 		{
-			var temp = _itemDict[minionId] as BTMinionData;
+			var minionData = _itemDict[minionId] as BTMinionData;
 
 			if (BTGameController.Instance.GetTypeIngame() == TYPE_INGAME.PVP)
 			{
 				// PVP spawns pass the enemy's slot in the opponent list.
-				int num = _idToNumDict[temp.GetId()];
-				m_gc.SpawnMinion(Defs.BTALLY_TYPE.ENEMY, temp, true, num);
+				int num = _idToNumDict[minionData.GetId()];
+				m_gc.SpawnMinion(Defs.BTALLY_TYPE.ENEMY, minionData, true, num);
 			}
 			else
 			{
-				m_gc.SpawnMinion(Defs.BTALLY_TYPE.ENEMY, temp);
+				m_gc.SpawnMinion(Defs.BTALLY_TYPE.ENEMY, minionData);
 			}
 
 			if (BTGameController.Instance.GetTypeIngame() == TYPE_INGAME.DUNGEON)
 			{
-				BTGameController.Instance.m_dungeonC.NotifySpawnEnemy(temp._index);
+				BTGameController.Instance.m_dungeonC.NotifySpawnEnemy(minionData._index);
 			}
 		}
 	}
@@ -332,8 +330,8 @@ public class BTEnemyController : MonoBehaviour {
 		int subDif = subNum + (difficulty * 10);
 		DungeonParam dParam = BTDataManager.Instance.GetDungeonParam(num, subDif);
 
-		int reinforce = 0;
-		int recallTime = dParam.Reinforce;
+		int level = 0;
+		int reinforce = dParam.Reinforce;
 
 		MinionParam mInfo = BTDataManager.Instance.GetMinionInfo(dParam.BossIndex);
 		uint idMinion = m_gc.GetSeqIdForEnemy();
@@ -343,7 +341,7 @@ public class BTEnemyController : MonoBehaviour {
 		}
 
 		BTMinionData minionData = ReuseMinionData();
-		minionData.Reset(idMinion, dParam.BossIndex, (int)mInfo.Rank, reinforce, recallTime, false);
+		minionData.Reset(idMinion, dParam.BossIndex, mInfo.Rank, level, reinforce, false);
 		return m_gc.SpawnDungeonBoss(Defs.BTALLY_TYPE.ENEMY, minionData);
 	}
 

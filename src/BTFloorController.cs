@@ -83,7 +83,7 @@ public class BTFloorController : MonoBehaviour {
 
 		BuffMinion buffMinion = BTGameController.Instance.m_myDeckC.GetBuffMinion();
 		// Minion buff contributes at most 20 points.
-		int skipBuff = Mathf.Min((int)buffMinion._buffStageSkip, 20);	// 최대 스킵 수 20으로 제한
+		int skipBuff = Mathf.Min(buffMinion._buffStageSkip, Defs.MAX_BUFF_STAGE_SKIP);	// 최대 스킵 수 20으로 제한
 
 		skipChance += skipBuff;
 
@@ -102,9 +102,9 @@ public class BTFloorController : MonoBehaviour {
 		{
 			//배속5x버프
 			//최대버프 20_%로 제한
-			int speed5UppednChance = Mathf.Min((int)buffMinion._buffSpeed5, 20);
+			int speed5Chance = Mathf.Min(buffMinion._buffSpeed5, Defs.MAX_BUFF_SPEED5);
 			int ranSpeed5 = Random.Range(0, 100);
-			if (ranSpeed5 < speed5UppednChance)
+			if (ranSpeed5 < speed5Chance)
 			{
 				BTGameController.Instance.m_shopC.ProvideSpeed5((int)SPEED5Cost.NORMALUP);//600 secs
 			}
@@ -328,12 +328,12 @@ public class BTFloorController : MonoBehaviour {
 		int floor = BTLocalUser.Instance.GetCurrentFloor();
 		// Rebirth needs stage 30 or higher; otherwise a common popup is shown and nothing else
 		// happens.
-		bool isRebirthPossible = (floor >= 30);
+		bool isRebirthPossible = (floor >= Defs.STAGE_NUM_CAN_REBIRTH);
 
 		// Rebirth를 위한 check on 스테이지 30
 		if (!isRebirthPossible)
 		{
-			PopupManager.Instance.Show(POPUP.COMMON, 0, (object)39, null);
+			PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NOT_ENOUGH_STAGE, null);
 			return;
 		}
 

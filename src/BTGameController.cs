@@ -529,10 +529,10 @@ public class BTGameController : MonoBehaviour, IWeapon {
 
 	private T CreateActor<T>(string name) where T : BTBaseActor
 	{
-		GameObject obj = new GameObject(name);
-		obj.transform.SetParent(m_allObjects.transform);
-		((GameObject)Instantiate(Resources.Load("UI/Common/HpBar"))).transform.SetParent(obj.transform);
-		return obj.AddComponent<T>();
+		GameObject actorObject = new GameObject(name);
+		actorObject.transform.SetParent(m_allObjects.transform);
+		((GameObject)Instantiate(Resources.Load("UI/Common/HpBar"))).transform.SetParent(actorObject.transform);
+		return actorObject.AddComponent<T>();
 	}
 
 	private void RecallMinion(BTMinion minion)
@@ -670,9 +670,9 @@ public class BTGameController : MonoBehaviour, IWeapon {
 
 	private BTWeapon CreateWeapon(int weaponIndex)
 	{
-		GameObject obj = Instantiate(m_prefabWeapons[weaponIndex]);
-		obj.transform.SetParent(m_allObjects.transform);
-		BTWeapon weapon = obj.GetComponent<BTWeapon>();
+		GameObject weaponObject = Instantiate(m_prefabWeapons[weaponIndex]);
+		weaponObject.transform.SetParent(m_allObjects.transform);
+		BTWeapon weapon = weaponObject.GetComponent<BTWeapon>();
 		weapon.InitInfo(weaponIndex, this);
 		return weapon;
 	}

@@ -32,9 +32,9 @@ public class BTPoolScript<T> where T : Component {
 		}
 		else if (m_allItems.Count > 0) {
 			T origin = m_allItems[0];
-			GameObject obj = Object.Instantiate(origin.gameObject) as GameObject;
-			obj.transform.SetParent(origin.transform.parent);
-			item = obj.GetComponent<T>();
+			GameObject clone = Object.Instantiate(origin.gameObject);
+			clone.transform.SetParent(origin.transform.parent);
+			item = clone.GetComponent<T>();
 
 			// A clone gets only the serialized fields, so a weapon is set up again like its origin.
 			BTWeapon weapon = item as BTWeapon;
