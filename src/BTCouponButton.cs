@@ -24,8 +24,8 @@ public class BTCouponButton : MonoBehaviour {
 			{
 				BTGameController.Instance.m_couponC.AppendChar(_ch);
 			}
-			// Key 10000 is signalled with 0 after every key press.
-			BTValueChangeDetector.Instance.Detect_Value_Int(10000, 0);
+			// GAME_VALUE.COUPON is signalled with 0 after every key press.
+			BTValueChangeDetector.Instance.Detect_Value_Int((int)GAME_VALUE.COUPON, 0);
 		});
 
 	}

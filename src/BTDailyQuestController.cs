@@ -11,8 +11,7 @@ public class BTDailyQuestController : MonoBehaviour  {
 	private const int MAX_NUM_QUESTS = 3;
 	private const int INDEX_DAILY_QUEST = 0;
 	/// <summary>
-	/// 8 * 60 * 60 = 28800 seconds; the literal 28800d passed after reward or cancel must stay
-	/// equal to this.
+	/// 8 * 60 * 60 = 28800 seconds.
 	/// </summary>
 	private const int DURATION_DAILY_QUEST = 8 * 60 * 60; //8시간
 
@@ -149,7 +148,7 @@ public class BTDailyQuestController : MonoBehaviour  {
     {
         if (_upgradeC.IsExist(INDEX_DAILY_QUEST) == true)
         {
-            return _upgradeC.GetRemainTime(0);
+            return _upgradeC.GetRemainTime(INDEX_DAILY_QUEST);
         }
         return 0;
     }
@@ -455,7 +454,7 @@ public class BTDailyQuestController : MonoBehaviour  {
 			statRewards.Add("dia", dia);
 			statRewards.Add("gold", gold);
 			statRewards.Add("honor", honor);
-			PopupManager.Instance.Show (POPUP.FX_DAILY_QUEST, (uint)0,statRewards);
+			PopupManager.Instance.Show (POPUP.FX_DAILY_QUEST, 0,statRewards);
 
 			//보석 지급
 			BTLocalUser.Instance.AddToken(TOKEN.DIAMOND, new BTDouble(dia) );
@@ -468,7 +467,7 @@ public class BTDailyQuestController : MonoBehaviour  {
 		// shares one timer.
 		if(_upgradeC.IsExist(INDEX_DAILY_QUEST) == false)
 		{
-            _upgradeC.StartUpgradeWithRemainTime(INDEX_DAILY_QUEST, 28800d, false);
+            _upgradeC.StartUpgradeWithRemainTime(INDEX_DAILY_QUEST, DURATION_DAILY_QUEST, false);
 		}
 
 		//퀘스트 1개 수행시 바로 저장 한다.
@@ -486,7 +485,7 @@ public class BTDailyQuestController : MonoBehaviour  {
 
 		if(_upgradeC.IsExist(INDEX_DAILY_QUEST) == false)
 		{
-            _upgradeC.StartUpgradeWithRemainTime(INDEX_DAILY_QUEST, 28800d, false);
+            _upgradeC.StartUpgradeWithRemainTime(INDEX_DAILY_QUEST, DURATION_DAILY_QUEST, false);
 		}
 
 		//퀘스트 1개 수행시 바로 저장 한다.

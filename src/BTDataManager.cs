@@ -110,8 +110,8 @@ public class BTDataManager : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject obj = new GameObject("BTDataManager");
-                instance = obj.AddComponent<BTDataManager>();
+                GameObject managerObject = new GameObject("BTDataManager");
+                instance = managerObject.AddComponent<BTDataManager>();
                 instance.InitInfo();
             }
             return instance;
@@ -166,12 +166,12 @@ public class BTDataManager : MonoBehaviour
 		// Sorts each ranked minion into m_hubo_species_rank_index by its Species field.
 		for (int rank = 0; rank < 8; rank++)
 		{
-		    List<int> tmp_list = m_minionRankList[rank];
-		    for (int i = 0; i < tmp_list.Count; i++)
+		    List<int> rankList = m_minionRankList[rank];
+		    for (int i = 0; i < rankList.Count; i++)
 		    {
-		        int m_index = tmp_list[i];
-		        MinionParam mp = m_minionDB.GetMinionList(m_index);
-		        m_hubo_species_rank_index[mp.Species][rank].Add(m_index);
+		        int minionIndex = rankList[i];
+		        MinionParam mp = m_minionDB.GetMinionList(minionIndex);
+		        m_hubo_species_rank_index[mp.Species][rank].Add(minionIndex);
 		    }
 		}
 		
@@ -234,8 +234,8 @@ public class BTDataManager : MonoBehaviour
         m_localizedString = new Dictionary<string, string>();
 
         TextAsset textAsset = null;
-        // -1 is treated as LANGUAGE.NONE, meaning no language has been saved yet.
-        LANGUAGE language = (LANGUAGE)PlayerPrefs.GetInt("lang", -1);   //최근 선택한 언어
+        // LANGUAGE.NONE means no language has been saved yet.
+        LANGUAGE language = (LANGUAGE)PlayerPrefs.GetInt("lang", (int)LANGUAGE.NONE);   //최근 선택한 언어
         // On first run the device language picks the table and saves the choice. Any unlisted
         // language falls back to English, saved as 0.
         if (language == LANGUAGE.NONE)  //처음 앱 설치 후 실행한 경우
@@ -244,27 +244,27 @@ public class BTDataManager : MonoBehaviour
             if (sl == SystemLanguage.Korean)
             {
                 textAsset = Resources.Load("db/LocalizedString - ko") as TextAsset;
-                PlayerPrefs.SetInt("lang", 1);
+                PlayerPrefs.SetInt("lang", (int)LANGUAGE.KOREA);
             }
             else if (sl == SystemLanguage.Japanese)
             {
                 textAsset = Resources.Load("db/LocalizedString - jp") as TextAsset;
-                PlayerPrefs.SetInt("lang", 2);
+                PlayerPrefs.SetInt("lang", (int)LANGUAGE.JAPAN);
             }
             else if (sl == SystemLanguage.ChineseTraditional)
             {
                 textAsset = Resources.Load("db/LocalizedString - cht") as TextAsset;
-                PlayerPrefs.SetInt("lang", 3);
+                PlayerPrefs.SetInt("lang", (int)LANGUAGE.CHINA_TRAD);
             }
             else if (sl == SystemLanguage.English)
             {
                 textAsset = Resources.Load("db/LocalizedString - en") as TextAsset;
-                PlayerPrefs.SetInt("lang", 0);
+                PlayerPrefs.SetInt("lang", (int)LANGUAGE.ENGLISH);
             }
             else         //영어권 이외의 언어
             {
                 textAsset = Resources.Load("db/LocalizedString - en") as TextAsset;
-                PlayerPrefs.SetInt("lang", 0);
+                PlayerPrefs.SetInt("lang", (int)LANGUAGE.ENGLISH);
             }
         }
         else if (language == LANGUAGE.KOREA)
@@ -294,16 +294,16 @@ public class BTDataManager : MonoBehaviour
         {
             // Each line is tab-separated: column 1 is the key and column 2 is the text. Lines with
             // fewer than three columns, or whose first column is "//", are skipped.
-            string[] trimed = textAsset.text.Split('\n');
-            for (int i = 0; i < trimed.Length; i++)
+            string[] lines = textAsset.text.Split('\n');
+            for (int i = 0; i < lines.Length; i++)
             {
-                string[] splited = trimed[i].Split('\t');
-                if (splited.Length < 3 || splited[0] == "//")
+                string[] columns = lines[i].Split('\t');
+                if (columns.Length < 3 || columns[0] == "//")
                 {
                     continue;
                 }
-                string key = splited[1];
-                string v = splited[2];
+                string key = columns[1];
+                string v = columns[2];
                 // When a key repeats, the first occurrence wins and each repeat is logged.
                 if (m_localizedString.ContainsKey(key))
                 {
@@ -549,10 +549,10 @@ public class BTDataManager : MonoBehaviour
 	/// Sums the costs for levels from (inclusive) to to (exclusive). For example, 2→5 adds the
 	/// costs at 2, 3 and 4. There is no clamp, so to must stay within the table.
 	/// </summary>
-	public BTDouble GetCostReinforce_from_to(int fromReinfroce, int toReinforce)
+	public BTDouble GetCostReinforce_from_to(int fromReinforce, int toReinforce)
 	{
 	    BTDouble ret = new BTDouble(0);
-	    for (int i = fromReinfroce; i < toReinforce; i++)
+	    for (int i = fromReinforce; i < toReinforce; i++)
 	    {
 	        int cost = m_upgradeDB.GetCostReinforceList(i);
 	        ret.Add(cost);
@@ -611,17 +611,15 @@ public class BTDataManager : MonoBehaviour
 	{	    
 	    // Each reinforce counts as 1.3 levels, rounded down. For example, lev 10 with reinforce 3
 	    // gives 10 + 3 = 13. The result is clamped to the last table entry.
-	    int param = lev + (int)(reinforce*1.3f);
+	    int param = lev + (int)(reinforce*Defs.RATIO_REINFORCE_EFFECT);
 	
 	    int p_len = m_upgradeDB.SpecBaseListLength;
 	    if (p_len <= param)
 	    {	        
-	        var ret = m_upgradeDB.GetSpecBaseList(p_len - 1);
-	        return ret;
+	        return m_upgradeDB.GetSpecBaseList(p_len - 1);
 	    }		
 	    
-	    var ret1 = m_upgradeDB.GetSpecBaseList(param);	    
-	    return ret1;
+	    return m_upgradeDB.GetSpecBaseList(param);
 	}
 
    /// <summary>
@@ -666,13 +664,13 @@ public class BTDataManager : MonoBehaviour
     }
 	public List<StageMinion> GetStageMinions(int stage)
 	{
-	    int zoneIndex = stage - 1;
+	    int stageIndex = stage - 1;
 	    ClearStageMinionList();
         // Stages 1..30 read fixed enemy sets from the table, up to 10 slots each. Indices beyond 9
         // would add an entry that was never reset.
-        if (zoneIndex < 30)
+        if (stageIndex < Defs.MAX_STAGE_MANUAL_EDIT)
         {
-            var t_param = m_stageDB.GetStageMinionList(zoneIndex);
+            var t_param = m_stageDB.GetStageMinionList(stageIndex);
             for (int i = 0, k = t_param.NumElement; i < k; i++)
             {
                 StageMinion t_sme = ReuseStageMinion();
@@ -727,29 +725,29 @@ public class BTDataManager : MonoBehaviour
         //stage type threshold
         int zone = stage / 500;
         int level = stage / 100;
-        int isEx = stage / 10;
-        int species = isEx % 4;
+        int tens = stage / 10;
+        int species = tens % 4;
         int hubo = 14 + level;
         
-        int isEx1000 = stage % 1000;
-        int isEx500 = stage % 500;
-        int isEx100 = stage % 100;
-        int isEx50 = stage % 50;
+        int rest1000 = stage % 1000;
+        int rest500 = stage % 500;
+        int rest100 = stage % 100;
+        int rest50 = stage % 50;
         // Milestone stages get more enemies. Multiples of 1000 give ×4, of 500 give ×3, of 100
         // give ×2 and of 50 give ×1.5. Only the largest matching multiplier applies.
-        if (isEx1000 == 0)
+        if (rest1000 == 0)
         {
             hubo *= 4;
         }
-        else if (isEx500 == 0)
+        else if (rest500 == 0)
         {
             hubo *= 3;
         }
-        else if (isEx100 == 0)
+        else if (rest100 == 0)
         {
             hubo *= 2;
         }
-        else if (isEx50 == 0)
+        else if (rest50 == 0)
         {
             hubo = (int)(hubo * 1.5f);
         }
@@ -771,16 +769,16 @@ public class BTDataManager : MonoBehaviour
 	        {
 	            //randomindex
                 int maxIndex = rank_index[i].Count;
-                // If the species/rank list is empty while that rank's count is above 0, the index
-                // at 683 is out of range.
+                // If the species/rank list is empty while that rank's count is above 0, the lookup
+                // below is out of range.
                 int picker = UnityEngine.Random.Range(0, maxIndex);
                 
                 int minionIndex = rank_index[i][picker];
                 
                 //sm build
-                StageMinion jok = ReuseStageMinion();
-                jok.Reset(minionIndex, 1);          
-                _smeList.Add(jok);
+                StageMinion sm = ReuseStageMinion();
+                sm.Reset(minionIndex, 1);          
+                _smeList.Add(sm);
 	        }
 	    }
 	    
@@ -996,8 +994,7 @@ public class BTDataManager : MonoBehaviour
 	{
 		if (_mapForMinionMaterials.ContainsKey(materialIndex))
 		{
-			List<int> list = _mapForMinionMaterials[materialIndex];
-			return list;
+			return _mapForMinionMaterials[materialIndex];
 		}	
 
 		return null;
@@ -1007,8 +1004,7 @@ public class BTDataManager : MonoBehaviour
 	{
 		if (_mapForRelicMaterials.ContainsKey(materialIndex))
 		{
-			List<int> list = _mapForRelicMaterials[materialIndex];
-			return list;
+			return _mapForRelicMaterials[materialIndex];
 		}	
 
 		return null;

@@ -240,7 +240,7 @@ public class BTItemController : MonoBehaviour
         // timer.
         if (!BTLocalUser.Instance.IsFullToken(_ticketToken, 1))
         {
-            int costDia = 100;
+            int costDia = Defs.NUM_DIA_FOR_REFRESH;
 
             float remain = (float)_upgradeC.GetRemainTime((int)_ticketToken);
             // Remaining seconds become tenths of an hour. Example: 1800 s gives 0.5 h, 5 tenths,
@@ -315,7 +315,7 @@ public class BTItemController : MonoBehaviour
                 _upgradeC.ForceClear((int)_ticketToken);
             }
 
-            _upgradeC.StartUpgradeWithRemainTime((int)_ticketToken, 3600f, false);
+            _upgradeC.StartUpgradeWithRemainTime((int)_ticketToken, Defs.TIME_REFRESH_TOKEN, false);
         }
 
         ResetShopItemList();
@@ -397,7 +397,7 @@ public class BTItemController : MonoBehaviour
     }
 
     /// <summary>
-    /// A slot button: index is the SUB_TOKEN whose place grows (minion deck, minion inventory or
+    /// A slot button: subToken is the SUB_TOKEN whose place grows (minion deck, minion inventory or
     /// relic inventory).
     /// </summary>
     public void ClickSlotBuy(int subToken)
@@ -457,7 +457,7 @@ public class BTItemController : MonoBehaviour
     }
 
     /// <summary>
-    /// Prepares the evolution of itemId by its recipe (BTRevolutionData.Reset).
+    /// Prepares the evolution of the item id by its recipe (BTRevolutionData.Reset).
     /// </summary>
     public virtual void ResetRevolution(uint id)
     {
@@ -511,8 +511,7 @@ public class BTItemController : MonoBehaviour
         var enumer = materials.GetEnumerator();
         while (enumer.MoveNext())
         {
-            uint value = enumer.Current.Value;
-            RemoveItem(value);
+            RemoveItem(enumer.Current.Value);
         }
 
         //최종 타겟 삭제
@@ -592,7 +591,7 @@ public class BTItemController : MonoBehaviour
 
         if (!BTLocalUser.Instance.IsFullToken(_ticketToken, 1))
         {
-            _upgradeC.StartUpgradeWithRemainTime((int)_ticketToken, 3600f);
+            _upgradeC.StartUpgradeWithRemainTime((int)_ticketToken, Defs.TIME_REFRESH_TOKEN);
         }
 
     }

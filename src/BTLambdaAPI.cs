@@ -87,7 +87,7 @@ public class BTLambdaAPI : MonoBehaviour {
 			statRewards.Add("dia", dia);
 			statRewards.Add("gold", gold);
 			statRewards.Add("honor", honor);
-			PopupManager.Instance.Show(POPUP.FX_DAILY_QUEST, (uint)0, statRewards);
+			PopupManager.Instance.Show(POPUP.FX_DAILY_QUEST, 0, statRewards);
 		});
 	}
 

@@ -23,8 +23,8 @@ public class BTLoadButton : MonoBehaviour {
 			{
 				BTGameController.Instance.m_couponC.Load_AppendChar(_ch);
 			}
-			// Same signal as the coupon keypad, but on key 13000.
-			BTValueChangeDetector.Instance.Detect_Value_Int(13000, 0);
+			// Same signal as the coupon keypad, but on the USER_LOAD_CODE key.
+			BTValueChangeDetector.Instance.Detect_Value_Int((int)GAME_VALUE.USER_LOAD_CODE, 0);
 		});
 		
 	}

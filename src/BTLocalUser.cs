@@ -127,7 +127,7 @@ public class BTLocalUser : MonoBehaviour {
 		}
 
 		// 22 tutorial flags, indexed by (int)TUTORIAL_INDEX.
-		_tutorials = new bool[22];
+		_tutorials = new bool[(int)TUTORIAL_INDEX.MAX];
 
 		// The arrays and lists above must exist before loading, because the loaders and ResetUser
 		// fill them in place. A failed load falls back to a brand-new player.
@@ -158,22 +158,22 @@ public class BTLocalUser : MonoBehaviour {
 
 		//토큰
 		_tokens[(int)TOKEN.GOLD].AssignIntNum(100); //골드
-		_tokens[1].AssignIntNum(50);
-		_tokens[2].AssignIntNum(100);
-		_tokens[3].AssignIntNum(0);
-		_tokens[9].AssignIntNum(5);
-		_tokens[10].AssignIntNum(5);
-		_tokens[11].AssignIntNum(5);
-		_tokens[12].AssignIntNum(5);
-		_tokens[13].AssignIntNum(5);
-		_tokens[5].AssignIntNum(1);
+		_tokens[(int)TOKEN.MEDAL].AssignIntNum(50);
+		_tokens[(int)TOKEN.DIAMOND].AssignIntNum(100);
+		_tokens[(int)TOKEN.HONOR].AssignIntNum(0);
+		_tokens[(int)TOKEN.MATERIAL_0].AssignIntNum(5);
+		_tokens[(int)TOKEN.MATERIAL_1].AssignIntNum(5);
+		_tokens[(int)TOKEN.MATERIAL_2].AssignIntNum(5);
+		_tokens[(int)TOKEN.MATERIAL_3].AssignIntNum(5);
+		_tokens[(int)TOKEN.MATERIAL_4].AssignIntNum(5);
+		_tokens[(int)TOKEN.DUNGEON_TICKET].AssignIntNum(1);
 
-		// Ticket end times are Unix seconds in UTC. Slots 5 and 8 end 600 s (10 min) from now, and
-		// slots 6 and 7 end 3600 s (1 h) from now.
-		_loadedEndTimeTickets[5] = Formula.GetUnixTimeStampUTC() + 600;
-		_loadedEndTimeTickets[6] = Formula.GetUnixTimeStampUTC() + 3600;
-		_loadedEndTimeTickets[7] = Formula.GetUnixTimeStampUTC() + 3600;
-		_loadedEndTimeTickets[8] = Formula.GetUnixTimeStampUTC() + 600;
+		// Ticket end times are Unix seconds in UTC. The dungeon and PVP tickets end 600 s (10 min)
+		// from now, and the minion and relic tickets end 3600 s (1 h) from now.
+		_loadedEndTimeTickets[(int)TOKEN.DUNGEON_TICKET] = Formula.GetUnixTimeStampUTC() + 600;
+		_loadedEndTimeTickets[(int)TOKEN.MINION_TICKET] = Formula.GetUnixTimeStampUTC() + 3600;
+		_loadedEndTimeTickets[(int)TOKEN.RELIC_TICKET] = Formula.GetUnixTimeStampUTC() + 3600;
+		_loadedEndTimeTickets[(int)TOKEN.PVP_TICKET] = Formula.GetUnixTimeStampUTC() + 600;
 
 		//퀘스트
 		_loadedAutoQuestNextIndex = 0;
@@ -219,7 +219,7 @@ public class BTLocalUser : MonoBehaviour {
 		// Fills the unit shop with 5 entries, each from a rank drawn by the relic system. Each
 		// entry gets at most 3 draws to avoid duplicates. After the third draw the last index is
 		// kept even if it repeats, so duplicates can occur.
-		while (_loadedShopMinionList.Count<5) {
+		while (_loadedShopMinionList.Count<Defs.MAX_NUM_MINION_SHOP) {
 			int magicCircleRankRandom = relicSystem.GetRankRandom();
 			bool isDuplecate = false;
 			int minionIndex = -1;
@@ -246,7 +246,7 @@ public class BTLocalUser : MonoBehaviour {
 		
 		_loadedShopRelicList.Clear();
 		//유물 상점
-		while (_loadedShopRelicList.Count<10) {
+		while (_loadedShopRelicList.Count<Defs.MAX_NUM_RELIC_SHOP) {
 			int magicCircleRankRandom = relicSystem.GetRankRandom();
 			
 			//아이템이 그 동안 중복 안되게끔
@@ -277,7 +277,7 @@ public class BTLocalUser : MonoBehaviour {
 		_loadedUnlockMagicIndex = 0;
 		// Magic slot 0 starts unlocked; slots 1 to 9 start locked, with -1 in the fourth
 		// constructor argument.
-		for (int i=0; i<10; i++) {
+		for (int i=0; i<Defs.TOTAL_MAGICS; i++) {
 			BTMagicData data;
 			if (i==0) {
 				data = new BTMagicData(i, true, 0, 0, 0);
@@ -292,7 +292,7 @@ public class BTLocalUser : MonoBehaviour {
 		_loadedDungeonInfo.Clear();
 		// Dungeon 0 opens with a timer of 1440*60 = 86400 s (24 h) from now. Dungeons 1 to 4 start
 		// closed with the current time.
-		for (int i=0; i<5; i++) {
+		for (int i=0; i<Defs.MAX_DUNGEON; i++) {
 			BTDungeonInfo info;
 			if (i==0) { //보물 던전
 				info = new BTDungeonInfo(true, Formula.GetUnixTimeStampUTC()+1440*60, 0, 0);
@@ -322,7 +322,7 @@ public class BTLocalUser : MonoBehaviour {
 		_levelRebirthStage50 = 0;
 		_levelQuestBuff = 0;
 
-		for (int i=0; i<22; i++) {
+		for (int i=0; i<(int)TUTORIAL_INDEX.MAX; i++) {
 			_tutorials[i] = false;
 		}
 	}
@@ -1038,14 +1038,14 @@ public class BTLocalUser : MonoBehaviour {
 	/// level, so level 2 gives 16. Any other value returns -1.
 	/// </summary>
 	public int GetSize(SUB_TOKEN subToken) {
-		if ((int)subToken == 0) {
-			return 5 + _subTokens[0];
+		if (subToken == SUB_TOKEN.DECK_MINION) {
+			return Defs.NUM_DECK_BASE + _subTokens[(int)SUB_TOKEN.DECK_MINION];
 		}
 		else if (subToken == SUB_TOKEN.INVEN_MINION) {
-			return 10 + _subTokens[(int)SUB_TOKEN.INVEN_MINION]*5;
+			return Defs.NUM_INVEN_MINION_BASE + _subTokens[(int)SUB_TOKEN.INVEN_MINION]*Defs.UNIT_ADD_INVEN_MINION;
 		}
 		else if (subToken == SUB_TOKEN.INVEN_RELIC) {
-			return 8 + _subTokens[(int)SUB_TOKEN.INVEN_RELIC]*4;
+			return Defs.NUM_INVEN_RELIC_BASE + _subTokens[(int)SUB_TOKEN.INVEN_RELIC]*Defs.UNIT_ADD_INVEN_RELIC;
 		}
 		return -1;
 	}

@@ -191,7 +191,7 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 
 	public void ReleaseMagicSlot( int magicIndex ){
 		// Requires 10 diamonds up front; without them nothing happens.
-		if (BTLocalUser.Instance.IsFullToken (TOKEN.DIAMOND, 10) == false) 
+		if (BTLocalUser.Instance.IsFullToken (TOKEN.DIAMOND, Defs.COST_RELEASE_MAGIC) == false) 
 		{
 			return;
 		}
@@ -201,7 +201,7 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 		// After the tutorial, the server call handles the change and ResponseReleaseMagicSlot
 		// applies it; before it, the change and spending are applied locally.
 		if (isTutorialDone) {
-			BTLambdaAPI.Instance.CallReleaseMagicSlot (10, magicIndex);
+			BTLambdaAPI.Instance.CallReleaseMagicSlot (Defs.COST_RELEASE_MAGIC, magicIndex);
 		} else {
 			for (int i = 0; i < _magicDataList.Count; ++i) {
 				var d = _magicDataList [i];
@@ -210,14 +210,14 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 				}
 			}
 				
-			BTLocalUser.Instance.SpendToken (TOKEN.DIAMOND, new BTDouble(10));
+			BTLocalUser.Instance.SpendToken (TOKEN.DIAMOND, new BTDouble(Defs.COST_RELEASE_MAGIC));
 
 			RefreshDisplay();
 		}
 	}
 
 	public void UnlockMagicSlot( ){
-		if (BTLocalUser.Instance.IsFullToken (TOKEN.DIAMOND, 500) == false) 
+		if (BTLocalUser.Instance.IsFullToken (TOKEN.DIAMOND, Defs.COST_MAGIC_SLOT) == false) 
 		{
 			return;
 		}
@@ -227,11 +227,11 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 		// Same split as ReleaseMagicSlot: server call after the tutorial, local change and a 500
 		// diamond spend before it.
 		if (isTutorialDone) {
-			BTLambdaAPI.Instance.CallUnlockMagicSlot (500);
+			BTLambdaAPI.Instance.CallUnlockMagicSlot (Defs.COST_MAGIC_SLOT);
 		} else {
 			_unlockMagicIndex++;
 
-			BTLocalUser.Instance.SpendToken (TOKEN.DIAMOND, new BTDouble(500));
+			BTLocalUser.Instance.SpendToken (TOKEN.DIAMOND, new BTDouble(Defs.COST_MAGIC_SLOT));
 			RefreshDisplay();
 		}		
 	}
@@ -261,27 +261,27 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 			_magicPool.Add (index, s);
 		}
 
-		IMagicCaller _tempMagicC = _magicPool [index];
+		IMagicCaller magicCaller = _magicPool [index];
 		// The index is used both as the resource name and as a position in _magicDataList, so the
 		// two must agree.
 		var magicD = _magicDataList [index];
-		int _level = magicD._level;
-		int _value, _duration, _hitCount;
-		BTDataManager.Instance.GetParamFromLev (index, _level, out _value, out _duration, out _hitCount);
+		int level = magicD._level;
+		int value, duration, hitCount;
+		BTDataManager.Instance.GetParamFromLev (index, level, out value, out duration, out hitCount);
 		
-		// Cooldown length: spell 7 uses its duration, spell 8 uses its value, and every other
+		// Cooldown length: TELEPORT uses its duration, MORPH uses its value, and every other
 		// spell uses 90 seconds.
-		if ( index == 7 ) {
-			float sec = _duration;
+		if ( index == (int)Defs.MAGIC_INDEX.TELEPORT ) {
+			float sec = duration;
 			_degreeC.StartUpgradeWithDuration (index, sec);
-		} else if ( index == 8 ) {
-			float sec = _value;
+		} else if ( index == (int)Defs.MAGIC_INDEX.MORPH ) {
+			float sec = value;
 			_degreeC.StartUpgradeWithDuration (index, sec);
 		} else {
-			_degreeC.StartUpgradeWithDuration (index, 90d);
+			_degreeC.StartUpgradeWithDuration (index, Defs.DELAY_BASE_MAGIC);
 		}
 		
-		_tempMagicC.Run (BTGameController.Instance.GetHero (), _value, _duration, _hitCount);
+		magicCaller.Run (BTGameController.Instance.GetHero (), value, duration, hitCount);
 		
 		PopupManager.Instance.Show (POPUP.FX_MAGIC, 0, index);
 
@@ -299,12 +299,11 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 			_enemyMagicPool.Add (index, s);
 		}
 
-		IMagicCaller _tempMagicC = _enemyMagicPool [index];
-		int _level = lev;
-		int _value, _duration, _hitCount;
-		BTDataManager.Instance.GetParamFromLev (index, _level, out _value, out _duration, out _hitCount);
+		IMagicCaller magicCaller = _enemyMagicPool [index];
+		int value, duration, hitCount;
+		BTDataManager.Instance.GetParamFromLev (index, lev, out value, out duration, out hitCount);
 
-		_tempMagicC.Run (BTGameController.Instance.GetEnemyHero (), _value, _duration, _hitCount);
+		magicCaller.Run (BTGameController.Instance.GetEnemyHero (), value, duration, hitCount);
 	}
 
 	public int GetMagicLevel( int index ){
@@ -425,8 +424,8 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 		
 		if(isVisible)
 		{
-			CellMagic qe = (CellMagic)m_tableView.GetCellAtRow(row);
-			qe.NotifyBecameVisible();
+			CellMagic cellM = (CellMagic)m_tableView.GetCellAtRow(row);
+			cellM.NotifyBecameVisible();
 		}
 	}
 		
@@ -470,7 +469,7 @@ public class BTMagicController : MonoBehaviour, ITableViewDataSource
 		int prevLevel = d._level;
 		// Upgrades stop at level 9: from level 9 the next level would be 10, so it returns without
 		// charging.
-		if ((prevLevel + 1) >= 10) {
+		if ((prevLevel + 1) >= Defs.MAX_MAGIC_LEVEL) {
 			return;
 		}
 

@@ -367,8 +367,8 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
     private int CompareTime(PvpRecord itemX, PvpRecord itemY)
     {
         int x = itemX._diffTime;
-        int tempY = itemY._diffTime;
-        return x.CompareTo(tempY);
+        int y = itemY._diffTime;
+        return x.CompareTo(y);
     }
 
     /// <summary>
@@ -425,15 +425,15 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         string minions = builder.ToString();
 
         builder = new StringBuilder();
-        List<BTItem> list2 = BTGameController.Instance.m_relicC.GetAllItemList();
+        List<BTItem> relicList = BTGameController.Instance.m_relicC.GetAllItemList();
         num = 0;
         builder.Append("[");
-        for (int i = 0; i < list2.Count; i++)
+        for (int i = 0; i < relicList.Count; i++)
         {
-            BTItem item2 = list2[i];
+            BTItem relic = relicList[i];
             // A relic is included if either its own flag or the relic controller marks it as on
             // the deck.
-            if (!item2._isOnDeck && !BTGameController.Instance.m_relicC.IsOnDeck(item2.GetId()))
+            if (!relic._isOnDeck && !BTGameController.Instance.m_relicC.IsOnDeck(relic.GetId()))
             {
                 continue;
             }
@@ -442,19 +442,19 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
             {
                 builder.Append(",");
             }
-            builder.Append(string.Format("{0}:{1}", item2._index, item2._reinforce.GetValue()));
+            builder.Append(string.Format("{0}:{1}", relic._index, relic._reinforce.GetValue()));
             num++;
         }
         builder.Append("]");
         string relics = builder.ToString();
 
         builder = new StringBuilder();
-        List<BTMagicData> list3 = BTGameController.Instance.m_magicC.GetAllMagicDatas();
+        List<BTMagicData> magicList = BTGameController.Instance.m_magicC.GetAllMagicDatas();
         num = 0;
         builder.Append("[");
-        for (int i = 0; i < list3.Count; i++)
+        for (int i = 0; i < magicList.Count; i++)
         {
-            BTMagicData magicData = list3[i];
+            BTMagicData magicData = magicList[i];
             if (magicData._deckNum == -1)
             {
                 continue;
@@ -602,16 +602,16 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         }
         try
         {
-            string str2 = relics.TrimStart(new char[] { '[' });
-            str2 = str2.TrimEnd(new char[] { ']' });
-            string[] strArray2 = str2.Split(new char[] { ',' });
-            for (int i = 0; i < strArray2.Length; ++i)
+            string relicStr = relics.TrimStart(new char[] { '[' });
+            relicStr = relicStr.TrimEnd(new char[] { ']' });
+            string[] relicArr = relicStr.Split(new char[] { ',' });
+            for (int i = 0; i < relicArr.Length; ++i)
             {
-                string[] strArray3 = strArray2[i].Split(new char[] { ':' });
-                if (strArray3.Length == 2)
+                string[] relicData = relicArr[i].Split(new char[] { ':' });
+                if (relicData.Length == 2)
                 {
-                    int index = int.Parse(strArray3[0]);
-                    int level = int.Parse(strArray3[1]);
+                    int index = int.Parse(relicData[0]);
+                    int level = int.Parse(relicData[1]);
                     _pvpRelics.Add(new PvpEnemyData(index, level));
                 }
             }
@@ -621,16 +621,16 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         }
         try
         {
-            string str3 = magics.TrimStart(new char[] { '[' });
-            str3 = str3.TrimEnd(new char[] { ']' });
-            string[] strArray4 = str3.Split(new char[] { ',' });
-            for (int i = 0; i < strArray4.Length; ++i)
+            string magicStr = magics.TrimStart(new char[] { '[' });
+            magicStr = magicStr.TrimEnd(new char[] { ']' });
+            string[] magicArr = magicStr.Split(new char[] { ',' });
+            for (int i = 0; i < magicArr.Length; ++i)
             {
-                string[] strArray5 = strArray4[i].Split(new char[] { ':' });
-                if (strArray5.Length == 2)
+                string[] magicData = magicArr[i].Split(new char[] { ':' });
+                if (magicData.Length == 2)
                 {
-                    int index = int.Parse(strArray5[0]);
-                    int level = int.Parse(strArray5[1]);
+                    int index = int.Parse(magicData[0]);
+                    int level = int.Parse(magicData[1]);
                     _pvpMagics.Add(new PvpEnemyData(index, level));
                 }
             }
@@ -689,7 +689,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         BTValueChangeDetector.Instance.Detect_Value_Int(3003, remainTime);
 
         // The fight lasts 150 seconds; when it runs out, CompleteMethod ends it as a defeat.
-        _upgradeC.StartUpgradeWithRemainTime(INDEX_ING_TIME, 150, false);
+        _upgradeC.StartUpgradeWithRemainTime(INDEX_ING_TIME, Defs.TIME_PVP_ING, false);
 
         // The spell cursor is reset before the first spell timer is armed; with no spells no timer
         // starts, so CompleteMethod never indexes an empty list.
@@ -733,7 +733,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         _pvpMenu.ShowPvpMain();
     }
 
-    public void ResponsePVPEnd(bool isV, int ground, int rating, int winRating)
+    public void ResponsePVPEnd(bool isVictory, int ground, int rating, int winRating)
     {
         _ground = ground;
         _rating = rating;
@@ -741,14 +741,14 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         BTValueChangeDetector.Instance.Detect_Value_Int(3001, rating);
         BTValueChangeDetector.Instance.Detect_Value_Int(3005, ground);
 
-        if (isV)
+        if (isVictory)
         {
             // A win shows the rating gain and a reward of 15, adds 15 honor tokens locally, and
             // asks the server to add 10 diamonds.
-            PopupManager.Instance.Show(POPUP.WIN_PVP, (uint)winRating, 15);
+            PopupManager.Instance.Show(POPUP.WIN_PVP, (uint)winRating, Defs.REWARD_DIA_FOR_PVP_HORNOR);
 
-            BTLocalUser.Instance.AddToken(TOKEN.HONOR, new BTDouble(15));
-            BTLambdaAPI.Instance.CallAddDia(10);
+            BTLocalUser.Instance.AddToken(TOKEN.HONOR, new BTDouble(Defs.REWARD_DIA_FOR_PVP_HORNOR));
+            BTLambdaAPI.Instance.CallAddDia(Defs.REWARD_DIA_FOR_PVP_WIN);
 
             BTPlayGameManager.Instance.SendScore_MaxStage(rating);
         }
@@ -773,7 +773,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         }
     }
 
-    public void ResponsePvpRanking(int ground, int groundMinRating, int groundMaxRation, int rewardDia, int rewardHonor)
+    public void ResponsePvpRanking(int ground, int groundMinRating, int groundMaxRating, int rewardDia, int rewardHonor)
     {
         if (_isLoadedRanking)
         {
@@ -789,7 +789,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
                 m_rankingTableView.ReloadData();
                 m_rankingGuide.SetActive(false);
             }
-            _topMenuPvpRanking.Reset(ground, groundMinRating, groundMaxRation, rewardDia, rewardHonor);
+            _topMenuPvpRanking.Reset(ground, groundMinRating, groundMaxRating, rewardDia, rewardHonor);
         }
     }
 
@@ -811,7 +811,7 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
     {
         _tickets = ticket;
 
-        _upgradeC.ForceClear(3);
+        _upgradeC.ForceClear(INDEX_REMAIN_TIME);
 
         BTValueChangeDetector.Instance.Detect_Value_Int(3002, ticket);
         BTValueChangeDetector.Instance.Detect_Value_Int(3003, 0);
@@ -885,9 +885,9 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
             _tickets = _tickets + 1;
             BTValueChangeDetector.Instance.Detect_Value_Int(3002, _tickets);
 
-            if (_tickets < 5)
+            if (_tickets < Defs.NUM_PVP_TICKET)
             {
-                _upgradeC.StartUpgradeWithRemainTime(INDEX_REMAIN_TIME, 1800, false);
+                _upgradeC.StartUpgradeWithRemainTime(INDEX_REMAIN_TIME, Defs.TIME_REFRESH_PVP_TICKET, false);
             }
         }
         else if (index == INDEX_ING_TIME)
@@ -915,13 +915,13 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
 
             // _fireEnemyMagicIndex counts up from 0 and is only rearmed while it stays below
             // _pvpMagics.Count, so each spell fires once, in the server's order.
-            PvpEnemyData enemey = _pvpMagics[_fireEnemyMagicIndex];
+            PvpEnemyData enemyMagic = _pvpMagics[_fireEnemyMagicIndex];
 
             // The button array is indexed the same way as _pvpMagics, so it must be at least as
             // long as the spell list.
             _pvpEnemyMagicButtons[_fireEnemyMagicIndex].SetNoInteractableOn(false);
             _fireEnemyMagicIndex++;
-            BTGameController.Instance.m_magicC.RunEnemyMagic(enemey._index, enemey._level);
+            BTGameController.Instance.m_magicC.RunEnemyMagic(enemyMagic._index, enemyMagic._level);
 
             // Each following spell waits a random 1 to 8 seconds.
             if (_pvpMagics.Count > _fireEnemyMagicIndex)
@@ -994,9 +994,9 @@ public class BTPVPController : MonoBehaviour, ITableViewDataSource
         {
             if (_pvpMagics.Count > i)
             {
-                PvpEnemyData enemey = _pvpMagics[i];
+                PvpEnemyData enemyMagic = _pvpMagics[i];
                 _pvpEnemyMagicButtons[i].gameObject.SetActive(true);
-                _pvpEnemyMagicButtons[i].Init(enemey._index);
+                _pvpEnemyMagicButtons[i].Init(enemyMagic._index);
                 _pvpEnemyMagicButtons[i].SetNoInteractableOn(true);
             }
             else

@@ -77,12 +77,12 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
                 {
                     // Offline time is capped at 43200 seconds (12 hours). It is cast to float for
                     // Mathf.Min, so fractions of a second may be lost.
-                    double remainTime = endTime - lastReportTime;
-                    remainTime = Mathf.Min(43200f, (float)remainTime);
+                    double offlineTime = endTime - lastReportTime;
+                    offlineTime = Mathf.Min(43200f, (float)offlineTime);
                     // Whole runs only. Example: 3600 seconds offline with a 50-second quest gives
                     // 72 runs, and the partial run is dropped. If currT is 0 the division gives
                     // infinity, which the int.MaxValue branch catches.
-                    double numLoop = remainTime / currT;
+                    double numLoop = offlineTime / currT;
                     int iNumLoop = 0;
                     if (numLoop > int.MaxValue)
                     {
@@ -252,7 +252,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
         {
             var qData = _questDataList[_indexNextAuto];
             var qP = BTDataManager.Instance.GetQuestInfo(_indexNextAuto);
-            BTDouble reward = new BTDouble(qP.AutoCostF, qP.AutoCostJ);
+            BTDouble autoCost = new BTDouble(qP.AutoCostF, qP.AutoCostJ);
 
             if (!qData._isOpened)
             {
@@ -261,7 +261,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
             }
             else
             {
-                if (BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, reward))
+                if (BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, autoCost))
                 {
                     _topMenuQuest.DisButton(true);
                 }
@@ -280,7 +280,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
                 }
             }
 
-            _topMenuQuest.m_TCostAuto.text = reward.GetStringNum();
+            _topMenuQuest.m_TCostAuto.text = autoCost.GetStringNum();
             _topMenuQuest.m_TCostAutoDia.text = string.Format("{0}", qP.AutoCostDia);
         }
         else
@@ -297,9 +297,9 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
     void ClickOpenQuest(int index)
     {
         BT_DB.QuestParam qP = BTDataManager.Instance.GetQuestInfo(index);
-        BTDouble reward = GetCurrOpenCost(qP);
+        BTDouble openCost = GetCurrOpenCost(qP);
 
-        if (!BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, reward))
+        if (!BTLocalUser.Instance.IsFullToken(TOKEN.GOLD, openCost))
         {
             return;
         }
@@ -313,7 +313,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
 
         _questDataList[index]._isOpened = true;
 
-        BTLocalUser.Instance.SpendToken(TOKEN.GOLD, reward);
+        BTLocalUser.Instance.SpendToken(TOKEN.GOLD, openCost);
         BTLocalUser.Instance.SaveMB();
     }
 
@@ -377,7 +377,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
         TableViewCell tvc = m_tableView.GetCellAtRow(index);
         if (tvc != null)
         {
-            var qD2 = _questDataList[index];
+            var qData = _questDataList[index];
             var qP = BTDataManager.Instance.GetQuestInfo(index);
 
             var qe = tvc as QuestElement;
@@ -390,14 +390,14 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
             // level 0.
             if (index > buffLevel)
             {
-                qe.DisplayUpgrade(qD2, qP, isBuffOn, isLevelUped);
+                qe.DisplayUpgrade(qData, qP, isBuffOn, isLevelUped);
             }
             else
             {
-                isBuffOn = (qD2._level.GetValue() + 1 >= qP.BuffLevActive);
-                qe.DisplayUpgrade(qD2, qP, isBuffOn, isLevelUped);
+                isBuffOn = (qData._level.GetValue() + 1 >= qP.BuffLevActive);
+                qe.DisplayUpgrade(qData, qP, isBuffOn, isLevelUped);
 
-                if (prevLev + 1 < qP.BuffLevActive && qD2._level.GetValue() + 1 >= qP.BuffLevActive)
+                if (prevLev + 1 < qP.BuffLevActive && qData._level.GetValue() + 1 >= qP.BuffLevActive)
                 {
                     BTGameController.Instance.m_relicC.CalcAllEffects();
                     RefreshCellVisiable();
@@ -420,9 +420,9 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
 
                 if (qData._isOpened)
                 {
-                    int quest = BTLocalUser.Instance.GetLevel_QuestBuff();
+                    int buffLevel = BTLocalUser.Instance.GetLevel_QuestBuff();
                     bool isBuffOn = false;
-                    if (qData._index <= quest)
+                    if (qData._index <= buffLevel)
                     {
                         isBuffOn = (qData._level.GetValue() + 1 >= qP.BuffLevActive);
                     }
@@ -564,8 +564,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
 
     public QuestData GetQuestData(int index)
     {
-        var qD = _questDataList[index];
-        return qD;
+        return _questDataList[index];
     }
 
     public void GetDoingInfo(int index, out bool isDoing, out double endTime)
@@ -719,8 +718,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
     bool CheckNotify_RelicEffect()
     {
         int dummy = 0;
-        bool ret = _notifier.Check(out dummy);
-        return ret;
+        return _notifier.Check(out dummy);
     }
 
     public void CompleteQuest(int index)
@@ -745,8 +743,8 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
         }
 
         // Auto quests start their next run immediately, so they loop without player input.
-        bool isCheated = (index < _indexNextAuto);
-        if (isCheated)
+        bool isAuto = (index < _indexNextAuto);
+        if (isAuto)
         {
             BT_DB.QuestParam qC = BTDataManager.Instance.GetQuestInfo(index);
             double currTime = GetCurrTimeQuest(qC);
@@ -824,11 +822,11 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
 
         // The row is copied to a local so each listener keeps its own index. Listeners are cleared
         // first because cells are reused.
-        int _i = row;
+        int index = row;
         cell.btnOpen.onClick.RemoveAllListeners();
         cell.btnOpen.onClick.AddListener(delegate ()
         {
-            if (_i == 0)
+            if (index == 0)
             {
                 UnactiveArrowOpen();
                 var isDone = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_PRESS_QUEST_OPEN);
@@ -837,14 +835,14 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
                     BTGameController.Instance.m_tutoC.ShowTutorial(TUTORIAL_INDEX.FIRST_PRESS_QUEST_OPEN, 0.01f);
                 }
             }   
-            ClickOpenQuest(_i); 
+            ClickOpenQuest(index); 
         }
         );
 
         cell.btnStart.onClick.RemoveAllListeners();
         cell.btnStart.onClick.AddListener(delegate ()
         {
-            if (_i == 0)
+            if (index == 0)
             {
                 UnactiveArrowStart();
                 var isDone = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_PRESS_QUEST_START);
@@ -853,7 +851,7 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
                     BTGameController.Instance.m_tutoC.ShowTutorial(TUTORIAL_INDEX.FIRST_PRESS_QUEST_START, 0.1f);
                 }
             }
-            ClickStartQuest(_i); 
+            ClickStartQuest(index); 
         }
         );
 
@@ -921,13 +919,13 @@ public class BTQuestController : MonoBehaviour, ITableViewDataSource
             sec = 1;
         }
 
-        int _temp = 1000000 / sec;
-        if (_temp < 1)
+        int multiplier = 1000000 / sec;
+        if (multiplier < 1)
         {
-            _temp = 1;
+            multiplier = 1;
         }
 
-        div_num.Multiple(_temp);
+        div_num.Multiple(multiplier);
         div_num.ShiftUnitDown(2);
 
         return div_num;

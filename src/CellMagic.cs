@@ -59,7 +59,7 @@ public class CellMagic : TableViewCell
 		_tOpenCost.text = string.Format("{0}", bDB.OpenCost);
 
 		// Same cost and level cap as BTMagicController.ClickLeveUp.
-		if (_data._level + 1 >= 10)
+		if (_data._level + 1 >= Defs.MAX_MAGIC_LEVEL)
 		{
 			_tUpgradeCost.text = BTDataManager.Instance.GetLocalizedString("uiMaxLevel");
 			_btnUpgrade.interactable = false;
