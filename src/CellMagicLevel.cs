@@ -32,13 +32,13 @@ public class CellMagicLevel : TableViewCell
 		}
 		else if (magicIndex == 1)
 		{
-			BTDouble clearStageBonus = new BTDouble(val0, val1);
-			_tDesc.text = string.Format(sMagicDesc, val2, clearStageBonus.GetStringNum());
+			BTDouble arrowDamage = new BTDouble(val0, val1);
+			_tDesc.text = string.Format(sMagicDesc, val2, arrowDamage.GetStringNum());
 		}
 		else if (magicIndex == 2)
 		{
-			BTDouble initialGold = new BTDouble(val0, val1);
-			_tDesc.text = string.Format(sMagicDesc, initialGold.GetStringNum());
+			BTDouble healAmount = new BTDouble(val0, val1);
+			_tDesc.text = string.Format(sMagicDesc, healAmount.GetStringNum());
 		}
 		else if (magicIndex == 5)
 		{

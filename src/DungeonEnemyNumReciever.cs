@@ -18,7 +18,7 @@ public class DungeonEnemyNumReciever : MonoBehaviour {
     {
 		// The count arrives as an object, so any convertible number such as a boxed long or a
 		// string works.
-		int num2 = System.Convert.ToInt32(num);
-		_txtNum.text = string.Format("{0}",num2);
+		int count = System.Convert.ToInt32(num);
+		_txtNum.text = string.Format("{0}",count);
     }
 }

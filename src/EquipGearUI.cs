@@ -28,8 +28,8 @@ public class EquipGearUI : MonoBehaviour {
 		_gearIndex = equipGearIndex;
 		_imgBadge.gameObject.SetActive(false);
 
-		Object obj = Resources.Load("UI/Common/Frame Relic");
-		GameObject resultObj = Instantiate(obj) as GameObject;
+		Object prefab = Resources.Load("UI/Common/Frame Relic");
+		GameObject resultObj = Instantiate(prefab) as GameObject;
 		resultObj.transform.SetParent(_img.transform);
 		resultObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 

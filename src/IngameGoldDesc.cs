@@ -8,8 +8,8 @@ public class IngameGoldDesc : MonoBehaviour {
 		btn.onClick.RemoveAllListeners();
 		btn.onClick.AddListener(()=>
 		{
-			// The common popup with parameter 62.
-			PopupManager.Instance.Show(POPUP.COMMON, 0, 62);
+			// The common popup that explains large gold numbers.
+			PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.DESC_GOLD_NUMBER);
 		});
 	}
 }

@@ -21,11 +21,11 @@ public class IngameWallAd : MonoBehaviour {
 			else
 			{
 				// 탭조이
-				GameObject obj = GameObject.Find("TapjoyUnity");
+				GameObject tapjoyObj = GameObject.Find("TapjoyUnity");
 				// Does nothing if no TapjoyUnity object or handler is present.
-				if (obj != null)
+				if (tapjoyObj != null)
 				{
-					BTTapJoyHandler tjHandler = obj.GetComponent<BTTapJoyHandler>();
+					BTTapJoyHandler tjHandler = tapjoyObj.GetComponent<BTTapJoyHandler>();
 					if (tjHandler != null)
 						tjHandler.ShowOfferWallTapJoy();
 				}

@@ -71,13 +71,13 @@ public class MinionUpgradeButton : MonoBehaviour
 
         // The listener reads _upgradeUnit when clicked, not when added, so a later DisplayReset
         // clamp changes what is sent.
-        uint mm = _mid;
+        uint minionId = _mid;
         // Remove old listeners first; Reset runs on every refresh and would otherwise stack
         // several level-ups per click.
         _btnUpgrade.onClick.RemoveAllListeners();
         _btnUpgrade.onClick.AddListener(() =>
         {
-            BTGameController.Instance.m_myDeckC.ClickEndLong(mm, _upgradeUnit);
+            BTGameController.Instance.m_myDeckC.ClickEndLong(minionId, _upgradeUnit);
         });
     }
 

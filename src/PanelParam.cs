@@ -10,10 +10,10 @@ public class PanelParam : MonoBehaviour
 	uint _param;
 	object _paramObj;
 
-	public void SetParam(uint param, object obj)
+	public void SetParam(uint param, object paramObj)
 	{
 		_param = param;
-		_paramObj = obj;
+		_paramObj = paramObj;
 	}
 
 	public uint GetParam()

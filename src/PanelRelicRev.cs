@@ -252,12 +252,12 @@ public class PanelRelicRev : MonoBehaviour
                         uint id = BTGameController.Instance.m_relicC.GetRevMaterialIdFromIndex(mtIndex);
                         _tNumMaterials[i].color = Color.white;
 
-                        BTItem m_item = BTGameController.Instance.m_relicC.GetData(id);
-                        BTRelicData m_relic = m_item as BTRelicData;
+                        BTItem materialItem = BTGameController.Instance.m_relicC.GetData(id);
+                        BTRelicData materialRelic = materialItem as BTRelicData;
 
-                        int result_mtIndex = m_relic._index;
+                        int result_mtIndex = materialRelic._index;
 
-                        _frameMaterials[i].Reset(mtIndex, m_relic._reinforce.GetValue(), true, () =>
+                        _frameMaterials[i].Reset(mtIndex, materialRelic._reinforce.GetValue(), true, () =>
                         {
                             // Tapping opens a picker to swap the chosen material, and closing it
                             // redraws this panel so the change shows.

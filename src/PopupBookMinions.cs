@@ -68,9 +68,9 @@ public class PopupBookMinions : MonoBehaviour, IPopup, ITableViewDataSource
     public int GetNumberOfRowsForTableView(TableView tableView)
     {
         // Ceiling division: for example 13 minions need (13+5)/6 = 3 rows.
-        int num_parts = (_minionIndexList.Count + NUM_PARTS - 1) / NUM_PARTS;
+        int num_rows = (_minionIndexList.Count + NUM_PARTS - 1) / NUM_PARTS;
 
-        return num_parts;
+        return num_rows;
     }
 
     public float GetHeightForRowInTableView(TableView tableView, int row)

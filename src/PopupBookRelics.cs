@@ -72,9 +72,9 @@ public class PopupBookRelics : MonoBehaviour, IPopup, ITableViewDataSource
     public int GetNumberOfRowsForTableView(TableView tableView)
     {
         // Ceiling division, so a partial last row still appears: for example 7 relics give 2 rows.
-        int num_parts = (_relicIndexList.Count + NUM_PARTS - 1) / NUM_PARTS;
+        int num_rows = (_relicIndexList.Count + NUM_PARTS - 1) / NUM_PARTS;
 
-        return num_parts;
+        return num_rows;
     }
 
     public float GetHeightForRowInTableView(TableView tableView, int row)

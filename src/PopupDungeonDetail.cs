@@ -65,13 +65,13 @@ public class PopupDungeonDetail : MonoBehaviour, IPopup
 		_imgBoss.sprite = BTGameController.Instance.m_spriteProvider._iconMinions[dungeonParam.BossIndex];
 		// Reward token type is offset from SURVIVE_TICKET by dungeon number, so token enum order
 		// must match dungeon order.
-		TOKEN token = (TOKEN)(TOKEN.SURVIVE_TICKET + _numDungeon);
+		TOKEN token = TOKEN.SURVIVE_TICKET + _numDungeon;
 		_iconReward.sprite = BTGameController.Instance.m_spriteProvider._iconTokens[(int)token];
 		
-		int rewardTier1Head = dungeonParam.RewardF;
-		int rewardTier1Tail = dungeonParam.RewardJ;
+		int rewardHead = dungeonParam.RewardF;
+		int rewardTail = dungeonParam.RewardJ;
 		// Reward is built from the head and tail fields of the dungeon row.
-		BTDouble reward = new BTDouble(rewardTier1Head, rewardTier1Tail);
+		BTDouble reward = new BTDouble(rewardHead, rewardTail);
 		// Bonus equals reward times shop item 8 purchase count times 100, shifted down one unit;
 		// only shown when at least one was bought.
 		int numShopUpgrade = BTLocalUser.Instance.GetNumBuyShopItem(8);
@@ -86,8 +86,8 @@ public class PopupDungeonDetail : MonoBehaviour, IPopup
 			_tReward.text = string.Format("{0}", reward.GetStringNum());
 		}
 		
-		Defs.SPECIES mBan = Defs.GetDungeonBan(_numDungeon);
-		switch(mBan)
+		Defs.SPECIES banSpecies = Defs.GetDungeonBan(_numDungeon);
+		switch(banSpecies)
 		{
 		case Defs.SPECIES.HUMAN: _tBanMinion.text = BTDataManager.Instance.GetLocalizedString("human"); break;
 		case Defs.SPECIES.ELF: _tBanMinion.text = BTDataManager.Instance.GetLocalizedString("elf"); break;
@@ -116,13 +116,13 @@ public class PopupDungeonDetail : MonoBehaviour, IPopup
 			}else{
 				// Refill price scales with total tickets, e.g. 4 tickets cost 80 diamonds.
 				int currNumTicket = BTLocalUser.Instance.GetDungoneTotalTicketNum();
-				int diaCost = currNumTicket * 20;
-				PopupManager.Instance.Show(POPUP.COMMON_DIAMOND, (uint)diaCost, 3, ()=>{
+				int diaCost = currNumTicket * Defs.COST_MAKE_DUNGEON_TICKET_BY_ONE;
+				PopupManager.Instance.Show(POPUP.COMMON_DIAMOND, (uint)diaCost, (int)PopupCommonDia.DESC.MAKE_DUNGEON_TICKET_FULL, ()=>{
 					// check token
 					bool isEnoughDia = BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, diaCost);
 					if( !isEnoughDia)
 					{
-						PopupManager.Instance.Show(POPUP.COMMON, 0, 0, null);
+						PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NOT_ENOUGH_DIA, null);
 					}else{
 						// After the stage 50 tutorial the refill goes through the server call;
 						// before it, the ticket fill and diamond spend happen locally.

@@ -22,9 +22,8 @@ public class PopupFxDailyQuestReward : MonoBehaviour, IPopup
 		// Param object must be a dictionary with int values under dia, gold and honor; a null
 		// dictionary skips the text and only starts the close timer.
 		PanelParam param = GetComponent<PanelParam>();
-		object oDic = param.GetParamObj();
 		
-		IDictionary dicQuestReward =  (IDictionary)oDic;
+		IDictionary dicQuestReward =  (IDictionary)param.GetParamObj();
 		
 		if( dicQuestReward != null)
 		{

@@ -26,17 +26,17 @@ public class PopupFxRibirthBuff : MonoBehaviour, IPopup
 		int currRebirthStage = BTLocalUser.Instance.GetLevel_RebirthStage50();
 		_tLev.text = string.Format("{0} Lv.{1}", BTDataManager.Instance.GetLocalizedString("uiTitleBuffRebirth"), currRebirthStage);
 
-		int questRewardIncPercent = 50 * currRebirthStage;
+		int questRewardIncPercent = Defs.UNIT_BUFF_REBIRTH_QUEST_GOLD_INCREASE * currRebirthStage;
 		_tQuestRewardBuff.text = string.Format("+ {0}%", questRewardIncPercent);
 
-		int questTimeDecPercent = 5 * currRebirthStage;
+		int questTimeDecPercent = Defs.UNIT_BUFF_REBIRTH_QUEST_TIME_DECREASE * currRebirthStage;
 		// The conversion returns tenths of a percent, so 125 displays as 12.5 percent.
 		int questTimeDecPercent1000 = Formula.ConvertDisplayDecreasePercent1000(questTimeDecPercent);
 		int questTimeDecPercentHead = questTimeDecPercent1000 / 10;
 		int questTimeDecPercentTail = questTimeDecPercent1000 %10;
 		_tQuestTimeBuff.text = string.Format("- {0}.{1}%", questTimeDecPercentHead, questTimeDecPercentTail);
 
-		int questCostDecPercent = 6 * currRebirthStage;
+		int questCostDecPercent = Defs.UNIT_BUFF_REBIRTH_QUEST_UPGRADE_COST_DECREASE * currRebirthStage;
 		questTimeDecPercent1000 = Formula.ConvertDisplayDecreasePercent1000(questCostDecPercent);
 		questTimeDecPercentHead = questTimeDecPercent1000 / 10;
 		questTimeDecPercentTail = questTimeDecPercent1000 %10;

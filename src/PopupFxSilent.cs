@@ -16,12 +16,12 @@ public class PopupFxSilent : MonoBehaviour, IPopup
 		PanelParam param = GetComponent<PanelParam>();
 		int paramIndex = param.GetParamIndex();
 		// Close delay is the param index in tenths of a second, e.g. 15 gives 1.5 seconds.
-		float dealySec = paramIndex * 0.1f;
+		float delaySec = paramIndex * 0.1f;
 
 		_aniFx.SetTrigger("silent");
 		
 		BTGameController.Instance.m_magicC.Stop_Timer(gameObject, "DelayClosePopup");
-		BTGameController.Instance.m_magicC.Start_Timer(gameObject, "DelayClosePopup", dealySec, false, null);
+		BTGameController.Instance.m_magicC.Start_Timer(gameObject, "DelayClosePopup", delaySec, false, null);
 	}
 	public void DelayClosePopup()
 	{

@@ -32,34 +32,34 @@ public class PopupItemPurchase : MonoBehaviour, IPopup
 	{
 		PanelParam param = GetComponent<PanelParam>();
 		uint cost = param.GetParam();
-		int popupid = param.GetParamIndex();
+		int shopIndex = param.GetParamIndex();
 		
 		// databind
 		if( !_isStarted)
 		{
 			_isStarted = true;
 		}
-		_tItemName.text = BTDataManager.Instance.GetLocalizedString("shop" + popupid);
+		_tItemName.text = BTDataManager.Instance.GetLocalizedString("shop" + shopIndex);
 		_tItemCost.text = string.Format("{0}", cost);
 		_btnBuy.onClick.RemoveAllListeners();
 		_btnBuy.onClick.AddListener(action);
-		_imgItem.sprite = BTGameController.Instance.m_spriteProvider._iconShop[popupid];
-		_tItemDesc.text = BTDataManager.Instance.GetLocalizedString("shopDesc" + popupid);
+		_imgItem.sprite = BTGameController.Instance.m_spriteProvider._iconShop[shopIndex];
+		_tItemDesc.text = BTDataManager.Instance.GetLocalizedString("shopDesc" + shopIndex);
 
 		// Items 10 and 11 show gold as per second income times 300 and 6000; other items use the
 		// plain description.
-		if( popupid == 10)
+		if( shopIndex == 10)
 		{
-			BTDouble reward60s = BTGameController.Instance.m_questC.GetLastRewardsPer1Sec();
-			reward60s.Multiple(300);
-			_tItemDesc.text = string.Format(BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", popupid)), reward60s.GetStringNum());
-		}else if(popupid == 11)
+			BTDouble rewardGold = BTGameController.Instance.m_questC.GetLastRewardsPer1Sec();
+			rewardGold.Multiple(300);
+			_tItemDesc.text = string.Format(BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", shopIndex)), rewardGold.GetStringNum());
+		}else if(shopIndex == 11)
 		{
-			BTDouble reward60s = BTGameController.Instance.m_questC.GetLastRewardsPer1Sec();
-			reward60s.Multiple(6000);
-			_tItemDesc.text = string.Format(BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", popupid)), reward60s.GetStringNum());
+			BTDouble rewardGold = BTGameController.Instance.m_questC.GetLastRewardsPer1Sec();
+			rewardGold.Multiple(6000);
+			_tItemDesc.text = string.Format(BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", shopIndex)), rewardGold.GetStringNum());
 		}else{
-			_tItemDesc.text = BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", popupid));
+			_tItemDesc.text = BTDataManager.Instance.GetLocalizedString(string.Format("shopDesc{0}", shopIndex));
 		}
 	}
 	#endregion	        

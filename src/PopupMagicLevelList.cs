@@ -55,13 +55,13 @@ public class PopupMagicLevelList : MonoBehaviour, IPopup, Tacticsoft.ITableViewD
 			_tLevDesc.text = string.Format(sMagicDesc, appliedVal1, strMonsterName);
 		}else if(_magicIndex == 1)	// retire threshhold
 		{
-			// Values 0 and 1 form the bonus number and value 2 the first format argument.
-			BTDouble clearStageBonus = new BTDouble(appliedVal0, appliedVal1);
-			_tLevDesc.text = string.Format(sMagicDesc, appliedVal2, clearStageBonus.GetStringNum());
+			// Values 0 and 1 form the arrow damage and value 2 the first format argument.
+			BTDouble arrowDamage = new BTDouble(appliedVal0, appliedVal1);
+			_tLevDesc.text = string.Format(sMagicDesc, appliedVal2, arrowDamage.GetStringNum());
 		}else if(_magicIndex == 2)	// instant gold
 		{
-			BTDouble initialGold = new BTDouble(appliedVal0, appliedVal1);
-			_tLevDesc.text = string.Format(sMagicDesc, initialGold.GetStringNum());
+			BTDouble healAmount = new BTDouble(appliedVal0, appliedVal1);
+			_tLevDesc.text = string.Format(sMagicDesc, healAmount.GetStringNum());
 		}else if(_magicIndex == 3)	// boss code
 		{
 			// These values are in tenths, e.g. 15 displays as 1.5.
@@ -71,10 +71,10 @@ public class PopupMagicLevelList : MonoBehaviour, IPopup, Tacticsoft.ITableViewD
 			_tLevDesc.text = string.Format(sMagicDesc, appliedVal0 *0.1f, appliedVal1, appliedVal2);
 		}else if(_magicIndex == 5)	// damage code
 		{
-			// Values 0 and 1 form damage; value 2 is crit in tenths.
+			// Values 0 and 1 form damage; value 2 is the slow time in tenths of a second.
 			BTDouble dmg = new BTDouble(appliedVal0, appliedVal1);
-			float numCrit = appliedVal2*0.1f;
-			_tLevDesc.text = string.Format(sMagicDesc, dmg.GetStringNum(), numCrit);
+			float slowSec = appliedVal2*0.1f;
+			_tLevDesc.text = string.Format(sMagicDesc, dmg.GetStringNum(), slowSec);
 		}else if(_magicIndex == 4 || _magicIndex == 6)	// attack speed code
 		{
 			_tLevDesc.text = string.Format(sMagicDesc, appliedVal0 *0.1f);
@@ -92,7 +92,7 @@ public class PopupMagicLevelList : MonoBehaviour, IPopup, Tacticsoft.ITableViewD
 	public int GetNumberOfRowsForTableView(Tacticsoft.TableView tableView)
 	{
 		// The table always has ten rows, one per level.
-		return 10;
+		return Defs.MAX_MAGIC_LEVEL;
 	}
 
 	public float GetHeightForRowInTableView(Tacticsoft.TableView tableView, int row)

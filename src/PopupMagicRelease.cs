@@ -29,22 +29,22 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 		// repeated opens do not stack extra frames under _panelIcon.
 		if (!_isStarted)
 		{
-			GameObject obj = GameObject.Instantiate(Resources.Load ("UI/Common/FrameMagic")) as GameObject;
-			obj.transform.SetParent(_panelIcon);
-			Image img = obj.GetComponent<Image>();
+			GameObject frameObj = GameObject.Instantiate(Resources.Load ("UI/Common/FrameMagic")) as GameObject;
+			frameObj.transform.SetParent(_panelIcon);
+			Image img = frameObj.GetComponent<Image>();
 			img.rectTransform.offsetMin = new Vector2(0, 0);
 			img.rectTransform.offsetMax = new Vector2(0, 0);
 			// Anchors at 0.1 and 0.9 with zero offsets make the icon fill the middle 80% of the
 			// panel on each axis.
 			img.rectTransform.anchorMin = new Vector2(0.1f, 0.1f);
 			img.rectTransform.anchorMax = new Vector2(0.9f, 0.9f);
-			_iconMagic = obj.GetComponent<FrameMagic>();
+			_iconMagic = frameObj.GetComponent<FrameMagic>();
 			_isStarted = true;
 		}
 
 		PanelParam param = GetComponent<PanelParam>();
 		int magicIndex = param.GetParamIndex();
-		this._tokenReleaseMagic.Reset(TOKEN.DIAMOND, 10);
+		this._tokenReleaseMagic.Reset(TOKEN.DIAMOND, Defs.COST_RELEASE_MAGIC);
 		_iconMagic.Reset(magicIndex, true, null);
 		// Stored magic levels start at zero, so a stored level of 2 is shown as Lv.3.
 		_tMagicName.text = string.Format("{0}  <color=#FF8E16FF>Lv.{1}</color>"
@@ -62,51 +62,51 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 		// The three params mean different things per magic index, so each branch below formats
 		// them differently for the localized template.
 		BTDataManager.Instance.GetParamFromLev(magicData._index, lev,out param0, out param1, out param2);
-		string title = BTDataManager.Instance.GetLocalizedString(string.Format("magicDesc{0}", magicData._index));
+		string magicDesc = BTDataManager.Instance.GetLocalizedString(string.Format("magicDesc{0}", magicData._index));
 		if (magicData._index == 0)
 		{
-			string metalstr = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", param0));
-			_tMagicDesc.text = string.Format(title, param1, metalstr);
+			string monsterName = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", param0));
+			_tMagicDesc.text = string.Format(magicDesc, param1, monsterName);
 		}
 		else if (magicData._index == 1)
 		{
 
 			BTDouble dmg =new BTDouble(param0, param1);
-			_tMagicDesc.text = string.Format(title, param2, dmg.GetStringNum());
+			_tMagicDesc.text = string.Format(magicDesc, param2, dmg.GetStringNum());
 		}
 		else if (magicData._index == 2)
 		{
-			BTDouble dmg =new BTDouble(param0, param1);
-			_tMagicDesc.text = string.Format(title, dmg.GetStringNum());
+			BTDouble heal =new BTDouble(param0, param1);
+			_tMagicDesc.text = string.Format(magicDesc, heal.GetStringNum());
 		}
 		else if (magicData._index == 3)
 		{
 			// Params in these branches are stored in tenths, so a param0 of 25 is shown as 2.5.
-			_tMagicDesc.text = string.Format(title, (param0*0.1f));
+			_tMagicDesc.text = string.Format(magicDesc, (param0*0.1f));
 		}
 		else if (magicData._index == 7)
 		{
-			_tMagicDesc.text = string.Format(title, param0*0.1f, param1, param2);
+			_tMagicDesc.text = string.Format(magicDesc, param0*0.1f, param1, param2);
 		}
 		else if (magicData._index == 5)
 		{
 			BTDouble dmg =new BTDouble(param0, param1);
-			float moveSpeed = param2 * 0.1f;
-			_tMagicDesc.text = string.Format(title, dmg.GetStringNum(), moveSpeed);
+			float slowSec = param2 * 0.1f;
+			_tMagicDesc.text = string.Format(magicDesc, dmg.GetStringNum(), slowSec);
 		}
 		else if (magicData._index == 4
 		         || magicData._index ==6)
 		{
-			_tMagicDesc.text = string.Format(title, (param0*0.1f));
+			_tMagicDesc.text = string.Format(magicDesc, (param0*0.1f));
 		}
 		else if (magicData._index ==9)
 		{
-			_tMagicDesc.text = string.Format(title, param0*0.1f);
+			_tMagicDesc.text = string.Format(magicDesc, param0*0.1f);
 		}
 		
 		else
 		{
-			_tMagicDesc.text = string.Format(title, param0,param1,param2);
+			_tMagicDesc.text = string.Format(magicDesc, param0,param1,param2);
 		}
 		
 		
@@ -118,7 +118,7 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 
 			// The price of 10 here must stay equal to the amount passed to
 			// _tokenReleaseMagic.Reset above.
-			if (BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, 10))
+			if (BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, Defs.COST_RELEASE_MAGIC))
 			{
 				BTGameController.Instance.m_magicC.ReleaseMagicSlot(magicIndex);
 				PopupManager.Instance.CloseLastPopup();
@@ -126,7 +126,7 @@ public class PopupMagicRelease : MonoBehaviour ,IPopup {
 			else
 			{
 				// With too few diamonds the common popup opens and nothing is spent.
-				PopupManager.Instance.Show(POPUP.COMMON, 0, 0);
+				PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NOT_ENOUGH_DIA);
 			}
 		});
 

@@ -18,7 +18,7 @@ public class PopupMagicUnlock : MonoBehaviour , IPopup {
 
         // The displayed price is set once in Awake; it must match the 500 checked in the click
         // handler.
-        _tokenBuyMagicSlot.Reset(TOKEN.DIAMOND, 500);
+        _tokenBuyMagicSlot.Reset(TOKEN.DIAMOND, Defs.COST_MAGIC_SLOT);
 
 	}
 
@@ -29,14 +29,14 @@ public class PopupMagicUnlock : MonoBehaviour , IPopup {
 		this._btnMagicSlot.onClick.RemoveAllListeners();
 		this._btnMagicSlot.onClick.AddListener(delegate {
 
-			if (BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, 500))
+			if (BTLocalUser.Instance.IsFullToken(TOKEN.DIAMOND, Defs.COST_MAGIC_SLOT))
 			{
 				BTGameController.Instance.m_magicC.UnlockMagicSlot();
 				PopupManager.Instance.CloseLastPopup();
 			}
 			else
 			{
-				PopupManager.Instance.Show(POPUP.COMMON, 0, 0);
+				PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NOT_ENOUGH_DIA);
 			}
 		});
 	}

@@ -299,8 +299,8 @@ public class PopupManager : MonoBehaviour {
 		// second entry.
 		for (int i = 0; i < _naviList.Count; i++)
 		{
-			GameObject tt = _naviList[i] as GameObject;
-			if (tt == popupObject) Debug.LogWarning("pushedGo: " + tt + " _naviList.count: "+ _naviList.Count);
+			GameObject pushedGo = _naviList[i];
+			if (pushedGo == popupObject) Debug.LogWarning("pushedGo: " + pushedGo + " _naviList.count: "+ _naviList.Count);
 		}
 		#endregion
 		

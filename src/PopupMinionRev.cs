@@ -61,7 +61,7 @@ public class PopupMinionRev : MonoBehaviour ,IPopup{
                 if (numDeck >= BTLocalUser.Instance.GetSize(SUB_TOKEN.DECK_MINION)
                     && numInven >= BTLocalUser.Instance.GetSize(SUB_TOKEN.INVEN_MINION))
                 {
-                    PopupManager.Instance.Show(POPUP.COMMON, 0, 4);
+                    PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.NO_EMPTY_MINION_SLOT);
                     return;
                 }
 

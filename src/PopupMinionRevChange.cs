@@ -47,8 +47,8 @@ public class PopupMinionRevChange : MonoBehaviour, IPopup {
             if(i < ids.Count)
             {
                 UInt32 id = ids[i];
-                BTItem bt = BTGameController.Instance.m_myDeckC.GetData(id);
-                BTMinionData md = bt as BTMinionData;
+                BTItem item = BTGameController.Instance.m_myDeckC.GetData(id);
+                BTMinionData md = item as BTMinionData;
                 this._frameMinions[i].gameObject.SetActive(true);
                 // Picking a copy swaps the material, recalculates medals, closes this popup and
                 // then runs the caller's action, so action must not be null.

@@ -52,15 +52,15 @@ public class PopupMinionRevMaterial : MonoBehaviour, IPopup
             _frameMaterials = new FrameMinion[5];
             for (int i = 0; i < 5; ++i)
             {
-                GameObject objDem = GameObject.Instantiate(Resources.Load("UI/Common/Frame Minion")) as GameObject;
-                objDem.transform.SetParent(_imgFrameMaterials[i].transform);
-                objDem.transform.localScale = new Vector3(1f, 1f, 1f);
-                Image imgDem = objDem.GetComponent<Image>();
-                imgDem.rectTransform.anchorMin = new Vector2(0f, 0f);
-                imgDem.rectTransform.anchorMax = new Vector2(1f, 1f);
-                imgDem.rectTransform.offsetMin = new Vector2(0f, 0f);
-                imgDem.rectTransform.offsetMax = new Vector2(0f, 0f);
-                _frameMaterials[i] = objDem.GetComponent<FrameMinion>();
+                GameObject objMaterial = GameObject.Instantiate(Resources.Load("UI/Common/Frame Minion")) as GameObject;
+                objMaterial.transform.SetParent(_imgFrameMaterials[i].transform);
+                objMaterial.transform.localScale = new Vector3(1f, 1f, 1f);
+                Image imgMaterial = objMaterial.GetComponent<Image>();
+                imgMaterial.rectTransform.anchorMin = new Vector2(0f, 0f);
+                imgMaterial.rectTransform.anchorMax = new Vector2(1f, 1f);
+                imgMaterial.rectTransform.offsetMin = new Vector2(0f, 0f);
+                imgMaterial.rectTransform.offsetMax = new Vector2(0f, 0f);
+                _frameMaterials[i] = objMaterial.GetComponent<FrameMinion>();
             }
             _isLoaded = true;
 

@@ -49,11 +49,11 @@ public class PopupMinionSpec : MonoBehaviour, IPopup
         }
 
         PanelParam param = GetComponent<PanelParam>();
-        int specItemId = param.GetParamIndex();
+        int minionIndex = param.GetParamIndex();
 
-        _tItemName.text = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", specItemId));
+        _tItemName.text = BTDataManager.Instance.GetLocalizedString(string.Format("m{0}", minionIndex));
         
-        BT_DB.MinionParam minionParam = BTDataManager.Instance.GetMinionInfo(specItemId);
+        BT_DB.MinionParam minionParam = BTDataManager.Instance.GetMinionInfo(minionIndex);
         string type = BTDataManager.Instance.GetLocalizedString("melee_physic_atk");
         // A unit with HasAtk of 0 is labeled as healing no matter what its other flags say.
         if(minionParam.HasAtk != 0)
@@ -93,14 +93,14 @@ public class PopupMinionSpec : MonoBehaviour, IPopup
 
         }
                 
-        _tItemDesc.text = string.Format("{0}. {1}", type, BTDataManager.Instance.GetLocalizedString(string.Format("minion_desc{0}",specItemId) ));
+        _tItemDesc.text = string.Format("{0}. {1}", type, BTDataManager.Instance.GetLocalizedString(string.Format("minion_desc{0}",minionIndex) ));
 
-        _frameMinion.Reset(specItemId,0, true, null);
-        BT_DB.MinionParam minionInfo = BTDataManager.Instance.GetMinionInfo(specItemId);
+        _frameMinion.Reset(minionIndex,0, true, null);
+        BT_DB.MinionParam minionInfo = BTDataManager.Instance.GetMinionInfo(minionIndex);
 
         // The zero arguments give the base stats; the values in deck upgrades are not applied
         // here.
-        SpecMinion s = Formula.GetSpecOrigin(specItemId,0,0 );
+        SpecMinion s = Formula.GetSpecOrigin(minionIndex,0,0 );
 
         _tAtk.text = s.atkNum.GetStringNum();
         _tHp.text = s.hpNum.GetStringNum();

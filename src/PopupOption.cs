@@ -17,9 +17,9 @@ public class PopupOption : MonoBehaviour, IPopup {
 	public void GoActive(){
 		// The user id is shown only after the FIRST_STAGE50 tutorial is done; before that the
 		// label stays blank.
-		bool isFirst = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_STAGE50);
+		bool isStage50Done = BTLocalUser.Instance.GetTutorialDone(TUTORIAL_INDEX.FIRST_STAGE50);
 
-		if(isFirst){
+		if(isStage50Done){
 			_tUid.text = BTLocalUser.Instance.GetUserId ();
 		}else{
 			_tUid.text = string.Empty;

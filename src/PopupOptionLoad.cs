@@ -169,7 +169,7 @@ public class PopupOptionLoad : BTValueReciever, IPopup {
 				// write over the restored data.
 				BTLocalUser.Instance.DisableSaveData();
 				
-				PopupManager.Instance.Show( POPUP.LOAD_COMPLETE , 0 , (int)0 , null);
+				PopupManager.Instance.Show( POPUP.LOAD_COMPLETE , 0 , 0 , null);
 			}else{
 				_btnClose.interactable = false;
 

@@ -33,13 +33,13 @@ public class PopupOptionSave : MonoBehaviour, IPopup
 			}
 				else{
 				bool isSuccess;
-				string s0 = SAVELOAD_4.SaveUserData(out isSuccess, true); 
+				string saveData = SAVELOAD_4.SaveUserData(out isSuccess, true); 
 				if(!isSuccess){
-					PopupManager.Instance.Show(POPUP.COMMON, 0, 63);
+					PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FAIL_SAVE);
 					return;
 				}
 
-				BTLambdaAPI.Instance.CallSave(s0);
+				BTLambdaAPI.Instance.CallSave(saveData);
 				BTLambdaAPI.Instance.RegistNotifyRequest(BT_REQUEST.SAVE, gameObject);
 				// The button stays disabled until the popup is activated again, so one save
 				// request is in flight per opening.
@@ -60,13 +60,13 @@ public class PopupOptionSave : MonoBehaviour, IPopup
 		BT_REQUEST req = (BT_REQUEST)Convert.ToInt32(dict["req"]);
 		if(req==BT_REQUEST.PRE_SAVE){
 			bool isSuccess;
-			string s0 = SAVELOAD_4.SaveUserData(out isSuccess, true); 
+			string saveData = SAVELOAD_4.SaveUserData(out isSuccess, true); 
 			if(!isSuccess){
-				PopupManager.Instance.Show(POPUP.COMMON, 0, 63);
+				PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.FAIL_SAVE);
 				return;
 			}
 			
-			BTLambdaAPI.Instance.CallSave(s0);
+			BTLambdaAPI.Instance.CallSave(saveData);
 			BTLambdaAPI.Instance.RegistNotifyRequest(BT_REQUEST.SAVE, gameObject);
 			_btnConfirm.interactable = false;
 		}
@@ -76,10 +76,10 @@ public class PopupOptionSave : MonoBehaviour, IPopup
 				int errorCode = Convert.ToInt32(dict["errorCode"]);
 				// Error code 1 gets its own message; any other code shares a generic one.
 				if(errorCode == 1){
-					PopupManager.Instance.Show(POPUP.COMMON, 0, 52);
+					PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.SAVE_ERROR_0);
 				}
 				else{
-					PopupManager.Instance.Show(POPUP.COMMON, 0, 53);
+					PopupManager.Instance.Show(POPUP.COMMON, 0, (int)PopupCommon.DESC.SAVE_ERROR_1);
 				}
 				return;
 			}

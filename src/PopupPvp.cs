@@ -26,8 +26,8 @@ public class PopupPvp : MonoBehaviour, IPopup
 
 	public void GoActive(){
         _tRating.text = string.Format("{0}", BTGameController.Instance.m_pvpC._rating);
-        // The ticket cap is fixed at 5 here, shown as e.g. "3/5".
-        _tTickets.text = string.Format("{0}/{1}", BTGameController.Instance.m_pvpC._tickets, 5);
+        // The ticket cap is Defs.NUM_PVP_TICKET, shown as e.g. "3/5".
+        _tTickets.text = string.Format("{0}/{1}", BTGameController.Instance.m_pvpC._tickets, Defs.NUM_PVP_TICKET);
 
         int remainTime = BTGameController.Instance.m_pvpC.GetTicketRemainTime();
         // A remaining time of zero hides the refill timer instead of showing a zero time.

@@ -63,11 +63,11 @@ public class PopupRelicRevMaterial : MonoBehaviour, IPopup
 				objMaterial.transform.SetParent( _imgFrameMaterials[i].transform );
 				objMaterial.transform.localScale = new Vector3( 1f, 1f, 1f );
 
-				Image img2 = objMaterial.GetComponent<Image>();
-				img2.rectTransform.anchorMin = new Vector2( 0f, 0f );
-				img2.rectTransform.anchorMax = new Vector2( 1f, 1f );
-				img2.rectTransform.offsetMin = new Vector2( 0f, 0f );
-				img2.rectTransform.offsetMax = new Vector2( 0f, 0f );
+				Image imgMaterial = objMaterial.GetComponent<Image>();
+				imgMaterial.rectTransform.anchorMin = new Vector2( 0f, 0f );
+				imgMaterial.rectTransform.anchorMax = new Vector2( 1f, 1f );
+				imgMaterial.rectTransform.offsetMin = new Vector2( 0f, 0f );
+				imgMaterial.rectTransform.offsetMax = new Vector2( 0f, 0f );
 
 				_frameMaterials[i] = objMaterial.GetComponent<FrameRelic>();
 			}

@@ -13,11 +13,10 @@ public class PopupReportOfflineMarchGold : MonoBehaviour, IPopup
 		object paramObj = param.GetParamObj();
 		// The gold amount comes as an object and is shown as Convert.ToString renders it, with no
 		// "+" prefix or label.
-		string textGold = Convert.ToString( paramObj );
-		_tGold.text = textGold;
+		_tGold.text = Convert.ToString( paramObj );
 
-		var paramS = param.GetParam();
-		_tStage.text = string.Format( "+{0}{1}", paramS, BTDataManager.Instance.GetLocalizedString("uiStage") );
+		var offlineStage = param.GetParam();
+		_tStage.text = string.Format( "+{0}{1}", offlineStage, BTDataManager.Instance.GetLocalizedString("uiStage") );
 	}
 
 	/// <param name="action">can be null</param>

@@ -15,7 +15,7 @@ public class PopupWinDungeon : MonoBehaviour, IPopup
 	public void GoActive()
 	{
 		PanelParam param = GetComponent<PanelParam>();
-		TOKEN token = (TOKEN)(TOKEN.SURVIVE_TICKET + (int)param.GetParam());
+		TOKEN token = TOKEN.SURVIVE_TICKET + (int)param.GetParam();
 		BTDouble reward = (BTDouble)param.GetParamObj();
 
 		_iconReward.sprite = BTGameController.Instance.m_spriteProvider._iconTokens[(int)token];
